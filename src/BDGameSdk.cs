@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 public class BDGameSdk : MonoBehaviour
 {

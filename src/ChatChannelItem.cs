@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cross;
 
 public class ChatChannelItem : MonoBehaviour {
     /// <summary>

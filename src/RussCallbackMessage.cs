@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 using System.Collections.Generic;
-using UnityEngine.UI;
-using UnityEngine.SocialPlatforms.Impl;
 
 /// <summary>
 /// Persistent singleton that receives SDK callbacks and runs the social login and account binding

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Holds scene references and a font in the inspector only; Start and Update do nothing.

@@ -1,0 +1,65 @@
+// Stand-in for Unity's bridge to Android Java. Every call is recorded in a log; a call that returns
+// a value gets what the Java-side stand-in registered for that class and method, else the default.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        public static readonly List<JavaCall> calls = new List<JavaCall>();
+        static readonly Dictionary<string, Func<object[], object>> answers = new Dictionary<string, Func<object[], object>>();
+
+        public string className { get; }
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            this.className = className;
+            Record("<init>", args);
+        }
+
+        /// <summary>What the Java side does when the class's method is called.</summary>
+        public static void Answer(string className, string method, Func<object[], object> answer) { answers[className + "#" + method] = answer; }
+
+        /// <summary>The Java side's way back: UnitySendMessage finds the object by name and sends it the message.</summary>
+        public static void UnitySendMessage(string objectName, string method, string message)
+        {
+            GameObject go = GameObject.Find(objectName);
+            if (go == null) Debug.LogWarning("UnitySendMessage: no object " + objectName);
+            else go.SendMessage(method, message, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public static IEnumerable<JavaCall> CallsTo(string className) { return calls.Where(c => c.className == className); }
+
+        protected object Record(string method, object[] args)
+        {
+            lock (calls) calls.Add(new JavaCall { className = className, method = method, args = args ?? new object[0] });
+            return answers.TryGetValue(className + "#" + method, out var answer) ? answer(args) : null;
+        }
+
+        static T As<T>(object value, string owner, string field)
+        {
+            if (value is T t) return t;
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(owner + "." + field);
+            return default(T);
+        }
+
+        public void Call(string method, params object[] args) { Record(method, args); }
+        public T Call<T>(string method, params object[] args) { return As<T>(Record(method, args), className, method); }
+        public T Get<T>(string field) { return As<T>(Record(field, null), className, field); }
+        public void CallStatic(string method, params object[] args) { Record(method, args); }
+        public T CallStatic<T>(string method, params object[] args) { return As<T>(Record(method, args), className, method); }
+        public T GetStatic<T>(string field) { return As<T>(Record(field, null), className, field); }
+
+        public void Dispose() { }
+    }
+
+    /// <summary>One recorded call: the Java class, the method or field, the arguments.</summary>
+    public sealed class JavaCall { public string className, method; public object[] args; }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -1,0 +1,96 @@
+// Stand-in for Unity's Resources and assets. Text assets come from the Resources folder beside
+// the build; pictures and sounds, which are not here, are blank placeholders; a prefab path gives
+// an object carrying the script named by its last segment, its serialized fields filled with
+// new child objects in place of the prefab's wiring.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        /// <summary>The folder text assets are read from.</summary>
+        public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+        const int FillDepth = 3;
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type type)
+        {
+            foreach (string ext in new[] { ".xml", ".txt", ".bytes", ".json" })
+            {
+                string file = Path.Combine(root, path + ext);
+                if (File.Exists(file) && type.IsAssignableFrom(typeof(TextAsset)))
+                    return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            }
+            string last = path.Substring(path.LastIndexOf('/') + 1);
+            if (typeof(Texture).IsAssignableFrom(type) && type != typeof(Object)) return new Texture2D(1, 1) { name = last };
+            if (type == typeof(AudioClip)) return new AudioClip { name = last };
+            if (type == typeof(Sprite)) return new Sprite { name = last };
+            if (prefabs.TryGetValue(path, out Object cached) && cached) return cached;
+            Type script = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(last, false))
+                .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+            if (script == null) return null;
+            var prefab = new GameObject(last, true);
+            Fill(prefab.AddComponent(script), 0);
+            prefabs[path] = prefab;
+            return type.IsInstanceOfType(prefab) ? prefab : prefab.GetComponent(type);
+        }
+
+        /// <summary>Gives each empty public field of an object or script type a new child object.</summary>
+        static void Fill(Component c, int depth)
+        {
+            if (depth >= FillDepth) return;
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType;
+                bool isObject = t == typeof(GameObject);
+                if (!isObject && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) continue;
+                if (f.GetValue(c) is Object existing && existing) continue;
+                var child = new GameObject(f.Name, true);
+                child.transform.SetParent(c.transform);
+                if (isObject) { f.SetValue(c, child); continue; }
+                Component made = t == typeof(Transform) ? child.transform : child.AddComponent(t);
+                f.SetValue(c, made);
+                Fill(made, depth + 1);
+            }
+        }
+
+        public static void UnloadUnusedAssets() { }
+    }
+
+    public class TextAsset : Object
+    {
+        public byte[] bytes { get; }
+        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
+        public TextAsset(byte[] bytes) { this.bytes = bytes; }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
+
+    /// <summary>A blank picture of the given size.</summary>
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+    }
+
+    public class Sprite : Object { }
+    public class AudioClip : Object { }
+    public class Font : Object { }
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+}

@@ -110,7 +110,7 @@ public partial class AccountControl : MonoBehaviour {
     /// <summary>
     /// 连接服务器
     /// </summary>
-    public IEnumerator ConnectServer(string ipStr, ushort post, int type) {
+    public IEnumerator ConnectServer(string ipStr, ushort post, int type = 200) {
         NetManager.GetInstance().ConnectServer(ipStr, post, type);
         while (NetManager.GetInstance().IsConnecting()) {
             yield return 10;

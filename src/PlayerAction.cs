@@ -194,6 +194,7 @@ public class PlayerAction:IAction{
 
     public void ApplyPlayer()
     {
+        PanelManager.GetInstance().ShowPanel(Config.CreateRolePanel);
     }
 	
 	/// <summary>

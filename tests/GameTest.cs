@@ -5,11 +5,18 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts from an empty scene, fresh saved data, and the game's scenes registered.</summary>
+/// <summary>Each test starts from an empty scene, fresh saved data, the game's scenes registered,
+/// and the login server pointing at a fresh servers stand-in.</summary>
 public abstract class GameTest : IDisposable
 {
+    protected readonly GameServer server = GameServer.Start();
+
     protected GameTest()
     {
+        Config.LoginServerURL = server.LoginUrl;
+        AccountControl.Channel = ChannelType.App_Store;
+        AccountControl.isGetExamineSign = false;
+        AccountControl.isExamineMode = false;
         Debug.echo = false;
         Engine.Reset();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -25,8 +32,46 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
+    /// <summary>Runs frames until the condition holds; fails the test after 10 s.</summary>
+    protected static void Until(Func<bool> condition)
+    {
+        Assert.True(Engine.RunUntil(condition), "timed out");
+    }
+
+    protected static AccountControl Accounts { get { return AccountControl.GetInstance(); } }
+
+    /// <summary>Starts the game and waits for the start panel and the server list.</summary>
+    protected void StartAtLogin()
+    {
+        StartGame();
+        Until(() => Accounts != null && Accounts.serList.Count > 0 && Panel<LoginPanel>(Config.LoginPanel) != null);
+    }
+
+    protected static T Panel<T>(string name) where T : BasePanel
+    {
+        return PanelManager.GetInstance().GetPanel(name) as T;
+    }
+
+    protected static string TipText { get { return TipManager.GetInstance().tipLabel.text; } }
+
+    /// <summary>Registers the account, logs in and enters the game with a role named after it.</summary>
+    protected Player EnterGame(string name)
+    {
+        StartAtLogin();
+        Accounts.StartCoroutine(Accounts.Regist(name, "pw"));
+        Until(() => AccountControl.udid != 0 && TipText == "Registered.");
+        Accounts.StartCoroutine(Accounts.Login(name, "pw", Accounts.currentServerId, true));
+        Until(() => Panel<CreateRolePanel>(Config.CreateRolePanel) != null);
+        Panel<CreateRolePanel>(Config.CreateRolePanel).roleName.value = name;
+        Panel<CreateRolePanel>(Config.CreateRolePanel).OnCreateClick();
+        Until(() => GameManager.GetInstance().GetPlayer() != null);
+        return GameManager.GetInstance().GetPlayer();
+    }
+
     public void Dispose()
     {
+        GameClientNet.NetManager.GetInstance().CloseNet();
+        server.Stop();
         Engine.Reset();
         if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
     }

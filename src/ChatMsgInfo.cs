@@ -1,0 +1,6 @@
+/// <summary>
+/// One chat message.
+/// </summary>
+public class ChatMsgInfo
+{
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Addresses of the login server and its interfaces, panel names, and the configured texts.
+/// </summary>
+public class Config
+{
+    // Login server (the servers stand-in on this machine)
+    public static string LoginServerURL = "http://127.0.0.1:8650/";
+    public const string LoginInterface = "account/login";
+    public const string RegistInterface = "account/regist";
+    public const string GetServerList = "server/list";
+    public const string GetLogicPlayer = "server/logicplayer";
+    public const string SetPlayerSexInterface = "account/sex";
+    public const string SetPlayerAreaInterface = "account/area";
+    public const string ChangeUserPassword = "account/password";
+    public const string HandleDelete = "account/delete";
+    public const string RegistSJInterface = "sj/regist";
+    public const string LoginInterfaceSJ = "sj/login";
+    public const string ChangeUserPasswordSJ = "sj/password";
+    public const string LoginInterfaceFBSJ = "sj/facebook";
+    public const string LoginInterfaceHuawei = "huawei/login";
+    public const string LoginInterfaceOppo = "oppo/login";
+    public const string LoginInterface360 = "360/login";
+    public const string LoginInterfaceBD = "bd/login";
+    public const string LoginInterfaceMi = "mi/login";
+    public const string LoginInterfaceVivo = "vivo/login";
+    public const string loginInterfaceEFun = "efun/login";
+    public const string LoginInterfaceYouLong = "youlong/login";
+    public const string LoginInterfaceKuaiYong = "kuaiyong/login";
+    public const string LoginInterfaceM4399 = "m4399/login";
+    public const string LoginInterfaceKugou = "kugou/login";
+    public const string LoginInterfaceTencent = "tencent/login";
+    public const string LoginInterfaceUC = "uc/login";
+    public const string LoginInterfaceCyreVo = "cyrevo/login";
+    public const string LoginInterfaceFB = "facebook/login";
+    public const string LoginInterfaceMoYouYou = "moyouyou/login";
+    public const string LoginInterfaceVK = "vk/login";
+    public const string LoginInterfaceUcube = "ucube/login";
+    public const string AnnounceInterface = "announce";
+    public const string PayOrderInterface = "pay/order";
+    public const string PayVerifyInterface = "pay/verify";
+    public const string TencentTokenInterface = "tencent/token";
+
+    // Panels, named after their scripts
+    public const string StartPanel = "Prefabs/UI/StartPanel";
+    public const string LoginPanel = "Prefabs/UI/LoginPanel";
+    // The server is chosen on the start panel.
+    public const string ServersPanel = "Prefabs/UI/StartPanel";
+    public const string RegisterPanel = "Prefabs/UI/RegisterPanel";
+    public const string CreateRolePanel = "Prefabs/UI/CreateRolePanel";
+
+    // How many accounts the login keeps
+    public const int SaveUserCount = 5;
+
+    // Texts by id, read from Resources/Data/ConfigString
+    public static Dictionary<int, string> ConfigString = new Dictionary<int, string>();
+}

@@ -1,0 +1,5 @@
+public enum FunctionShieldState : byte
+{
+    Close = 0,
+    Open = 1,
+}

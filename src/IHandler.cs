@@ -1,0 +1,11 @@
+/// <summary>
+/// A part of the player's state with its own requests; the player creates one of each type.
+/// </summary>
+public interface IHandler
+{
+    HandlerType GetHanderType();
+
+    void Init(Player player);
+
+    bool IsEnd();
+}

@@ -1,0 +1,5 @@
+public enum LoginState
+{
+    Not_logged,
+    Has_logged,
+}

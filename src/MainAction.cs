@@ -1,0 +1,38 @@
+using Util;
+
+/// <summary>
+/// Hands each message from the game server to the action that decodes it.
+/// </summary>
+public class MainAction
+{
+    private static MainAction instance;
+
+    public static MainAction GetInstance()
+    {
+        if (instance == null)
+        {
+            instance = new MainAction();
+        }
+        return instance;
+    }
+
+    public void ProcessMessage(ushort msgId, ByteBuffer buffer)
+    {
+        IAction action = GetAction(msgId);
+        if (action == null)
+        {
+            UnityEngine.Debug.LogError("No action for message " + msgId);
+            return;
+        }
+        action.ProcessMessage(msgId, buffer);
+    }
+
+    private IAction GetAction(ushort msgId)
+    {
+        if (msgId / 100 == 11 || msgId == 10000)
+        {
+            return PlayerAction.GetInstance();
+        }
+        return null;
+    }
+}

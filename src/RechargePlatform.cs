@@ -1,0 +1,7 @@
+/// <summary>
+/// The store a recharge item is sold in.
+/// </summary>
+public enum RechargePlatform
+{
+    GooglePlay,
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Static bridge to the Tencent Java class.
+/// </summary>
+public class TencentSdk
+{
+    private const string SDK_JAVA_CLASS = "com.aly.ltjd.tencent.TencentSdk";
+
+    private static void callSdkApi(string apiName, params object[] args)
+    {
+        log("Unity3D " + apiName + " calling...");
+        using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
+        {
+            jc.CallStatic(apiName, args);
+        }
+    }
+
+    private static void log(string msg)
+    {
+        Debug.Log(msg);
+    }
+
+    public static void logout()
+    {
+        callSdkApi("logout");
+    }
+}

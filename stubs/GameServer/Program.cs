@@ -1,0 +1,18 @@
+// Stand-in for the game's servers: runs the login server and the game server on 127.0.0.1 until
+// "quit" on standard input or killed.
+using System;
+using System.Threading;
+
+static class Program
+{
+    static void Main()
+    {
+        GameServer server = GameServer.Start(8650, 8651);
+        Console.WriteLine("login server " + server.LoginUrl);
+        Console.WriteLine("game server 127.0.0.1:" + server.TcpPort);
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit") { }
+        if (line == null) Thread.Sleep(Timeout.Infinite);   // no input: run until killed
+        server.Stop();
+    }
+}

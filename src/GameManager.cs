@@ -21,7 +21,11 @@ public class GameManager : MonoBehaviour
 
     public bool IsDemo = false;
 
-    private List<IDatabase> pools = new List<IDatabase> { new TipPool(), new PlayerPool() };
+    private List<IDatabase> pools = new List<IDatabase>
+    {
+        new TipPool(),
+        new PlayerPool(),
+    };
 
     public static GameManager GetInstance()
     {

@@ -138,7 +138,7 @@ public partial class GameServer
                 break;
             case 1125: Send(c, 1126, Shields()); break;
             case 1129: Send(c, 1130, new[] { p.Rank }); break;
-            default: Log(id + ": not handled, ignored"); break;
+            default: if (!HandleArea(c, p, id, b)) Log(id + ": not handled, ignored"); break;
         }
         return true;
     }

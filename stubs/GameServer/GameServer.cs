@@ -154,7 +154,7 @@ public partial class GameServer
         }
         if (path == "ucube/login" && f["accountId"] != null) return BindUcube(f["accessToken"], f["accountId"]);
         if (ChannelLogins.Contains(path)) return ChannelLogin(path, f);
-        return null;
+        return AreaReply(path, f);
     }
 
     Account Find(string id)

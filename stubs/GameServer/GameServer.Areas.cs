@@ -1,0 +1,19 @@
+// Stand-in for the game's servers: where the requests of each part of the game are answered.
+// Each part keeps its own state and handlers in a file GameServer.<Part>.cs.
+using System.Collections.Specialized;
+using Util;
+
+public partial class GameServer
+{
+    // TCP requests of a player who has a role; true when answered
+    bool HandleArea(Conn c, Role p, ushort id, ByteBuffer b)
+    {
+        return false;
+    }
+
+    // HTTP requests beyond the account logins; null for an unknown path
+    string AreaReply(string path, NameValueCollection f)
+    {
+        return null;
+    }
+}

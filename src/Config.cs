@@ -49,6 +49,10 @@ public class Config
     public const string ServersPanel = "Prefabs/UI/StartPanel";
     public const string RegisterPanel = "Prefabs/UI/RegisterPanel";
     public const string CreateRolePanel = "Prefabs/UI/CreateRolePanel";
+    public const string PlayerIconItem = "Prefabs/UI/PlayerIconItem";
+
+    // Icon folders under Resources/Icon
+    public const string PlayerIconPath = "PlayerIcon/";
 
     // How many accounts the login keeps
     public const int SaveUserCount = 5;

@@ -74,7 +74,7 @@ public class CurrencyController : IHandler
                 if (militaryRankHandler.militaryRankData != null)
                     return militaryRankHandler.militaryRankData.selfExploit;
                 else
-                    return player.jungong;
+                    return player.Feat;
         }
         return -1;
     }
@@ -143,7 +143,7 @@ public class CurrencyController : IHandler
                 if (militaryRankHandler.militaryRankData != null)
                 {
                     militaryRankHandler.militaryRankData.selfExploit = amount;
-                    player.jungong = amount;
+                    player.Feat = amount;
                 }
                 break;
             default:

@@ -21,10 +21,17 @@ public class GameManager : MonoBehaviour
 
     public bool IsDemo = false;
 
+    public GameLanguage language = GameLanguage.Chinese;
+
     private List<IDatabase> pools = new List<IDatabase>
     {
         new TipPool(),
         new PlayerPool(),
+        new CurrencyPool(),
+        new VipPool(),
+        new BackpackPool(),
+        new ConstructionPool(),
+        new IconPool(),
     };
 
     public static GameManager GetInstance()
@@ -48,6 +55,7 @@ public class GameManager : MonoBehaviour
         gameObject.AddComponent<ToScene>();
         gameObject.AddComponent<AccountControl>();
         gameObject.AddComponent<PanelManager>();
+        gameObject.AddComponent<TimeManager>();
         GameObject title = Object.Instantiate(ResManager.LoadExist("Prefabs/UI/PlayerTitle")) as GameObject;
         title.transform.parent = transform;
     }
@@ -100,6 +108,22 @@ public class GameManager : MonoBehaviour
     public void ClearPlayer()
     {
         player = null;
+    }
+
+    /// <summary>
+    /// Asks for the energy recovery again after time seconds; a relogin stops it by its name.
+    /// </summary>
+    public void StartCurrencyRecoverTimer(int time)
+    {
+        StopCoroutine("CurrencyRecoverTimer");
+        StartCoroutine("CurrencyRecoverTimer", time);
+    }
+
+    IEnumerator CurrencyRecoverTimer(int time)
+    {
+        yield return new WaitForSeconds(time);
+        CurrencyController controller = player.GetHandler(HandlerType.CURRENCY) as CurrencyController;
+        controller.ApplyRecoverJingLi();
     }
 
     public static string GetDeviceID()

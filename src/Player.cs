@@ -36,6 +36,9 @@ public class Player
     public string unionName = string.Empty;
     public byte LastLv;
     public int LastExp;
+    public int exp_max;
+    public int fightPower;
+    public int MaxEnergy;
     public Dictionary<FunctionShieldType, FunctionShieldInfo> functionShieldDic = new Dictionary<FunctionShieldType, FunctionShieldInfo>();
 
     private Dictionary<HandlerType, IHandler> handlers = new Dictionary<HandlerType, IHandler>();
@@ -47,6 +50,10 @@ public class Player
     {
         handlers.Clear();
         AddHandler(new ChongZhiController());
+        AddHandler(new CurrencyController());
+        AddHandler(new MilitaryRankController());
+        AddHandler(new ConstructionController());
+        AddHandler(new BackpackController());
     }
 
     private void AddHandler(IHandler handler)
@@ -60,6 +67,24 @@ public class Player
         IHandler handler;
         handlers.TryGetValue(type, out handler);
         return handler;
+    }
+
+    /// <summary>
+    /// The server's switch for the function; one it has not sent is closed.
+    /// </summary>
+    public FunctionShieldState GetOpenFunctionState(FunctionShieldType type)
+    {
+        FunctionShieldInfo info;
+        if (functionShieldDic.TryGetValue(type, out info))
+        {
+            return info.state;
+        }
+        return FunctionShieldState.Close;
+    }
+
+    public string ToChineseK(int value)
+    {
+        return Currency.ToChineseK(value);
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ public class TipManager : MonoBehaviour
 
     public List<string> RollList = new List<string>();
 
-    private List<object> currencyList = new List<object>();
+    private List<Currency> currencyList = new List<Currency>();
 
     public static TipManager GetInstance()
     {
@@ -62,9 +62,46 @@ public class TipManager : MonoBehaviour
         ShowTip(22);
     }
 
-    public List<object> GetCurrencyList()
+    public List<Currency> GetCurrencyList()
     {
         return currencyList;
+    }
+
+    public void ShowRechargeTip()
+    {
+        ShowTip(50023);
+    }
+
+    /// <summary>
+    /// Offers diamonds for the missing currencies; the list is kept as the prompt's subject.
+    /// </summary>
+    public void ShowCurrencyToDimTip(List<Currency> list, GameObject callBackObj, string callBackFunctionName)
+    {
+        currencyList = list;
+        List<string> lack = new List<string>();
+        foreach (Currency currency in list)
+        {
+            lack.Add(currency.ChineseName + " x" + currency.restAmount);
+        }
+        CurrencyController controller = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.CURRENCY) as CurrencyController;
+        Show(50024, string.Format(TipPool.GetTipInfo(50024).description, string.Join(", ", lack.ToArray()), controller.GetCoveredDiamondByMulti(list)));
+    }
+
+    public void ShowItemToDiamondTip(int itemId, int diamondNum, GameObject callBackObj, string callBackFunctionName)
+    {
+        Show(50024, string.Format(TipPool.GetTipInfo(50024).description, BackpackPool.GetBackpackInfo(itemId).name, diamondNum));
+    }
+
+    public void ShowCurrencyTip(Currency.CURRENCY_TYPE type)
+    {
+        Currency currency = new Currency();
+        currency.type = type;
+        Show(50027, string.Format(TipPool.GetTipInfo(50027).description, currency.ChineseName));
+    }
+
+    public void ShowAllGoodsDetailTip(BackpackInfo info)
+    {
+        Show(0, info.name + ": " + info.description);
     }
 
     private void Show(int id, string text)

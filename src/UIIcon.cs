@@ -14,4 +14,23 @@ public class UIIcon : MonoBehaviour
     {
         icon.mainTexture = Resources.Load("Icon/" + path, typeof(Texture)) as Texture;
     }
+
+    /// <summary>
+    /// Shows the icon of a currency, of held items or of an item kind.
+    /// </summary>
+    public void SetIcon(object obj)
+    {
+        if (obj is Currency)
+        {
+            SetIcon(((Currency)obj).GetIconName());
+        }
+        else if (obj is BackpackData)
+        {
+            SetIcon(((BackpackData)obj).GetInfo());
+        }
+        else if (obj is BackpackInfo)
+        {
+            SetIcon(((BackpackInfo)obj).icon);
+        }
+    }
 }

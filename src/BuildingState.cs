@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a building can be used yet.
+/// </summary>
+public enum BuildingState
+{
+    CLOSED,
+    OPEN,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// One kind of captain.
+/// </summary>
+public class OfficerInfo
+{
+    public string name;
+}

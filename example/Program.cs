@@ -16,6 +16,7 @@ public static class Program
     public static void Main()
     {
         Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game");
+        AndroidDevice.Install();
         Run(Console.In, Console.Out);
     }
 

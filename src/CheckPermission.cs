@@ -26,7 +26,10 @@ public class CheckPermission : MonoBehaviour
     private static bool ChecPermissionOne(string Permission)
     {
         log("Unity3D CheckPermission calling...");
-        return true;
+        using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
+        {
+            return jc.CallStatic<bool>("CheckPermission", Permission);
+        }
     }
     private static void log(string msg)
     {

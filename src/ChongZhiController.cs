@@ -71,6 +71,15 @@ public class ChongZhiController : IHandler
     }
 
     /// <summary>
+    /// Verifies a Google Play purchase like the others; the product bought goes with it.
+    /// </summary>
+    public IEnumerator EndPurchased_Russ(WWWForm form, string productId)
+    {
+        form.AddField("productId", productId);
+        return EndPurchased_New(form);
+    }
+
+    /// <summary>
     /// Hands the Tencent login of this account to the login server, which takes the payments
     /// through it.
     /// </summary>

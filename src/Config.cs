@@ -49,6 +49,10 @@ public class Config
     public const string ServersPanel = "Prefabs/UI/StartPanel";
     public const string RegisterPanel = "Prefabs/UI/RegisterPanel";
     public const string CreateRolePanel = "Prefabs/UI/CreateRolePanel";
+    public const string RussBdingTip = "Prefabs/UI/RussBdingTip";
+
+    // Seconds a floating tip stays
+    public const float Float_Tip_Lasts_Time = 2f;
 
     // How many accounts the login keeps
     public const int SaveUserCount = 5;

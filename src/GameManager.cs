@@ -21,6 +21,21 @@ public class GameManager : MonoBehaviour
 
     public bool IsDemo = false;
 
+    /// <summary>
+    /// A payment is under way; the channel's pay callback clears it.
+    /// </summary>
+    public static bool IsChongZhi = false;
+
+    /// <summary>
+    /// The tip offering to bind Facebook was accepted (DraviTraTips).
+    /// </summary>
+    public bool isBdingTips = false;
+
+    /// <summary>
+    /// The next Facebook login binds the account instead of logging in.
+    /// </summary>
+    public bool isBDingFB = false;
+
     private List<IDatabase> pools = new List<IDatabase>
     {
         new TipPool(),
@@ -50,6 +65,30 @@ public class GameManager : MonoBehaviour
         gameObject.AddComponent<PanelManager>();
         GameObject title = Object.Instantiate(ResManager.LoadExist("Prefabs/UI/PlayerTitle")) as GameObject;
         title.transform.parent = transform;
+        AddSdkCallback();
+    }
+
+    /// <summary>
+    /// The channel SDK's Java side answers through an object named after its callback script.
+    /// </summary>
+    void AddSdkCallback()
+    {
+        switch (AccountControl.Channel)
+        {
+            case ChannelType.Android_Huawei: AddSdkCallback<HuaweiCallbackMessage>(); break;
+            case ChannelType.Android_Oppo: AddSdkCallback<OppoCallbackMessage>(); break;
+            case ChannelType.Android_360: AddSdkCallback<P360CallbackMessage>(); break;
+            case ChannelType.Android_AnZhi: AddSdkCallback<AnZhiCallbackController>(); break;
+            case ChannelType.Android_Mzw: AddSdkCallback<MzwCallbackMessage>(); break;
+            case ChannelType.Android_Sj: case ChannelType.Android_SjFB: AddSdkCallback<MilaNorCallbackMessage>(); break;
+            case ChannelType.Android_RusChengYou: case ChannelType.Android_FaceBook:
+            case ChannelType.Android_VK: case ChannelType.Android_Ucube: AddSdkCallback<RussCallbackMessage>(); break;
+        }
+    }
+
+    static void AddSdkCallback<T>() where T : MonoBehaviour
+    {
+        new GameObject(typeof(T).Name).AddComponent<T>();
     }
 
     IEnumerator Start()

@@ -35,6 +35,7 @@ public class HuaweiCallbackMessage : MonoBehaviour
         switch (type)
         {
             case "InitSDK":
+                OnInitResult (code , data);
 				break;
             case "Login":
                 OnLoginResult (code , data);

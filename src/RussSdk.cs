@@ -4,8 +4,7 @@ using System.Collections;
 public class RussSdk
 {
     /// <summary>
-    /// Starts empty and nothing shown assigns it, so every call here resolves a class by an empty
-    /// name.
+    /// initSDK sets it to the channel's Java class: VK on the VK channel, else Facebook.
     /// </summary>
     private static string SDK_JAVA_CLASS = string.Empty;
     private const string FB_JAVA_CLASS = "cn.gamesdk.unity3d.FBGameSdk";
@@ -15,6 +14,7 @@ public class RussSdk
 
     public static void initSDK()
     {
+        SDK_JAVA_CLASS = AccountControl.Channel == ChannelType.Android_VK ? VK_JAVA_CLASS : FB_JAVA_CLASS;
         callSdkApi("initSDK");
     }
 

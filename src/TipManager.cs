@@ -62,6 +62,16 @@ public class TipManager : MonoBehaviour
         ShowTip(22);
     }
 
+    /// <summary>
+    /// Asks whether to bind the account just signed in to the one in the game.
+    /// </summary>
+    public void ShowRussBdingTips()
+    {
+        RussCallbackMessage.IsBangDing = true;
+        GameObject tip = Object.Instantiate(ResManager.LoadExist(Config.RussBdingTip)) as GameObject;
+        tip.transform.parent = transform;
+    }
+
     public List<object> GetCurrencyList()
     {
         return currencyList;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class VkSdk
 {
-    private const string SDK_JAVA_CLASS = "com.aly.ltjd.vk.VkSdk";
+    private const string SDK_JAVA_CLASS = "cn.gamesdk.unity3d.VKGameSdk";
 
     private static void callSdkApi(string apiName, params object[] args)
     {

@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         Application.isQuitting = false;
         Input.touches.Clear();
         Program.RegisterScenes();
+        AndroidDevice.Install();
     }
 
     /// <summary>Starts the game as the host does.</summary>

@@ -14,6 +14,7 @@ public partial class GameServer
     // HTTP requests beyond the account logins; null for an unknown path
     string AreaReply(string path, NameValueCollection f)
     {
+        if (path == "binding/account") return Binding(f);
         return null;
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's bridge to Android Java. Every call is recorded in a log; a call that returns
 // a value gets what the Java-side stand-in registered for that class and method, else the default.
+// Messages the Java side sends back arrive on the next frame, as on a device.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,12 +23,25 @@ namespace UnityEngine
         /// <summary>What the Java side does when the class's method is called.</summary>
         public static void Answer(string className, string method, Func<object[], object> answer) { answers[className + "#" + method] = answer; }
 
-        /// <summary>The Java side's way back: UnitySendMessage finds the object by name and sends it the message.</summary>
+        /// <summary>The Java side's way back: UnitySendMessage, delivered at the start of the next frame.</summary>
         public static void UnitySendMessage(string objectName, string method, string message)
         {
-            GameObject go = GameObject.Find(objectName);
-            if (go == null) Debug.LogWarning("UnitySendMessage: no object " + objectName);
-            else go.SendMessage(method, message, SendMessageOptions.DontRequireReceiver);
+            lock (messages) messages.Add(new[] { objectName, method, message });
+        }
+
+        internal static readonly List<string[]> messages = new List<string[]>();
+
+        /// <summary>Finds each object a message was sent to by name and sends it the message.</summary>
+        internal static void DeliverMessages()
+        {
+            List<string[]> due;
+            lock (messages) { due = messages.ToList(); messages.Clear(); }
+            foreach (string[] m in due)
+            {
+                GameObject go = GameObject.Find(m[0]);
+                if (go == null) Debug.LogWarning("UnitySendMessage: no object " + m[0]);
+                else go.SendMessage(m[1], m[2], SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         public static IEnumerable<JavaCall> CallsTo(string className) { return calls.Where(c => c.className == className); }

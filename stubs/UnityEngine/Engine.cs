@@ -35,6 +35,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in roots.ToList()) DestroyNow(g);
             destroyQueue.Clear();
+            lock (AndroidJavaObject.messages) AndroidJavaObject.messages.Clear();
             pendingScene = null;
             Time.time = 0;
             Time.frameCount = 0;
@@ -61,6 +62,7 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = frameSeconds;
             Time.time += frameSeconds;
+            AndroidJavaObject.DeliverMessages();
             List<MonoBehaviour> live = AllObjects().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var b in live)
@@ -123,7 +125,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                var found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                var found = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .Where(m => m.Name == name && m.GetParameters().Length <= 1)
                     .OrderByDescending(m => m.GetParameters().Length == (value == null ? 0 : 1)).ToList();
                 if (found.Count > 0) return found[0];

@@ -79,11 +79,51 @@ namespace UnityEngine
 
     public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
 
-    /// <summary>A blank picture of the given size.</summary>
+    /// <summary>A blank picture of the given size: RGB pixels, rows from the bottom as Unity keeps them.</summary>
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        readonly byte[] pixels;
+
+        public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new byte[width * height * 3]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+
+        /// <summary>Copies the screen's pixels; nothing is drawn on the screen here, so they read black.</summary>
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { Array.Clear(pixels, 0, pixels.Length); }
+
+        /// <summary>GPU compression: the pixels stay as they are here.</summary>
+        public void Compress(bool highQuality) { }
+
+        public byte[] EncodeToPNG()
+        {
+            var data = new MemoryStream();
+            using (var z = new System.IO.Compression.ZLibStream(data, System.IO.Compression.CompressionLevel.Fastest, true))
+                for (int y = height - 1; y >= 0; y--) { z.WriteByte(0); z.Write(pixels, y * width * 3, width * 3); }
+            var png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            Chunk(png, "IHDR", Int(width).Concat(Int(height)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+            Chunk(png, "IDAT", data.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void Chunk(Stream png, string type, byte[] data)
+        {
+            byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in body) crc = Table[(crc ^ b) & 0xFF] ^ (crc >> 8);
+            png.Write(Int(data.Length));
+            png.Write(body);
+            png.Write(Int((int)~crc));
+        }
+
+        static readonly uint[] Table = Enumerable.Range(0, 256).Select(n =>
+        {
+            uint c = (uint)n;
+            for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+            return c;
+        }).ToArray();
+
+        static byte[] Int(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
     }
 
     public class Sprite : Object { }

@@ -1,0 +1,357 @@
+using System;
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>The channel SDKs' bridges and callbacks, answered by the Android Java-side stand-in.</summary>
+public class ChannelTests : GameTest
+{
+    const string NotPaidTip = "The payment was not completed.";
+
+    static string Device { get { return SystemInfo.deviceUniqueIdentifier; } }
+
+    void StartOn(ChannelType channel)
+    {
+        AccountControl.Channel = channel;
+        StartAtLogin();
+    }
+
+    static object[] Args(string javaClass, string method)
+    {
+        return AndroidJavaObject.CallsTo(javaClass).Last(c => c.method == method).args;
+    }
+
+    /// <summary>Runs the channel's token login and creates the role: the player is in the game.</summary>
+    void IntoGame(IEnumerator login)
+    {
+        Accounts.StartCoroutine(login);
+        Until(() => Panel<CreateRolePanel>(Config.CreateRolePanel) != null);
+        Panel<CreateRolePanel>(Config.CreateRolePanel).roleName.value = "Captain";
+        Panel<CreateRolePanel>(Config.CreateRolePanel).OnCreateClick();
+        Until(() => GameManager.GetInstance().GetPlayer() != null);
+    }
+
+    void BackAtStart()
+    {
+        Until(() => GameManager.GetInstance().GetPlayer() == null && !Accounts.IsRelogining && Panel<StartPanel>(Config.StartPanel) != null);
+    }
+
+    static void NotPaid(Action pay)
+    {
+        GameManager.IsChongZhi = true;
+        pay();
+        Until(() => !GameManager.IsChongZhi);
+    }
+
+    static void Leaves(Action exit)
+    {
+        exit();
+        Until(() => Application.isQuitting);
+    }
+
+    [Fact]
+    public void HuaweiInitsLogsInPaysNotLogsOutAndExits()
+    {
+        const string java = "com.aly.ltjd.huawei.HuaweiGameSDK";
+        HuaweiConfig.inited = HuaweiConfig.logined = false;
+        StartOn(ChannelType.Android_Huawei);
+
+        HuaweiSdk.initSDK();
+        Until(() => HuaweiConfig.inited);
+        HuaweiSdk.login();
+        Until(() => HuaweiConfig.logined);
+        Assert.Equal(new object[] { HuaweiConfig.floatKey, HuaweiConfig.appId, HuaweiConfig.cpId, HuaweiConfig.privateKey }, Args(java, "login"));
+        Assert.Equal("huawei-" + Device, HuaweiConfig.token);
+        IntoGame(Accounts.LoginHuawei(HuaweiConfig.token, Accounts.currentServerId));
+
+        NotPaid(() => HuaweiSdk.pay(600, "60 diamonds", "order-7"));
+        Assert.Equal("{\"money\":600,\"productname\":\"60 diamonds\",\"extern\":\"order-7\"}", Args(java, "pay")[0]);
+        Assert.Equal(NotPaidTip, TipText);
+
+        HuaweiSdk.logout();
+        Until(() => !HuaweiConfig.logined);
+        BackAtStart();
+        Assert.Equal(string.Empty, HuaweiConfig.token);
+        Leaves(HuaweiSdk.exitSDK);
+    }
+
+    [Fact]
+    public void OppoLoginAsksForTheUserAndSwitchingAccountLogsOut()
+    {
+        const string java = "com.game.u3d.nearme.OppoGameSdk";
+        OppoConfig.logined = false;
+        StartOn(ChannelType.Android_Oppo);
+
+        OppoGameSdk.initSDK();
+        Assert.Equal(2, Args(java, "initSDK").Length);
+        OppoGameSdk.login();
+        Until(() => OppoConfig.logined);
+        Assert.Equal("oppo-" + Device, OppoGameSdk.token);
+        IntoGame(Accounts.LoginOppo(OppoGameSdk.ssoid, OppoGameSdk.token, Accounts.currentServerId));
+
+        NotPaid(() => OppoGameSdk.pay(600, "60 diamonds", "1", "back", "game", "Captain", "7", "order-7"));
+        Assert.Equal(new object[] { 600, "60 diamonds", "1", "back", "game", "Captain", "7", "order-7" }, Args(java, "pay"));
+        Assert.Equal(NotPaidTip, TipText);
+
+        OppoGameSdk.SwitchAccount();
+        Until(() => !OppoConfig.logined);
+        BackAtStart();
+    }
+
+    [Fact]
+    public void P360LogsInPaysNotSwitchesAccountAndExits()
+    {
+        const string java = "cn.p360.gamesdk.unity3d.P360GameSdk";
+        P360Config.logined = false;
+        StartOn(ChannelType.Android_360);
+
+        P360GameSdk.login();
+        Until(() => P360Config.logined);
+        IntoGame(Accounts.Login360(P360GameSdk.getAccessToken(), Accounts.currentServerId));
+        Assert.Equal("360-" + Device, Args(java, "setQihooUserInfo")[0]);
+
+        NotPaid(() => P360GameSdk.pay(600, "60 diamonds", "1", "back", "game", "Captain", "7", "order-7"));
+        Assert.Equal("600", Args(java, "pay")[0]);
+        Assert.Equal("Payment failed.", TipText);
+
+        P360StatusCode.IsSwichAccount = true;
+        P360GameSdk.SwitchAccount();
+        Until(() => !P360StatusCode.IsSwichAccount);
+        BackAtStart();
+        Assert.True(P360Config.logined);
+        Leaves(P360GameSdk.exitSDK);
+    }
+
+    [Fact]
+    public void BaiduInitsLogsInPaysNotAndLogsOut()
+    {
+        const string java = "cn.baidu.gamesdk.unity3d.BDGameSdk";
+        BDGameSdk.IsInitFinish = BDConfig.logined = false;
+        StartAtLogin();
+        // No channel of ChannelType is Baidu's, so the game makes no callback object for it.
+        new GameObject("BDCallbackMessage").AddComponent<BDCallbackMessage>();
+
+        BDGameSdk.initSDK(BDConfig.DebugMode, BDConfig.AppId, BDConfig.AppKey);
+        Until(() => BDGameSdk.IsInitFinish);
+        Assert.Equal(new object[] { true, 0, "YOUR_APP_KEY" }, Args(java, "initSDK"));
+        BDGameSdk.login();
+        Until(() => BDConfig.logined);
+        Assert.Contains(AndroidJavaObject.CallsTo(java), c => c.method == "showFloatView");
+        IntoGame(Accounts.LoginBD(BDGameSdk.getSid(), Accounts.currentServerId));
+
+        NotPaid(() => BDGameSdk.pay(false, "60 diamonds", 600L, 10, "order-7"));
+        Assert.Equal(new object[] { false, "60 diamonds", 600L, 10, "order-7" }, Args(java, "pay"));
+        Assert.Equal(NotPaidTip, TipText);
+
+        BDGameSdk.exitSDK();
+        Until(() => !BDConfig.logined);
+        BackAtStart();
+    }
+
+    [Fact]
+    public void AnZhiInitsLogsInPaysNotLogsOutAndExits()
+    {
+        const string java = "com.briredor.ltjd.anzhi.AnZhiSDK";
+        AnZhiConfig.inited = AnZhiConfig.logined = false;
+        StartOn(ChannelType.Android_AnZhi);
+
+        AnZhiGameSDK.initSDK();
+        Until(() => AnZhiConfig.inited);
+        Assert.Equal(new object[] { "", "" }, Args(java, "initSDK"));
+        AnZhiGameSDK.login();
+        Until(() => AnZhiConfig.logined);
+        Assert.Equal("anzhi-" + Device, AnZhiConfig.token);
+
+        NotPaid(() => AnZhiGameSDK.pay("6.00", "60 diamonds", "order-7"));
+        Assert.Equal("{\"final_price\":\"6.00\",\"productDes\":\"60 diamonds\",\"cpParam\":\"order-7\"}", Args(java, "pay")[0]);
+
+        AnZhiGameSDK.loginout();
+        Until(() => AnZhiConfig.token == string.Empty);
+        BackAtStart();
+        Leaves(AnZhiGameSDK.exitSDK);
+    }
+
+    [Fact]
+    public void MzwInitsLogsInPaysNotAndExits()
+    {
+        MzwConfig.inited = MzwConfig.logined = false;
+        StartOn(ChannelType.Android_Mzw);
+
+        MzwSdk.initSDK();
+        Until(() => MzwConfig.inited);
+        MzwSdk.login();
+        Until(() => MzwConfig.logined);
+        Assert.Equal("mzw-" + Device, MzwConfig.token);
+        IntoGame(Accounts.LoginMoYouYou(MzwConfig.token, Accounts.currentServerId));
+
+        NotPaid(() => MzwSdk.pay(6, "60 diamonds", "order-7"));
+        Assert.Equal("{\"money\":6,\"productname\":\"60 diamonds\",\"extern\":\"order-7\"}", Args("com.aly.ltjd.mzw.MzwGameSdk", "pay")[0]);
+        Leaves(MzwSdk.exitSDK);
+    }
+
+    [Fact]
+    public void AiPaiCallsItsJavaClassWithTheArgumentsItsJavaSideReads()
+    {
+        const string java = "com.briredor.ltjd.aipai.AiPaiSDK";
+        AiPaiGameSDK.initSDK();
+        Assert.Equal(new object[] { "", "" }, Args(java, "initSDK"));
+        Assert.Equal("aipai-user-" + Device, AiPaiGameSDK.getSid());
+
+        AiPaiGameSDK.pay("1", "6.00", "60 diamonds", "gems", "6.00", "1", "Atlantic", 60, 1, 7, "order-7");
+        Assert.Equal("{\"productid\":\"1\",\"final_price\":\"6.00\",\"productName\":\"60 diamonds\",\"productDes\":\"gems\",\"price\":\"6.00\","
+            + "\"serverid\":\"1\",\"serverName\":\"Atlantic\",\"getdiamond\":60,\"userlevel\":1,\"userId\":7,\"cpParam\":\"order-7\"}", Args(java, "pay")[0]);
+    }
+
+    [Fact]
+    public void MilaNorFacebookLogsInAndOut()
+    {
+        StartOn(ChannelType.Android_Sj);
+
+        MilaNorFaceBookSdk.initSDK();
+        Until(() => Debug.lines.Contains("FaceBook init success"));
+        MilaNorFaceBookSdk.login();
+        Until(() => Accounts.IsLoginSdk);
+        IntoGame(Accounts.LoginFaceBookSJ(MilaNorFaceBookSdk.GetUserId(), Accounts.currentServerId));
+
+        MilaNorFaceBookSdk.LoginOut();
+        Until(() => !Accounts.IsLoginSdk);
+        BackAtStart();
+    }
+
+    [Theory]
+    [InlineData(ChannelType.Android_FaceBook, "fb")]
+    [InlineData(ChannelType.Android_VK, "vk")]
+    [InlineData(ChannelType.Android_Ucube, "ucube")]
+    public void RussianLoginEntersTheGameAndLogoutReturnsToStart(ChannelType channel, string sdk)
+    {
+        RussConfig.CurUserId = string.Empty;
+        StartOn(channel);
+        bool ucube = channel == ChannelType.Android_Ucube;
+
+        if (ucube) UcubeSdk.login();
+        else { RussSdk.initSDK(); RussSdk.login(); }
+        Until(() => Accounts.IsLoginSdk);
+        string user = RussConfig.CurUserId;
+        Assert.Equal(sdk + "-user-" + Device, user);
+        int server = Accounts.currentServerId;
+        IntoGame(ucube ? Accounts.LoginUcube(user, server) : channel == ChannelType.Android_VK ? Accounts.LoginVK(user, server) : Accounts.LoginFaceBook(user, server));
+
+        if (ucube) UcubeSdk.LoginOut();
+        else RussSdk.LoginOut();
+        Until(() => !Accounts.IsLoginSdk);
+        BackAtStart();
+    }
+
+    [Fact]
+    public void RussianBindingAsksThenBindsOrIsClosed()
+    {
+        AccountControl.Channel = ChannelType.Android_RusChengYou;
+        EnterGame("alice");
+
+        // Facebook's sign-in, as the settings' binding starts it: asked, then bound
+        GameManager.GetInstance().isBDingFB = true;
+        FaceBookSdk.login();
+        Until(() => Object.FindObjectOfType<RussBdingTip>() != null);
+        Assert.True(RussCallbackMessage.IsBangDing);
+        Object.FindObjectOfType<RussBdingTip>().SureTo();
+        Until(() => TipText == "Account bound.");
+        Assert.Equal(new[] { 1002 }, Accounts.BdingChannel);
+        Assert.False(RussCallbackMessage.IsBangDing);
+
+        // The same sign-in again enters the bound account: no question
+        GameManager.GetInstance().isBDingFB = true;
+        FaceBookSdk.login();
+        Until(() => TipText == "This account is already bound.");
+        Assert.Null(Object.FindObjectOfType<RussBdingTip>());
+
+        // Ucube's sign-in from the game asks too; closing binds nothing
+        UcubeSdk.login();
+        Until(() => Object.FindObjectOfType<RussBdingTip>() != null);
+        Object.FindObjectOfType<RussBdingTip>().OnClose();
+        Engine.Frame();
+        Assert.False(RussCallbackMessage.IsBangDing);
+        Assert.Null(Object.FindObjectOfType<RussBdingTip>());
+        Assert.Equal(new[] { 1002 }, Accounts.BdingChannel);
+    }
+
+    [Fact]
+    public void FailedOrUnaskedAnswersChangeNothing()
+    {
+        HuaweiConfig.logined = false;
+        MzwConfig.logined = true;
+        P360Config.logined = false;
+        P360StatusCode.IsSwichAccount = false;
+        StartAtLogin();
+
+        Answer<HuaweiCallbackMessage>("OnHuaweiGameSdkCallback", "{\"callbackType\":\"Login\",\"code\":0,\"data\":\"\"}");
+        Answer<MzwCallbackMessage>("OnMzwGameSdkCallback", "{\"callbackType\":\"Login\",\"code\":0,\"data\":\"\"}");
+        Answer<P360CallbackMessage>("OnP360GameSdkCallback", "{\"callbackType\":\"SwitchAccount\",\"code\":1}");
+        Answer<P360CallbackMessage>("OnP360GameSdkCallback", "{\"callbackType\":\"ExitSDK\",\"code\":0}");
+        Answer<OppoCallbackMessage>("OnOppoGameSdkCallback", "{\"callbackType\":\"Login\",\"code\":0}");
+        Engine.Frames(2);
+
+        Assert.False(HuaweiConfig.logined);
+        Assert.False(MzwConfig.logined);
+        Assert.Null(MzwConfig.token);
+        Assert.False(P360Config.logined);
+        Assert.False(Accounts.IsRelogining);
+        Assert.False(Application.isQuitting);
+        Assert.Equal("Login was not completed.", TipText);
+    }
+
+    static void Answer<T>(string method, string json) where T : MonoBehaviour
+    {
+        if (GameObject.Find(typeof(T).Name) == null) new GameObject(typeof(T).Name).AddComponent<T>();
+        AndroidJavaObject.UnitySendMessage(typeof(T).Name, method, json);
+    }
+
+    [Fact]
+    public void PermissionRequestWaitsForTheAnswersAndPassesOnlyWhenAllAreGranted()
+    {
+        const string storage = "android.permission.READ_EXTERNAL_STORAGE", audio = "android.permission.RECORD_AUDIO";
+        StartGame();
+        new GameObject("CheckPermission").AddComponent<CheckPermission>();
+
+        string[] first = { storage, "android.permission.CAMERA" };
+        GameManager.GetInstance().StartCoroutine(CheckPermission.RequestPermissionList(first));
+        Until(() => CheckPermission.NeedPermissionList.Count == 2);
+        Assert.True(CheckPermission.ChecPermissionList(first));
+
+        AndroidDevice.refused.Add(audio);
+        string[] second = { storage, audio };
+        GameManager.GetInstance().StartCoroutine(CheckPermission.RequestPermissionList(second));
+        Until(() => CheckPermission.NeedPermissionList.ContainsKey(audio));
+        Assert.False(CheckPermission.ChecPermissionList(second));
+        Assert.Equal(0, CheckPermission.NeedPermissionList[storage]);
+    }
+
+    [Fact]
+    public void DraviTraTipsCloseRefreshingThePanelOrStartTheFacebookBinding()
+    {
+        StartAtLogin();
+        LoginPanel login = Panel<LoginPanel>(Config.LoginPanel);
+        DraviTraTips tips = Tips();
+        Engine.Frame();
+        Assert.Equal(3000, tips.boxcollider.size.x);
+
+        login.label_Server.text = string.Empty;
+        tips.ClosePanel();
+        Engine.Frame();
+        Assert.False(tips);
+        Assert.Equal(Accounts.GetCurServerInfo().Logicname, login.label_Server.text);
+
+        tips = Tips();
+        tips.OkToBding();
+        Engine.Frame();
+        Assert.False(tips);
+        Assert.True(GameManager.GetInstance().isBdingTips);
+        Assert.Equal("Bangding", AndroidJavaObject.CallsTo("cn.gamesdk.unity3d.FBGameSdk").Last().method);
+    }
+
+    static DraviTraTips Tips()
+    {
+        return ((GameObject)Object.Instantiate(Resources.Load("Prefabs/UI/DraviTraTips"))).GetComponent<DraviTraTips>();
+    }
+}

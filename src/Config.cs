@@ -53,6 +53,10 @@ public class Config
 
     // Icon folders under Resources/Icon
     public const string PlayerIconPath = "PlayerIcon/";
+    public const string RussBdingTip = "Prefabs/UI/RussBdingTip";
+
+    // Seconds a floating tip stays
+    public const float Float_Tip_Lasts_Time = 2f;
 
     // How many accounts the login keeps
     public const int SaveUserCount = 5;

@@ -8,9 +8,24 @@ using UnityEngine;
 
 public static class Program
 {
+    // The hosts the loader asks for the expansion file's URL; the device's network leads them to the servers stand-in
+    static readonly string[] LoaderHosts = { "203.0.113.10", "203.0.113.11", "203.0.113.12", "203.0.113.13", "203.0.113.14",
+        "login-a.example", "login-b.example", "login-c.example", "login-d.example", "test-d.example", "login-e.example", "login-f.example" };
+
     public static void RegisterScenes()
     {
+        Engine.RegisterScene("Loader", Loader);
         Engine.RegisterScene("Login", () => new GameObject("GameManager").AddComponent<GameManager>());
+        foreach (string host in LoaderHosts) WWW.hosts[host] = new Uri(Config.LoginServerURL).Authority;
+    }
+
+    /// <summary>The first scene: the expansion file check with its download buttons, and the object the permission answers go to.</summary>
+    static void Loader()
+    {
+        var loader = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/DownloadObbExample"))).GetComponent<DownloadObbExample>();
+        loader.channel = AccountControl.Channel;
+        loader.isShowDownloadBtn = true;
+        new GameObject("CheckPermission").AddComponent<CheckPermission>();
     }
 
     public static void Main()
@@ -20,11 +35,11 @@ public static class Program
         Run(Console.In, Console.Out);
     }
 
-    /// <summary>Loads "Login" and runs frames, taking one command at a time, until quit or the input ends.</summary>
+    /// <summary>Loads the loader and runs frames, taking one command at a time, until quit or the input ends.</summary>
     public static void Run(TextReader input, TextWriter output)
     {
         RegisterScenes();
-        Engine.LoadScene("Login");
+        Engine.LoadScene("Loader");
         var commands = new BlockingCollection<string>();
         new Thread(() => { string line; while ((line = input.ReadLine()) != null) commands.Add(line); commands.CompleteAdding(); }) { IsBackground = true }.Start();
         while (!Application.isQuitting)

@@ -26,7 +26,7 @@ public abstract class GameTest : IDisposable
         AndroidDevice.Install();
     }
 
-    /// <summary>Starts the game as the host does.</summary>
+    /// <summary>Starts the game at "Login", as the host does once the loader has gone on.</summary>
     protected void StartGame()
     {
         Engine.LoadScene("Login");

@@ -5,14 +5,14 @@ using Xunit;
 public class StartTests : GameTest
 {
     [Fact]
-    public void HostLoadsLoginAndRunsFramesUntilQuit()
+    public void HostLoadsTheLoaderAndRunsFramesUntilQuit()
     {
         var output = new StringWriter();
         Program.Run(new StringReader("screen\nquit\n"), output);
 
-        Assert.Equal("Login", Application.loadedLevelName);
-        Assert.NotNull(GameManager.GetInstance());
-        Assert.Contains("GameManager started", Debug.lines);
+        Assert.Equal("Loader", Application.loadedLevelName);
+        Assert.Contains("DownloadObbExample(Clone)/labUpdate: 更新", output.ToString());
+        Assert.Contains("DownloadObbExample(Clone)/labQuit: 退出", output.ToString());
         Assert.True(Application.isQuitting);
     }
 

@@ -15,6 +15,7 @@ public partial class GameServer
     string AreaReply(string path, NameValueCollection f)
     {
         if (path == "binding/account") return Binding(f);
+        if (path == "LoginServer/cutpackagedownurl" || path == "version/get_package") return DownloadUrl(f);
         return null;
     }
 }

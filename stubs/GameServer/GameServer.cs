@@ -35,6 +35,7 @@ public partial class GameServer
     readonly Dictionary<uint, Account> accounts = new Dictionary<uint, Account>();
     readonly Dictionary<string, Account> named = new Dictionary<string, Account>();         // username
     readonly Dictionary<string, Account> channelUsers = new Dictionary<string, Account>();  // "path:user"
+    readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();                // served as they are, by path
     uint nextAccount = 100001;
     HttpListener http;
     TcpListener tcp;
@@ -129,11 +130,12 @@ public partial class GameServer
         if (c.Request.HasEntityBody)
             f.Add(HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd()));
         string reply;
-        lock (gate) reply = Reply(path, f);
+        byte[] file;
+        lock (gate) reply = files.TryGetValue(path, out file) ? file.Length + " bytes" : Reply(path, f);
         Log("http " + path + " -> " + (reply ?? "404"));
-        byte[] body = Encoding.UTF8.GetBytes(reply ?? string.Empty);
+        byte[] body = file ?? Encoding.UTF8.GetBytes(reply ?? string.Empty);
         c.Response.StatusCode = reply == null ? 404 : 200;
-        c.Response.ContentType = "text/plain; charset=utf-8";
+        c.Response.ContentType = file != null ? "application/octet-stream" : "text/plain; charset=utf-8";
         c.Response.OutputStream.Write(body, 0, body.Length);
         c.Response.Close();
     }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW and WWWForm: real HTTP requests through HttpClient.
+// Stand-in for Unity's WWW and WWWForm: real HTTP requests through HttpClient, over the device's
+// network (hosts), which the host sets.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -16,6 +17,8 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        /// <summary>The device's network: a request to a host named here goes to the address (host:port) given.</summary>
+        public static readonly Dictionary<string, string> hosts = new Dictionary<string, string>();
         volatile bool done;
 
         public string url { get; }
@@ -36,7 +39,9 @@ namespace UnityEngine
         {
             try
             {
-                HttpResponseMessage response = body == null ? await client.GetAsync(url) : await client.PostAsync(url, body);
+                Uri uri = new Uri(url);
+                string to = hosts.TryGetValue(uri.Host, out string address) ? uri.Scheme + "://" + address + uri.PathAndQuery : url;
+                HttpResponseMessage response = body == null ? await client.GetAsync(to) : await client.PostAsync(to, body);
                 bytes = await response.Content.ReadAsByteArrayAsync();
                 text = System.Text.Encoding.UTF8.GetString(bytes);
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;

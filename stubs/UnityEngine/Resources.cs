@@ -32,7 +32,8 @@ namespace UnityEngine
             if (typeof(Texture).IsAssignableFrom(type) && type != typeof(Object)) return new Texture2D(1, 1) { name = last };
             if (type == typeof(AudioClip)) return new AudioClip { name = last };
             if (type == typeof(Sprite)) return new Sprite { name = last };
-            if (prefabs.TryGetValue(path, out Object cached) && cached) return cached;
+            if (prefabs.TryGetValue(path, out Object cached) && cached)
+                return type.IsInstanceOfType(cached) ? cached : ((GameObject)cached).GetComponent(type);
             Type script = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(last, false))
                 .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
             if (script == null) return null;

@@ -92,6 +92,7 @@ namespace UnityEngine
                     | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;   // not serialized
                     object v = f.GetValue(from);
                     if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
                     else if (v is Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))

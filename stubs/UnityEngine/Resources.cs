@@ -1,7 +1,8 @@
 // Stand-in for Unity's Resources and assets. Text assets come from the Resources folder beside
 // the build; pictures and sounds, which are not here, are blank placeholders; a prefab path gives
 // an object carrying the script named by its last segment, its serialized fields filled with
-// new child objects in place of the prefab's wiring.
+// new child objects in place of the prefab's wiring; a file <path>.prefab beside them names the
+// components those objects carry.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,13 +34,33 @@ namespace UnityEngine
             if (type == typeof(AudioClip)) return new AudioClip { name = last };
             if (type == typeof(Sprite)) return new Sprite { name = last };
             if (prefabs.TryGetValue(path, out Object cached) && cached) return cached;
-            Type script = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(last, false))
-                .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+            Type script = ComponentNamed(last);
             if (script == null) return null;
             var prefab = new GameObject(last, true);
             Fill(prefab.AddComponent(script), 0);
+            Wire(prefab, Path.Combine(root, path + ".prefab"));
             prefabs[path] = prefab;
             return type.IsInstanceOfType(prefab) ? prefab : prefab.GetComponent(type);
+        }
+
+        static Type ComponentNamed(string name)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false))
+                .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+        }
+
+        /// <summary>Adds components to the prefab's objects: a line each, the object's path under
+        /// the prefab, then the names of its components.</summary>
+        static void Wire(GameObject prefab, string file)
+        {
+            if (!File.Exists(file)) return;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length < 2) continue;
+                GameObject target = prefab.transform.Find(words[0]).gameObject;
+                foreach (string component in words.Skip(1)) target.AddComponent(ComponentNamed(component));
+            }
         }
 
         /// <summary>Gives each empty public field of an object or script type a new child object.</summary>

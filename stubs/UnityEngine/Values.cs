@@ -37,6 +37,8 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public Vector4(float x, float y) : this(x, y, 0, 0) { }
+        public static implicit operator Vector2(Vector4 v) { return new Vector2(v.x, v.y); }
     }
 
     public struct Quaternion

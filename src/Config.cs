@@ -49,10 +49,47 @@ public class Config
     public const string ServersPanel = "Prefabs/UI/StartPanel";
     public const string RegisterPanel = "Prefabs/UI/RegisterPanel";
     public const string CreateRolePanel = "Prefabs/UI/CreateRolePanel";
+    public const string ChatPanel = "Prefabs/UI/ChatPanel";
+    public const string BattleReportPanel = "Prefabs/UI/BattleReportPanel";
+
+    // List items, and pictures under Resources/Icon
+    public const string ComponentItemPath = "Prefabs/Component/";
+    public const string WordLabelItem = "WordLabelItem";
+    public const string ChatLineItem = "Prefabs/Component/ChatLineItem";
+    public const string PlayerIconPath = "PlayerIcon/";
 
     // How many accounts the login keeps
     public const int SaveUserCount = 5;
 
     // Texts by id, read from Resources/Data/ConfigString
     public static Dictionary<int, string> ConfigString = new Dictionary<int, string>();
+
+    // Text colours of NGUI's markup
+    public enum e_color
+    {
+        red,
+        blue,
+        white,
+        purple,
+        yellow,
+        Orange,
+    }
+
+    static readonly string[] colorCodes = { "FF0000", "00BFFF", "FFFFFF", "CC66FF", "FFFF00", "FF8000" };
+
+    /// <summary>
+    /// The text in the colour, for example "[FF0000]text[-]".
+    /// </summary>
+    public static string GetStringWhithColor(string str, e_color color)
+    {
+        return "[" + colorCodes[(int)color] + "]" + str + "[-]";
+    }
+
+    /// <summary>
+    /// The channel's name: texts 2 to 6 for All, World, Team, Guild and Private.
+    /// </summary>
+    public static string GetChannelNameWithStyle(ChatPool.e_ChannelStyle style)
+    {
+        return ConfigString[2 + (int)style];
+    }
 }

@@ -25,6 +25,9 @@ public class GameManager : MonoBehaviour
     {
         new TipPool(),
         new PlayerPool(),
+        new ChatPool(),
+        new ShieldedWordPool(),
+        new WarshipPool(),
     };
 
     public static GameManager GetInstance()

@@ -33,6 +33,10 @@ public class MainAction
         {
             return PlayerAction.GetInstance();
         }
+        if (msgId / 100 == 25)
+        {
+            return ChatAction.GetInstance();
+        }
         return null;
     }
 }

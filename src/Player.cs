@@ -34,6 +34,7 @@ public class Player
     public byte playerMilitaryRank;
     public byte vipLevel;
     public string unionName = string.Empty;
+    public int title;
     public byte LastLv;
     public int LastExp;
     public Dictionary<FunctionShieldType, FunctionShieldInfo> functionShieldDic = new Dictionary<FunctionShieldType, FunctionShieldInfo>();
@@ -47,6 +48,12 @@ public class Player
     {
         handlers.Clear();
         AddHandler(new ChongZhiController());
+        AddHandler(new ChatController());
+        AddHandler(new FriendController());
+        AddHandler(new GuildController());
+        AddHandler(new BattleController());
+        AddHandler(new WarshipController());
+        AddHandler(new OfficerHandler());
     }
 
     private void AddHandler(IHandler handler)
@@ -60,6 +67,19 @@ public class Player
         IHandler handler;
         handlers.TryGetValue(type, out handler);
         return handler;
+    }
+
+    /// <summary>
+    /// Whether the server has the function open for this player; one it has not listed is closed.
+    /// </summary>
+    public FunctionShieldState GetOpenFunctionState(FunctionShieldType type)
+    {
+        FunctionShieldInfo info;
+        if (functionShieldDic.TryGetValue(type, out info))
+        {
+            return info.state;
+        }
+        return FunctionShieldState.Close;
     }
 
     /// <summary>

@@ -11,6 +11,8 @@ public class PlayerTitle : MonoBehaviour
 
     public UILabel labMessage2;
 
+    public ChatMaopao chatMaopao;
+
     public static PlayerTitle GetInstance()
     {
         return instance;
@@ -19,6 +21,15 @@ public class PlayerTitle : MonoBehaviour
     void Awake()
     {
         instance = this;
+    }
+
+    /// <summary>
+    /// The bubble shows the last chat message; it skips one it has had already.
+    /// </summary>
+    void Update()
+    {
+        ChatMsgInfo last = ChatPool.lastChatMsgInfo;
+        chatMaopao.AddMSG(last != null ? last.playername + ": " + last.chatstr : null);
     }
 
     public void HidePlayerTitle()

@@ -62,6 +62,14 @@ public class TipManager : MonoBehaviour
         ShowTip(22);
     }
 
+    /// <summary>
+    /// A report of the guild war, as the server wrote it.
+    /// </summary>
+    public void ShowGuildWarFightReportTip(ServerTips tips)
+    {
+        Show(0, tips.GetTip());
+    }
+
     public List<object> GetCurrencyList()
     {
         return currencyList;

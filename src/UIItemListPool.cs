@@ -58,6 +58,11 @@ public class UIItemListPool
         return items;
     }
 
+    public List<GameObject> Refresh(ArrayList data, string setMethod, string extraMethod)
+    {
+        return Refresh(new List<object>(data.ToArray()), setMethod, extraMethod);
+    }
+
     /// <summary>
     /// As Refresh, one new item a frame.
     /// </summary>

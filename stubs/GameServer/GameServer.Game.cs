@@ -33,6 +33,7 @@ public partial class GameServer
 
     readonly Dictionary<(int server, uint account), Role> roles = new Dictionary<(int server, uint account), Role>();
     readonly List<TcpClient> clients = new List<TcpClient>();
+    readonly List<Conn> conns = new List<Conn>();   // one a connection, to find a player's
     uint nextRole = 1;
 
     /// <summary>The level cap (1120) and the function shield states by type (1126).</summary>
@@ -54,6 +55,7 @@ public partial class GameServer
     void Serve(TcpClient client)
     {
         Conn conn = new Conn { Stream = client.GetStream() };
+        lock (gate) conns.Add(conn);
         BinaryReader r = new BinaryReader(conn.Stream);
         try
         {
@@ -67,6 +69,7 @@ public partial class GameServer
         }
         catch (Exception e) { if (!(e is IOException || e is ObjectDisposedException)) Log("connection: " + e.Message); }
         lock (gate) clients.Remove(client);
+        lock (gate) conns.Remove(conn);
         client.Close();
     }
 

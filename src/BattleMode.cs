@@ -1,0 +1,7 @@
+/// <summary>
+/// What a battle is fought for.
+/// </summary>
+public enum BattleMode
+{
+    playerPK,
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// Ids of the game server messages: SEND_ ones the client sends, RECEIVE_ ones it is sent.
+/// </summary>
+public enum ClientMsgId : ushort
+{
+    SEND_CHAT_PRIVATE_MSG = 2501,
+    RECEIVE_CHAT_PRIVATE_MSG = 2502,
+    SEND_CHAT_WORLD_MSG = 2503,
+    RECEIVE_CHAT_WORLD_MSG = 2504,
+    SEND_CHAT_GUILD = 2505,
+    RECEIVE_CHAT_GUILD = 2506,
+    SEND_CHAT_TEAM = 2507,
+    RECEIVE_CHAT_TEAM = 2508,
+    RECEIVE_CHAT_SERVER_MSG = 2510,
+    SEND_CHAT_ROOL = 2511,
+    RECEIVE_CHAT_ROOL = 2512,
+    RECEIVE_GUILD_WAR_REPORT = 2514,
+    SEND_CHAT_VIEW_PLAYER = 2515,
+    RECEIVE_CHAT_VIEW_PLAYER = 2516,
+    SEND_CHAT_PK = 2517,
+    RECEIVE_CHAT_PK = 2518,
+    SEND_MAKE_FRIEND = 2601,
+}

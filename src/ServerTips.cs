@@ -1,0 +1,17 @@
+/// <summary>
+/// A text the game server sends to be shown as a tip.
+/// </summary>
+public class ServerTips
+{
+    private string tip = string.Empty;
+
+    public void SetTip(string str)
+    {
+        tip = str;
+    }
+
+    public string GetTip()
+    {
+        return tip;
+    }
+}

@@ -47,6 +47,9 @@ public class GameManager : MonoBehaviour
         new BackpackPool(),
         new ConstructionPool(),
         new IconPool(),
+        new ChatPool(),
+        new ShieldedWordPool(),
+        new WarshipPool(),
     };
 
     public static GameManager GetInstance()

@@ -37,6 +37,10 @@ public class MainAction
         {
             return CodeAction.GetInstance();
         }
+        if (msgId / 100 == 25)
+        {
+            return ChatAction.GetInstance();
+        }
         return null;
     }
 }

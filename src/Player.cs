@@ -34,6 +34,7 @@ public class Player
     public byte playerMilitaryRank;
     public byte vipLevel;
     public string unionName = string.Empty;
+    public int title;
     public byte LastLv;
     public int LastExp;
     public int exp_max;
@@ -54,6 +55,12 @@ public class Player
         AddHandler(new MilitaryRankController());
         AddHandler(new ConstructionController());
         AddHandler(new BackpackController());
+        AddHandler(new ChatController());
+        AddHandler(new FriendController());
+        AddHandler(new GuildController());
+        AddHandler(new BattleController());
+        AddHandler(new WarshipController());
+        AddHandler(new OfficerHandler());
     }
 
     private void AddHandler(IHandler handler)

@@ -72,6 +72,14 @@ public class TipManager : MonoBehaviour
         tip.transform.parent = transform;
     }
 
+    /// <summary>
+    /// A report of the guild war, as the server wrote it.
+    /// </summary>
+    public void ShowGuildWarFightReportTip(ServerTips tips)
+    {
+        Show(0, tips.GetTip());
+    }
+
     public List<Currency> GetCurrencyList()
     {
         return currencyList;

@@ -50,6 +50,8 @@ public class Config
     public const string RegisterPanel = "Prefabs/UI/RegisterPanel";
     public const string CreateRolePanel = "Prefabs/UI/CreateRolePanel";
     public const string PlayerIconItem = "Prefabs/UI/PlayerIconItem";
+    public const string BattleReportPanel = "Prefabs/UI/BattleReportPanel";
+    public const string MopUpResultPanel = "Prefabs/UI/MopUpResultPanel";
 
     // Icon folders under Resources/Icon
     public const string PlayerIconPath = "PlayerIcon/";

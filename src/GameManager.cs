@@ -32,6 +32,9 @@ public class GameManager : MonoBehaviour
         new BackpackPool(),
         new ConstructionPool(),
         new IconPool(),
+        GuankaPool.GetInstance(),
+        new OfficerPool(),
+        new SailorPool(),
     };
 
     public static GameManager GetInstance()

@@ -3,5 +3,7 @@
 /// </summary>
 public class OfficerInfo
 {
+    public int id;
     public string name;
+    public byte quality;
 }

@@ -54,6 +54,12 @@ public class Player
         AddHandler(new MilitaryRankController());
         AddHandler(new ConstructionController());
         AddHandler(new BackpackController());
+        AddHandler(new GuankaController());
+        AddHandler(new BattleController());
+        AddHandler(new OfficerHandler());
+        AddHandler(new SailorController());
+        AddHandler(new GuideController());
+        AddHandler(new SchoolHandler());
     }
 
     private void AddHandler(IHandler handler)

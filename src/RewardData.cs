@@ -6,10 +6,12 @@ public class RewardData
     public byte rewardType;
     public int rewardId;
     public int rewardCount;
+    public Officer officer;
+    public SailorData sailor;
 
     /// <summary>
     /// What the reward gives: a Currency for type 1 (the id is the currency type), the item's
-    /// BackpackInfo for type 2.
+    /// BackpackInfo for type 2, the OfficerInfo for type 5, the SailorInfo for type 6.
     /// </summary>
     public object GetRewardInfo()
     {
@@ -22,7 +24,27 @@ public class RewardData
                 return currency;
             case 2:
                 return BackpackPool.GetBackpackInfo(rewardId);
+            case 5:
+                return OfficerPool.GetOfficerInfo(rewardId);
+            case 6:
+                return SailorPool.GetSailorInfo(rewardId);
         }
         return null;
+    }
+
+    /// <summary>
+    /// The captain this reward brought.
+    /// </summary>
+    public void SetOfficer(Officer newOfficer)
+    {
+        officer = newOfficer;
+    }
+
+    /// <summary>
+    /// The sailor this reward brought.
+    /// </summary>
+    public void SetSailor(SailorData newSailor)
+    {
+        sailor = newSailor;
     }
 }

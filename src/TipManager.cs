@@ -104,6 +104,49 @@ public class TipManager : MonoBehaviour
         Show(0, info.name + ": " + info.description);
     }
 
+    /// <summary>
+    /// Shows what the rewards gave, each by name and count.
+    /// </summary>
+    public void ShowAddItem(List<RewardData> list)
+    {
+        List<string> items = new List<string>();
+        foreach (RewardData reward in list)
+        {
+            items.Add(GetRewardName(reward) + " x" + reward.rewardCount);
+        }
+        Show(16201, string.Format(TipPool.GetTipInfo(16201).description, string.Join(", ", items.ToArray())));
+    }
+
+    /// <summary>
+    /// Shows the captain or sailor caught.
+    /// </summary>
+    public void ShowCatchCapOrSailor(RewardData reward)
+    {
+        Show(16221, string.Format(TipPool.GetTipInfo(16221).description, GetRewardName(reward)));
+    }
+
+    private static string GetRewardName(RewardData reward)
+    {
+        object info = reward.GetRewardInfo();
+        if (info is Currency)
+        {
+            return ((Currency)info).ChineseName;
+        }
+        if (info is BackpackInfo)
+        {
+            return ((BackpackInfo)info).name;
+        }
+        if (info is OfficerInfo)
+        {
+            return ((OfficerInfo)info).name;
+        }
+        if (info is SailorInfo)
+        {
+            return ((SailorInfo)info).name;
+        }
+        return string.Empty;
+    }
+
     private void Show(int id, string text)
     {
         tipLabel.text = text;

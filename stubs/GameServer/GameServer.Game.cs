@@ -100,10 +100,11 @@ public partial class GameServer
                 {
                     Send(c, 10000, W(w =>
                     {
-                        w.Write((byte)3);
+                        w.Write((byte)4);
                         w.Write((ushort)1102); w.Write(Snapshot(p));
                         w.Write((ushort)1120); w.Write(LevelCap);
                         w.Write((ushort)1126); w.Write(Shields());
+                        w.Write((ushort)1602); w.Write(CampaignState(p));
                     }));
                     p.LastTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 }

@@ -17,6 +17,8 @@ namespace UnityEngine
             endTime = Time.time + (lengths.TryGetValue(clip, out float seconds) ? seconds : 1f);
             return true;
         }
+        /// <summary>Plays the default clip, named "".</summary>
+        public bool Play() { return Play(string.Empty); }
         public void Stop() { playing = null; }
     }
 

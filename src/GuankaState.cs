@@ -1,0 +1,9 @@
+/// <summary>
+/// The state of a scene or a stage, as the server sends it.
+/// </summary>
+public enum GuankaState
+{
+    CLOSE,
+    OPEN,
+    PASS,
+}

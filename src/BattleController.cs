@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's battles, registered with the player under HandlerType.BATTLE.
+/// The player's battles, registered with the player under HandlerType.BATTLE: the mode and enemy
+/// of the one started, whether the last was won, and what its end brought.
 /// </summary>
 public class BattleController : IHandler
 {
@@ -12,6 +13,18 @@ public class BattleController : IHandler
     /// The enemy fleet of the battle started last.
     /// </summary>
     public List<AbsWarship> enemyShips = new List<AbsWarship>();
+
+    public bool IsWin;
+
+    public int ExpNum;
+
+    public int CaptainPoint;
+
+    public Dictionary<ushort, int> firstRewardGoods = new Dictionary<ushort, int>();
+
+    public List<Currency> Reward_Currency = new List<Currency>();
+
+    public Dictionary<short, int> Goods = new Dictionary<short, int>();
 
     private Player player;
 
@@ -41,5 +54,19 @@ public class BattleController : IHandler
             enemyShips = chatController.GetEnemyShipList();
         }
         Debug.Log("Battle " + battleMode + " starts against " + enemyShips.Count + " ships");
+    }
+
+    /// <summary>
+    /// The server lets the stage's battle start: what the last one brought is cleared, since a
+    /// battle's end adds to it.
+    /// </summary>
+    public void OnApplyStartBattle(ushort mapId)
+    {
+        IsWin = false;
+        ExpNum = 0;
+        CaptainPoint = 0;
+        firstRewardGoods.Clear();
+        Reward_Currency.Clear();
+        Goods.Clear();
     }
 }

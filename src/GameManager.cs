@@ -50,6 +50,9 @@ public class GameManager : MonoBehaviour
         new ChatPool(),
         new ShieldedWordPool(),
         new WarshipPool(),
+        GuankaPool.GetInstance(),
+        new OfficerPool(),
+        new SailorPool(),
     };
 
     public static GameManager GetInstance()

@@ -61,6 +61,10 @@ public class Player
         AddHandler(new BattleController());
         AddHandler(new WarshipController());
         AddHandler(new OfficerHandler());
+        AddHandler(new GuankaController());
+        AddHandler(new SailorController());
+        AddHandler(new GuideController());
+        AddHandler(new SchoolHandler());
     }
 
     private void AddHandler(IHandler handler)

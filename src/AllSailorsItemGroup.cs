@@ -154,7 +154,10 @@ public class AllSailorsItemGroup : MonoBehaviour
         List<SailorData> postFitSailorList = sailorController.GetFitSailorList(chooseSailorType, chooseSailorPostType);
         for (int i = 0; i < postFitSailorList.Count; i++)
         {
-            tmpSailorList.Add(postFitSailorList[i]);
+            if (IsCheckState(postFitSailorList[i]))
+            {
+                tmpSailorList.Add(postFitSailorList[i]);
+            }
         }
 
         totalPage = tmpSailorList.Count % 4 > 0 ? tmpSailorList.Count / 4 + 1 : tmpSailorList.Count / 4;

@@ -50,6 +50,9 @@ public class Config
     public const string RegisterPanel = "Prefabs/UI/RegisterPanel";
     public const string CreateRolePanel = "Prefabs/UI/CreateRolePanel";
     public const string PlayerIconItem = "Prefabs/UI/PlayerIconItem";
+    public const string ManageSailorsGroup = "Prefabs/UI/ManageSailorsGroup";
+    public const string SailorItem = "Prefabs/UI/SailorItem";
+    public const string ShiphouseSailorItem = "Prefabs/UI/ShiphouseSailorItem";
 
     // Icon folders under Resources/Icon
     public const string PlayerIconPath = "PlayerIcon/";

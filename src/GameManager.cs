@@ -32,6 +32,7 @@ public class GameManager : MonoBehaviour
         new BackpackPool(),
         new ConstructionPool(),
         new IconPool(),
+        new SailorPool(),
     };
 
     public static GameManager GetInstance()

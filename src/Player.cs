@@ -54,6 +54,8 @@ public class Player
         AddHandler(new MilitaryRankController());
         AddHandler(new ConstructionController());
         AddHandler(new BackpackController());
+        AddHandler(new SailorController());
+        AddHandler(new ShipHouseController());
     }
 
     private void AddHandler(IHandler handler)

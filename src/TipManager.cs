@@ -104,6 +104,20 @@ public class TipManager : MonoBehaviour
         Show(0, info.name + ": " + info.description);
     }
 
+    /// <summary>
+    /// Shows the rewards received, each as its name and count.
+    /// </summary>
+    public void ShowAddItem(List<RewardData> list)
+    {
+        List<string> items = new List<string>();
+        foreach (RewardData data in list)
+        {
+            object info = data.GetRewardInfo();
+            items.Add((info is Currency ? ((Currency)info).ChineseName : ((BackpackInfo)info).name) + " x" + data.rewardCount);
+        }
+        Show(2002, string.Format(TipPool.GetTipInfo(2002).description, string.Join(", ", items.ToArray())));
+    }
+
     private void Show(int id, string text)
     {
         tipLabel.text = text;

@@ -92,6 +92,8 @@ namespace UnityEngine
                     | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
+                    // As Unity, only serialized fields are copied; the others keep their initial values.
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false) || f.IsNotSerialized) continue;
                     object v = f.GetValue(from);
                     if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
                     else if (v is Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))

@@ -1,0 +1,6 @@
+/// <summary>
+/// The guide's steps.
+/// </summary>
+public class GuideController
+{
+}

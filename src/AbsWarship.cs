@@ -2,10 +2,12 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A warship of a fleet: its template, owner (null for a robot's), captain and units, its place in
-/// the team, and the captains' spells on it.
+/// the team, the captains' spells on it, and its gunners' and seamen's cabins.
 /// </summary>
 public class AbsWarship
 {
+    public int id;
+
     public WarshipInfo warshipInfo;
 
     public Player owner;
@@ -17,6 +19,10 @@ public class AbsWarship
     public bool isFlagShip;
 
     public List<Officer> spellBuffs = new List<Officer>();
+
+    public SailorCabin gunnerCabin;
+
+    public SailorCabin seamanCabin;
 
     private UnitCollection unitCollection;
 

@@ -52,6 +52,9 @@ public class Config
     public const string PlayerIconItem = "Prefabs/UI/PlayerIconItem";
     public const string BattleReportPanel = "Prefabs/UI/BattleReportPanel";
     public const string MopUpResultPanel = "Prefabs/UI/MopUpResultPanel";
+    public const string ManageSailorsGroup = "Prefabs/UI/ManageSailorsGroup";
+    public const string SailorItem = "Prefabs/UI/SailorItem";
+    public const string ShiphouseSailorItem = "Prefabs/UI/ShiphouseSailorItem";
 
     // Icon folders under Resources/Icon
     public const string PlayerIconPath = "PlayerIcon/";

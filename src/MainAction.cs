@@ -45,6 +45,10 @@ public class MainAction
         {
             return GuankaAction.GetInstance();
         }
+        if (msgId / 100 == 19)
+        {
+            return SailorAction.GetInstance();
+        }
         return null;
     }
 }

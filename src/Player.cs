@@ -65,6 +65,7 @@ public class Player
         AddHandler(new SailorController());
         AddHandler(new GuideController());
         AddHandler(new SchoolHandler());
+        AddHandler(new ShipHouseController());
     }
 
     private void AddHandler(IHandler handler)

@@ -48,6 +48,10 @@ public class GameManager : MonoBehaviour
         gameObject.AddComponent<ToScene>();
         gameObject.AddComponent<AccountControl>();
         gameObject.AddComponent<PanelManager>();
+        if (AccountControl.Channel == ChannelType.Android_Sj || AccountControl.Channel == ChannelType.Android_SjFB)
+        {
+            new GameObject("SJSdk").AddComponent<SJSdk>();
+        }
         GameObject title = Object.Instantiate(ResManager.LoadExist("Prefabs/UI/PlayerTitle")) as GameObject;
         title.transform.parent = transform;
     }

@@ -41,6 +41,7 @@ public class LoginPanel : BasePanel {
 			if (selectCommunity.GetComponent<UIPopupList> ().value == accCtl [i].Logicname) {
                 PlayerPrefs.SetInt("logicid", accCtl[i].Logicid);
 				serId = accCtl [i].Logicid;
+				AccountControl.GetInstance().currentServerId = serId;
 			}
 		}
 	}

@@ -14,6 +14,6 @@ public partial class GameServer
     // HTTP requests beyond the account logins; null for an unknown path
     string AreaReply(string path, NameValueCollection f)
     {
-        return null;
+        return LoginAreaReply(path, f);
     }
 }

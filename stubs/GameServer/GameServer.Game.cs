@@ -16,10 +16,11 @@ public partial class GameServer
     {
         public uint Id, Account;
         public string Name;
-        public byte Level = 1, Team, Icon, Rank;
-        public int Exp, Feat, Diamond, Gold, Iron, Oil, ColorMetal, PartsSpare, Score, Prestige,
+        public byte Level = 1, Team, Icon = 1, Rank;
+        // a new role's stock
+        public int Exp, Feat, Diamond = 100, Gold = 5000, Iron = 2000, Oil = 1500, ColorMetal, PartsSpare, Score, Prestige,
             PvpPoint, GuildPoint, CaptainPoint, FriendPoint, SailorSoul;
-        public short Energy, Fuel;
+        public short Energy = 60, Fuel = 30;
         public long LastTime;   // last entry, Unix seconds
     }
 

@@ -18,11 +18,12 @@ public partial class GameServer
         public uint Id;
         public string Name, Password, Token, Mess = string.Empty;
         public bool Locked, Examine;
+        public NameValueCollection Profile = new NameValueCollection();   // sex, district, city
         public List<int> Bound = new List<int>();   // channels bound to the account, reply field 8
     }
 
-    // Logic servers: id, name, status2 (0 not open, 1 hot, 2 new, 3 recommended)
-    static readonly (int id, string name, int status)[] Servers = { (1, "Atlantic", 3), (2, "Pacific", 2), (3, "Arctic", 0) };
+    // Logic servers in list order: id, name, status2 (0 not open, 1 hot, 2 new, 3 recommended)
+    static readonly (int id, string name, int status)[] Servers = { (3, "Arctic", 0), (1, "Atlantic", 3), (2, "Pacific", 2) };
     // Channel login interfaces, and the form fields naming the channel's user, first found wins
     static readonly string[] ChannelLogins = { "huawei/login", "oppo/login", "360/login", "bd/login", "mi/login",
         "vivo/login", "efun/login", "youlong/login", "kuaiyong/login", "m4399/login", "kugou/login", "tencent/login",
@@ -30,6 +31,8 @@ public partial class GameServer
     static readonly string[] UserFields = { "userId", "uid", "openId", "ssoid", "un", "username", "accessToken", "access_token", "token", "sid" };
     static readonly string[] SecretFields = { "token", "session", "authtoken", "accessToken", "access_token", "sid", "signature", "state" };
     const int UcubeChannel = 1004;
+    // The America channels, whose Facebook login reads the bound flag and the bound token
+    static readonly string[] AmericaChannels = { "19", "20" };
 
     readonly object gate = new object();
     readonly Dictionary<uint, Account> accounts = new Dictionary<uint, Account>();
@@ -146,7 +149,9 @@ public partial class GameServer
             case "account/login": case "sj/login": return Login(f["username"], f["password"]);
             case "account/password": case "sj/password": return ChangePassword(f["username"], f["oldPassword"], f["newPassword"]);
             case "account/delete": return Delete(f["accountId"], f["code"]);
-            case "account/sex": case "account/area": case "statistic/guide_step": return "1";
+            case "account/sex": return SetProfile(f, "sex");
+            case "account/area": return SetProfile(f, "district", "city");
+            case "statistic/guide_step": return int.TryParse(f["point"], out _) ? "1" : "0";
             case "server/list": return ServerList();
             case "server/logicplayer": return LogicPlayers(f["account_id"]);
             case "getAccountState": return Find(f["account"]) is Account a && a.Examine ? "1" : "0";
@@ -172,13 +177,15 @@ public partial class GameServer
     }
 
     // status,udid,host:port,mess,isGM,user then, as each login reads them: binding token, bound
-    // flag, bound channels; for 360 id,name,nick; for CyreVo user name, code, user id
-    string LoginReply(string status, Account a, string path)
+    // flag, bound channels; for 360 id,name,nick; for CyreVo user name, code, user id; for the
+    // America channels' Facebook login bound flag, bound token
+    string LoginReply(string status, Account a, string path, string channel = null)
     {
         a.Mess = Guid.NewGuid().ToString("N");
         string head = status + "," + a.Id + ",127.0.0.1:" + TcpPort + "," + a.Mess + ",0," + a.Name;
         if (path == "360/login") return head + "," + a.Name + "," + a.Name;
         if (path == "cyrevo/login") return head + "," + a.Token + "," + a.Name;
+        if (path == "facebook/login" && AmericaChannels.Contains(channel)) return head + "," + (a.Bound.Count > 0 ? "1" : "0") + "," + a.Token;
         return head + "," + a.Token + "," + (a.Bound.Count > 0 ? "1" : "0") + "," + string.Join(";", a.Bound);
     }
 
@@ -209,7 +216,7 @@ public partial class GameServer
         bool isNew = !channelUsers.TryGetValue(path + ":" + user, out a);
         if (isNew) channelUsers[path + ":" + user] = a = NewAccount(user, null);
         if (a.Locked) return "3";
-        return LoginReply(isNew ? "0" : "1", a, path);
+        return LoginReply(isNew ? "0" : "1", a, path, f["customChannel"]);
     }
 
     // 1 bound; 11 that Ucube user is bound to another account; 12 no such account or no user
@@ -220,6 +227,15 @@ public partial class GameServer
         if (channelUsers.TryGetValue("ucube/login:" + user, out b) && b != a) return "11";
         channelUsers["ucube/login:" + user] = a;
         if (!a.Bound.Contains(UcubeChannel)) a.Bound.Add(UcubeChannel);
+        return "1";
+    }
+
+    // 1 kept; 0 no such account
+    string SetProfile(NameValueCollection f, params string[] keys)
+    {
+        Account a = Find(f["udid"]);
+        if (a == null) return "0";
+        foreach (string k in keys) a.Profile[k] = f[k];
         return "1";
     }
 

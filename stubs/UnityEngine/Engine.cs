@@ -64,7 +64,7 @@ namespace UnityEngine
             List<MonoBehaviour> live = AllObjects().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var b in live)
-                if (b.live && !b.started) { b.started = true; Invoke(b, "Start", null); }
+                if (b.live && !b.started && !destroyQueue.Contains(b) && !destroyQueue.Contains(b.gameObject)) { b.started = true; Invoke(b, "Start", null); }
             foreach (var b in live) if (b.live) Invoke(b, "Update", null);
             foreach (var b in live) foreach (var c in b.coroutines.ToList()) if (b.live) c.Resume();
             foreach (var b in live) if (b.live) Invoke(b, "LateUpdate", null);

@@ -93,6 +93,8 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
                     object v = f.GetValue(from);
+                    // a field holding a plain object (a list, a table) keeps what the copy's own initializer made
+                    if (v != null && !(v is Object) && !(v is Array) && !(v is string) && !f.FieldType.IsValueType) continue;
                     if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
                     else if (v is Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))
                     {

@@ -94,7 +94,7 @@ public class GameManager : MonoBehaviour
             case ChannelType.Android_360: AddSdkCallback<P360CallbackMessage>(); break;
             case ChannelType.Android_AnZhi: AddSdkCallback<AnZhiCallbackController>(); break;
             case ChannelType.Android_Mzw: AddSdkCallback<MzwCallbackMessage>(); break;
-            case ChannelType.Android_Sj: case ChannelType.Android_SjFB: AddSdkCallback<MilaNorCallbackMessage>(); break;
+            case ChannelType.Android_Sj: case ChannelType.Android_SjFB: AddSdkCallback<MilaNorCallbackMessage>(); AddSdkCallback<SJSdk>(); break;
             case ChannelType.Android_RusChengYou: case ChannelType.Android_FaceBook:
             case ChannelType.Android_VK: case ChannelType.Android_Ucube: AddSdkCallback<RussCallbackMessage>(); break;
         }

@@ -171,8 +171,12 @@ public class GuankaTests : GameTest
         Assert.Equal((12, 50), (Stage(101).challengeNum, Stage(101).reSetNeedDim));
 
         A.ReSetGuankaCount(101);
+        Until(() => Stage(101).reSetCount == 2);
+        Assert.Equal(100, Stage(101).reSetNeedDim);
+
+        A.ReSetGuankaCount(101);
         Sync(Stage(101));
-        Assert.Equal((1, 50), (Stage(101).reSetCount, Stage(101).reSetNeedDim));
+        Assert.Equal((2, 100), (Stage(101).reSetCount, Stage(101).reSetNeedDim));
     }
 
     [Fact]

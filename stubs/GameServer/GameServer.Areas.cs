@@ -17,6 +17,6 @@ public partial class GameServer
     {
         if (path == "binding/account") return Binding(f);
         if (path == "LoginServer/cutpackagedownurl" || path == "version/get_package") return DownloadUrl(f);
-        return null;
+        return LoginAreaReply(path, f);
     }
 }

@@ -54,6 +54,13 @@ public class Config
     // Icon folders under Resources/Icon
     public const string PlayerIconPath = "PlayerIcon/";
     public const string RussBdingTip = "Prefabs/UI/RussBdingTip";
+    public const string LanguageItem = "Prefabs/UI/LanguageItem";
+    public const string LanguagePath = "Language/";
+    public const string GmOnlinePanel = "Prefabs/UI/GmOnlinePanel";
+
+    // The game's pages the settings open
+    public const string CommentURL = "https://play.google.com/store/apps/details?id=com.example.game";
+    public const string FacebookFansURL = "https://www.facebook.com/example_page";
 
     // Seconds a floating tip stays
     public const float Float_Tip_Lasts_Time = 2f;

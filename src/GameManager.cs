@@ -38,6 +38,24 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public bool isBDingFB = false;
 
+    /// <summary>
+    /// The DraviTra account's Facebook binding is done; the settings show it as bound.
+    /// </summary>
+    public bool isRefrush = false;
+
+    /// <summary>
+    /// The player level from which the Sj channel's settings offer MyCard.
+    /// </summary>
+    public int mycardLevel = 10;
+
+    /// <summary>
+    /// The account plays the review version (AccountControl's examine mode).
+    /// </summary>
+    public static bool isInReview
+    {
+        get { return AccountControl.isExamineMode; }
+    }
+
     private List<IDatabase> pools = new List<IDatabase>
     {
         new TipPool(),
@@ -47,6 +65,8 @@ public class GameManager : MonoBehaviour
         new BackpackPool(),
         new ConstructionPool(),
         new IconPool(),
+        new SharePool(),
+        new LanguagePool(),
     };
 
     public static GameManager GetInstance()
@@ -91,6 +111,10 @@ public class GameManager : MonoBehaviour
             case ChannelType.Android_Sj: case ChannelType.Android_SjFB: AddSdkCallback<MilaNorCallbackMessage>(); break;
             case ChannelType.Android_RusChengYou: case ChannelType.Android_FaceBook:
             case ChannelType.Android_VK: case ChannelType.Android_Ucube: AddSdkCallback<RussCallbackMessage>(); break;
+        }
+        if (AccountControl.Channel == ChannelType.Android_Sj || AccountControl.Channel == ChannelType.Android_SjFB)
+        {
+            AddSdkCallback<SJSdk>();
         }
     }
 
@@ -211,5 +235,52 @@ public class GameManager : MonoBehaviour
     public void ShowUsedTermsAgain()
     {
         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
+    }
+
+    /// <summary>
+    /// Asks the login server again whether the account is in review, and refreshes the panel by it.
+    /// </summary>
+    public IEnumerator GetStatus()
+    {
+        yield return StartCoroutine(AccountControl.GetInstance().GetExamineSign(AccountControl.udid, AccountControl.mess));
+        PanelManager.GetInstance().RefrushCurrentPanel();
+    }
+
+    /// <summary>
+    /// Opens the game's page in the store for a comment, once for each player unless asked from
+    /// the settings; the server is told of it.
+    /// </summary>
+    public IEnumerator ShowCommentTipE(bool fromSetting)
+    {
+        if (fromSetting || PlayerPrefs.GetInt("CommentTip" + player.id) == 0)
+        {
+            Application.OpenURL(Config.CommentURL);
+            SystemOptionAction.GetInstance().ApplyShopComment(1);
+        }
+        yield break;
+    }
+
+    /// <summary>
+    /// Opens the game's fans page, once for each player unless asked from the settings; the
+    /// server is told of it.
+    /// </summary>
+    public void GotoFacebookFans(bool fromSetting)
+    {
+        if (fromSetting || PlayerPrefs.GetInt("FacebookFansTip" + player.id) == 0)
+        {
+            Application.OpenURL(Config.FacebookFansURL);
+            SystemOptionAction.GetInstance().ApplyShopComment(2);
+        }
+    }
+
+    /// <summary>
+    /// Keeps the chosen language (a row of the language table) and reads the tables again.
+    /// </summary>
+    public IEnumerator ChangeLanguage(string name)
+    {
+        PlayerPrefs.SetString("CurLanguage", name);
+        language = (GameLanguage)System.Enum.Parse(typeof(GameLanguage), name);
+        yield return StartCoroutine(ReloadPool());
+        PanelManager.GetInstance().RefrushCurrentPanel();
     }
 }

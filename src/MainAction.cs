@@ -37,6 +37,10 @@ public class MainAction
         {
             return CodeAction.GetInstance();
         }
+        if (msgId / 100 == 34)
+        {
+            return SystemOptionAction.GetInstance();
+        }
         return null;
     }
 }

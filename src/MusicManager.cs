@@ -25,4 +25,9 @@ public class MusicManager : MonoBehaviour
     {
         source.Stop();
     }
+
+    public void SetSoundOn(bool on)
+    {
+        source.volume = on ? 1f : 0f;
+    }
 }

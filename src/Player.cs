@@ -54,6 +54,8 @@ public class Player
         AddHandler(new MilitaryRankController());
         AddHandler(new ConstructionController());
         AddHandler(new BackpackController());
+        AddHandler(new GmOnLineContoller());
+        AddHandler(new ActivityController());
     }
 
     private void AddHandler(IHandler handler)

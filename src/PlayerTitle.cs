@@ -21,6 +21,11 @@ public class PlayerTitle : MonoBehaviour
         instance = this;
     }
 
+    public void ShowPlayerTitle(bool show)
+    {
+        NGUITools.SetActive(gameObject, show);
+    }
+
     public void HidePlayerTitle()
     {
         NGUITools.SetActive(gameObject, false);

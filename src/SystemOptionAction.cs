@@ -215,7 +215,7 @@ public class SystemOptionAction : IAction
 
 	public void ApplyDuiHuanState()
 	{
-
+		NetMsg.SendMsg(3403, null);
 	}
 
 	public void OnApplyDuiHuanState(Util.ByteBuffer buffer)

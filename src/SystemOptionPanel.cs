@@ -184,6 +184,7 @@ public class SystemOptionPanel : BasePanel
 
 		// The language list is filled from config once, when the panel is first initialised.
 		languagePool.Init(Config.LanguageItem, 1, languageGrid.gameObject);
+		languagePool.Refresh(LanguagePool.GetLanguageList(), "SetItem", null);
 		yield break;
 	}
 

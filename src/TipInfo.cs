@@ -5,4 +5,16 @@ public class TipInfo
 {
     public int id;
     public string description;
+
+    /// <summary>
+    /// The text with its wildcards {1}, {2}, ... replaced by the values in order.
+    /// </summary>
+    public static string ReplaceWildcard(string text, params string[] values)
+    {
+        for (int i = 0; i < values.Length; i++)
+        {
+            text = text.Replace("{" + (i + 1) + "}", values[i]);
+        }
+        return text;
+    }
 }

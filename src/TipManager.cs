@@ -114,6 +114,29 @@ public class TipManager : MonoBehaviour
         Show(0, info.name + ": " + info.description);
     }
 
+    /// <summary>
+    /// Shows what the rewards gave: each currency or item with its count.
+    /// </summary>
+    public void ShowAddItem(List<RewardData> rewards)
+    {
+        List<string> added = new List<string>();
+        foreach (RewardData reward in rewards)
+        {
+            object info = reward.GetRewardInfo();
+            string name = info is Currency ? ((Currency)info).ChineseName : ((BackpackInfo)info).name;
+            added.Add(name + " x" + reward.rewardCount);
+        }
+        Show(0, string.Join(", ", added.ToArray()));
+    }
+
+    /// <summary>
+    /// The VK friends to invite are asked for; the tip says so until VK shows them.
+    /// </summary>
+    public void ShowVkFriend()
+    {
+        ShowTip(1647);
+    }
+
     private void Show(int id, string text)
     {
         tipLabel.text = text;

@@ -93,6 +93,8 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
                     object v = f.GetValue(from);
+                    // A value Unity does not serialize is no part of the prefab: the copy keeps its own
+                    if (v != null && !(v is Object) && !v.GetType().IsSerializable) continue;
                     if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
                     else if (v is Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))
                     {

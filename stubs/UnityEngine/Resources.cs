@@ -1,12 +1,14 @@
 // Stand-in for Unity's Resources and assets. Text assets come from the Resources folder beside
 // the build; pictures and sounds, which are not here, are blank placeholders; a prefab path gives
 // an object carrying the script named by its last segment, its serialized fields filled with
-// new child objects in place of the prefab's wiring.
+// new child objects in place of the prefab's wiring, and a Resources/<path>.prefab file naming the
+// scripts its child objects carry.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 
 namespace UnityEngine
 {
@@ -33,13 +35,31 @@ namespace UnityEngine
             if (type == typeof(AudioClip)) return new AudioClip { name = last };
             if (type == typeof(Sprite)) return new Sprite { name = last };
             if (prefabs.TryGetValue(path, out Object cached) && cached) return cached;
-            Type script = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(last, false))
-                .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+            Type script = Script(last);
             if (script == null) return null;
             var prefab = new GameObject(last, true);
-            Fill(prefab.AddComponent(script), 0);
+            Component made = prefab.AddComponent(script);
+            Fill(made, 0);
+            Wire(made, Path.Combine(root, path + ".prefab"));
             prefabs[path] = prefab;
             return type.IsInstanceOfType(prefab) ? prefab : prefab.GetComponent(type);
+        }
+
+        static Type Script(string name)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false))
+                .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+        }
+
+        /// <summary>The prefab file's part the fields can't tell: the script each named child object carries.</summary>
+        static void Wire(Component c, string file)
+        {
+            if (!File.Exists(file)) return;
+            foreach (XElement child in XDocument.Load(file).Root.Elements())
+            {
+                var go = (GameObject)c.GetType().GetField((string)child.Attribute("field")).GetValue(c);
+                Fill(go.AddComponent(Script((string)child.Attribute("script"))), 1);
+            }
         }
 
         /// <summary>Gives each empty public field of an object or script type a new child object.</summary>

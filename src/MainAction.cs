@@ -49,6 +49,10 @@ public class MainAction
         {
             return SailorAction.GetInstance();
         }
+        if (msgId / 100 == 34)
+        {
+            return SystemOptionAction.GetInstance();
+        }
         return null;
     }
 }

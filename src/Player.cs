@@ -66,6 +66,8 @@ public class Player
         AddHandler(new GuideController());
         AddHandler(new SchoolHandler());
         AddHandler(new ShipHouseController());
+        AddHandler(new GmOnLineContoller());
+        AddHandler(new ActivityController());
     }
 
     private void AddHandler(IHandler handler)

@@ -32,6 +32,11 @@ public class PlayerTitle : MonoBehaviour
         chatMaopao.AddMSG(last != null ? last.playername + ": " + last.chatstr : null);
     }
 
+    public void ShowPlayerTitle(bool show)
+    {
+        NGUITools.SetActive(gameObject, show);
+    }
+
     public void HidePlayerTitle()
     {
         NGUITools.SetActive(gameObject, false);

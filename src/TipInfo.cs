@@ -23,4 +23,16 @@ public class TipInfo
             description = description.Replace("{" + i + "}", parameter[i]);
         }
     }
+
+    /// <summary>
+    /// The text with its wildcards {1}, {2}, ... replaced by the values in order.
+    /// </summary>
+    public static string ReplaceWildcard(string text, params string[] values)
+    {
+        for (int i = 0; i < values.Length; i++)
+        {
+            text = text.Replace("{" + (i + 1) + "}", values[i]);
+        }
+        return text;
+    }
 }

@@ -165,6 +165,14 @@ public class TipManager : MonoBehaviour
         return string.Empty;
     }
 
+    /// <summary>
+    /// The VK friends to invite are asked for; the tip says so until VK shows them.
+    /// </summary>
+    public void ShowVkFriend()
+    {
+        ShowTip(1647);
+    }
+
     private void Show(int id, string text)
     {
         tipLabel.text = text;

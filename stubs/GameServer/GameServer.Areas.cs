@@ -9,7 +9,7 @@ public partial class GameServer
     bool HandleArea(Conn c, Role p, ushort id, ByteBuffer b)
     {
         return HandleCurrency(c, p, id, b) || HandleChat(c, p, id, b) || HandleGuanka(c, p, id, b)
-            || HandleSailor(c, p, id, b);
+            || HandleSailor(c, p, id, b) || HandleOptions(c, p, id, b);
     }
 
     // HTTP requests beyond the account logins; null for an unknown path

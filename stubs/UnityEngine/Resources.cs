@@ -60,7 +60,7 @@ namespace UnityEngine
                 string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length < 2) continue;
                 GameObject target = prefab.transform.Find(words[0]).gameObject;
-                foreach (string component in words.Skip(1)) target.AddComponent(ComponentNamed(component));
+                foreach (string component in words.Skip(1)) Fill(target.AddComponent(ComponentNamed(component)), 1);
             }
         }
 

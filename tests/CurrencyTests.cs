@@ -47,6 +47,7 @@ public class CurrencyTests : GameTest
         Player p = EnterGame("bob");
         CurrencyController cc = Currencies(p);
         p.gold = 100;
+        p.Diamond = p.Iron = 0;
 
         Assert.False(cc.UseCurrency(T.GOLD, 350));
         Assert.Equal("Missing Gold x250: make it up with 3 diamonds?", TipText);

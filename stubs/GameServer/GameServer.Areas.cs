@@ -15,6 +15,6 @@ public partial class GameServer
     string AreaReply(string path, NameValueCollection f)
     {
         if (path == "binding/account") return Binding(f);
-        return null;
+        return LoginAreaReply(path, f);
     }
 }

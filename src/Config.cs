@@ -41,6 +41,7 @@ public class Config
     public const string PayOrderInterface = "pay/order";
     public const string PayVerifyInterface = "pay/verify";
     public const string TencentTokenInterface = "tencent/token";
+    public const string OpenXLivePayInterface = "openxlive/pay";
 
     // Panels, named after their scripts
     public const string StartPanel = "Prefabs/UI/StartPanel";
@@ -50,9 +51,13 @@ public class Config
     public const string RegisterPanel = "Prefabs/UI/RegisterPanel";
     public const string CreateRolePanel = "Prefabs/UI/CreateRolePanel";
     public const string PlayerIconItem = "Prefabs/UI/PlayerIconItem";
+    public const string ChongZhiPanel = "Prefabs/UI/ChongZhiPanel";
+    public const string ChongZhiItem = "Prefabs/UI/ChongZhiItem";
+    public const string RewardItem = "Prefabs/UI/RewardItem";
 
     // Icon folders under Resources/Icon
     public const string PlayerIconPath = "PlayerIcon/";
+    public const string ChongZhiIconPath = "ChongZhiIcon/";
     public const string RussBdingTip = "Prefabs/UI/RussBdingTip";
 
     // Seconds a floating tip stays

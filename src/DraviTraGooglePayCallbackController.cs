@@ -50,8 +50,8 @@ public class DraviTraGooglePayCallbackController
         log("DraviTra GooglePay Init sucess");
     }
     /// <summary>
-    /// Only code 0 counts as a purchase, and every code ends with a panel refresh. "purchase" is
-    /// itself a JSON string, so it is parsed again to read productId.
+    /// Only code 0 counts as a purchase, any other fails, and every code ends with a panel refresh.
+    /// "purchase" is itself a JSON string, so it is parsed again to read productId.
     /// </summary>
     public void OnPay(int code, JsonData data)
     {
@@ -84,6 +84,10 @@ public class DraviTraGooglePayCallbackController
             }
             ChongZhiInfo chongzhiInfo = RechargePool.GetChongZhiInfo(m_index);
             Debug.Log("PayIndex/" + m_index + "Money/" + chongzhiInfo.money);
+        }
+        else
+        {
+            onFailed(code.ToString());
         }
         PanelManager.GetInstance().RefrushCurrentPanel();
     }

@@ -47,6 +47,7 @@ public class GameManager : MonoBehaviour
         new BackpackPool(),
         new ConstructionPool(),
         new IconPool(),
+        new RechargePool(),
     };
 
     public static GameManager GetInstance()
@@ -93,6 +94,8 @@ public class GameManager : MonoBehaviour
             case ChannelType.Android_AnZhi: AddSdkCallback<AnZhiCallbackController>(); break;
             case ChannelType.Android_Mzw: AddSdkCallback<MzwCallbackMessage>(); break;
             case ChannelType.Android_Sj: case ChannelType.Android_SjFB: AddSdkCallback<MilaNorCallbackMessage>(); break;
+            case ChannelType.Android_IappPay: AddSdkCallback<ApayCallbacnMessage>(); break;
+            case ChannelType.Android_DraviTra: case ChannelType.Android_DraviTraFB: AddSdkCallback<DraviTraCallbackController>(); DraviTraPaySDK.Init(); break;
             case ChannelType.Android_RusChengYou: case ChannelType.Android_FaceBook:
             case ChannelType.Android_VK: case ChannelType.Android_Ucube: AddSdkCallback<RussCallbackMessage>(); break;
         }

@@ -37,6 +37,10 @@ public class MainAction
         {
             return CodeAction.GetInstance();
         }
+        if (msgId / 100 == 27)
+        {
+            return FundAction.GetInstance();
+        }
         return null;
     }
 }

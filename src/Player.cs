@@ -33,6 +33,7 @@ public class Player
     public byte MaxLv;
     public byte playerMilitaryRank;
     public byte vipLevel;
+    public int vipExp;
     public string unionName = string.Empty;
     public byte LastLv;
     public int LastExp;
@@ -50,6 +51,7 @@ public class Player
     {
         handlers.Clear();
         AddHandler(new ChongZhiController());
+        AddHandler(new VipController());
         AddHandler(new CurrencyController());
         AddHandler(new MilitaryRankController());
         AddHandler(new ConstructionController());

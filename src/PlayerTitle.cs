@@ -25,4 +25,9 @@ public class PlayerTitle : MonoBehaviour
     {
         NGUITools.SetActive(gameObject, false);
     }
+
+    public void ShowPlayerTitle(bool show)
+    {
+        NGUITools.SetActive(gameObject, show);
+    }
 }

@@ -65,8 +65,7 @@ public class RussPayCallMessage
     {
         log(string.Format("OnPayResult: code={0}, msg={1}", code, data));
 		
-		// Only code 0 starts server verification; any other code just ends loading and refreshes
-		// the panel.
+		// Only code 0 starts server verification; any other code is a failed payment.
 		if(code == 0)
 		{
 			string purchase = (string)data["purchase"];
@@ -92,6 +91,10 @@ public class RussPayCallMessage
             // Overwrites any price stored by an earlier GetPrice callback.
             PurchasePrice = info.money.ToString();
             GameManager.GetInstance().StartCoroutine(chongZhiController.EndPurchased_Russ(form,id));
+		}
+		else
+		{
+			onFailed(code.ToString());
 		}
         
 		// Runs for every code, so the loading screen also closes after a failure or cancel.

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class VipPool : IDatabase
 {
-    static Dictionary<byte, VipInfo> vipTable = new Dictionary<byte, VipInfo>();
+    static Dictionary<int, VipInfo> vipTable = new Dictionary<int, VipInfo>();
 
     public override IEnumerator Read()
     {
@@ -24,10 +24,39 @@ public class VipPool : IDatabase
         yield break;
     }
 
-    public static VipInfo GetVipInfoBytLevel(byte level)
+    public static VipInfo GetVipInfoBytLevel(int level)
     {
         VipInfo info;
         vipTable.TryGetValue(level, out info);
         return info;
+    }
+
+    public static int GetMaxVipLevel()
+    {
+        int max = 0;
+        foreach (int level in vipTable.Keys)
+        {
+            if (level > max)
+            {
+                max = level;
+            }
+        }
+        return max;
+    }
+
+    /// <summary>
+    /// The diamonds to recharge in all to reach the level.
+    /// </summary>
+    public static int GetSumDimToVip(int level)
+    {
+        int sum = 0;
+        foreach (VipInfo info in vipTable.Values)
+        {
+            if (info.level <= level)
+            {
+                sum += info.needMoney;
+            }
+        }
+        return sum;
     }
 }

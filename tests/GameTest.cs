@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
         Input.touches.Clear();
         Program.RegisterScenes();
         AndroidDevice.Install();
+        DraviTraPaySDK.myDic.Clear();
     }
 
     /// <summary>Starts the game as the host does.</summary>

@@ -35,6 +35,7 @@ public static class AndroidDevice
         AnZhi();
         Mzw();
         AiPai();
+        IappPay();
         Russian();
         Permissions();
     }
@@ -121,6 +122,11 @@ public static class AndroidDevice
         Returns(sdk, "getNikename", () => Token("aipai-user"));
     }
 
+    static void IappPay()
+    {
+        On("com.iapppay.ipaysdk.IappPaySdk", "order", () => "ApayCallbacnMessage", "orderBack", a => paid ? "0" : "1");
+    }
+
     // Facebook, VK, Ucube and Google Play answer RussCallbackMessage, naming themselves in
     // "RussChannel"; on the MilaNor channels Facebook answers MilaNorCallbackMessage
     static void Russian()
@@ -143,13 +149,29 @@ public static class AndroidDevice
             Returns(name, "GetUUID", () => SystemInfo.deviceUniqueIdentifier);
         }
         On(play, "Init", () => "RussCallbackMessage", "OnGameSdkCallback", a => Russ(4, "InitSDK", 0, string.Empty));
-        On(play, "Pay", () => "RussCallbackMessage", "OnGameSdkCallback", a => Russ(4, "Pay", paid ? 0 : 1, paid ? Purchase((string)a[0], (string)a[1]) : new JsonData(string.Empty)));
+        On(play, "Pay", PlayReceiver, "OnGameSdkCallback", a => PlayPay(paid ? Purchase((string)a[0], (string)a[1]) : null));
+    }
+
+    // Google Play answers the store bridge the build has: SJSdk takes the purchase as a JSON string,
+    // DraviTra's callback object as it is, the Russian channels' as channel 4
+    static string PlayReceiver()
+    {
+        if (GameObject.Find("SJSdk") != null) return "SJSdk";
+        return GameObject.Find("DraviTraCallbackController") != null ? "DraviTraCallbackController" : "RussCallbackMessage";
+    }
+
+    static string PlayPay(JsonData purchase)
+    {
+        int code = purchase != null ? 0 : 1;
+        if (PlayReceiver() == "SJSdk") return Message("Pay", code, purchase != null ? purchase.ToJson() : string.Empty);
+        if (PlayReceiver() == "DraviTraCallbackController") return Message("Pay", code, purchase ?? new JsonData(string.Empty));
+        return Russ(4, "Pay", code, purchase ?? new JsonData(string.Empty));
     }
 
     // A Google Play purchase of the product for the order, signed with its hash
     static JsonData Purchase(string productId, string orderId)
     {
-        string purchase = Json("productId", productId, "orderId", orderId).ToJson();
+        string purchase = Json("productId", productId, "orderId", orderId, "purchaseState", 0).ToJson();
         string signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(purchase)));
         return Json("purchase", purchase, "signature", signature, "orderId", orderId, "store", "GooglePlay", "price", string.Empty);
     }

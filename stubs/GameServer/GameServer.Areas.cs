@@ -8,7 +8,8 @@ public partial class GameServer
     // TCP requests of a player who has a role; true when answered
     bool HandleArea(Conn c, Role p, ushort id, ByteBuffer b)
     {
-        return HandleCurrency(c, p, id, b);
+        return HandleCurrency(c, p, id, b)
+            || HandleRecharge(c, p, id, b);
     }
 
     // HTTP requests beyond the account logins; null for an unknown path

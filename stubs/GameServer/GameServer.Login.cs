@@ -19,7 +19,7 @@ public partial class GameServer
     {
         switch (path)
         {
-            case "pay/order": return NewOrder(f["roleId"], f["logicId"]);
+            case "pay/order": return Ordered(NewOrder(f["roleId"], f["logicId"]), f);
             case "pay/verify": return Verify(f);
             case "tencent/token": return TencentToken(f["udid"], f["roleId"], f["platform"]);
             case "announce": return Announcement;
@@ -56,6 +56,7 @@ public partial class GameServer
         catch (Exception) { return "0"; }
         if (!purchase.IsObject || !purchase.ContainsKey("purchaseState") || purchase["purchaseState"].ToString() != "0") return "0";
         orders.Remove(p.Id);
+        Recharged(p, open);
         return "1";
     }
 

@@ -41,6 +41,7 @@ public class Config
     public const string PayOrderInterface = "pay/order";
     public const string PayVerifyInterface = "pay/verify";
     public const string TencentTokenInterface = "tencent/token";
+    public const string OpenXLivePayInterface = "openxlive/pay";
 
     // Panels, named after their scripts
     public const string StartPanel = "Prefabs/UI/StartPanel";
@@ -55,9 +56,13 @@ public class Config
     public const string ManageSailorsGroup = "Prefabs/UI/ManageSailorsGroup";
     public const string SailorItem = "Prefabs/UI/SailorItem";
     public const string ShiphouseSailorItem = "Prefabs/UI/ShiphouseSailorItem";
+    public const string ChongZhiPanel = "Prefabs/UI/ChongZhiPanel";
+    public const string ChongZhiItem = "Prefabs/UI/ChongZhiItem";
+    public const string RewardItem = "Prefabs/UI/RewardItem";
 
     // Icon folders under Resources/Icon
     public const string PlayerIconPath = "PlayerIcon/";
+    public const string ChongZhiIconPath = "ChongZhiIcon/";
     public const string RussBdingTip = "Prefabs/UI/RussBdingTip";
     public const string LanguageItem = "Prefabs/UI/LanguageItem";
     public const string LanguagePath = "Language/";

@@ -53,6 +53,10 @@ public class MainAction
         {
             return SystemOptionAction.GetInstance();
         }
+        if (msgId / 100 == 27)
+        {
+            return FundAction.GetInstance();
+        }
         return null;
     }
 }

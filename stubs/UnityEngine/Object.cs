@@ -93,7 +93,7 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
                     // As Unity, only serialized fields are copied; the others keep their initial values.
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false) || f.IsNotSerialized) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                     object v = f.GetValue(from);
                     // a field holding a plain object (a list, a table) keeps what the copy's own initializer made
                     if (v != null && !(v is Object) && !(v is Array) && !(v is string) && !f.FieldType.IsValueType) continue;

@@ -179,9 +179,8 @@ public class RechargeTests : GameTest
         panel.OnShowBuyGiftTip();
         Assert.True(panel.buyGiftTipObj.activeSelf);
         panel.OnBuyVipGift();
-        Until(() => panel.boughtObj.activeSelf);
+        Until(() => panel.boughtObj.activeSelf && Me.Diamond == diamonds + 50);
         Assert.False(panel.buyGiftTipObj.activeSelf || panel.buyVipGiftBtn.activeSelf);
-        Assert.Equal(diamonds + 50, Me.Diamond);
         panel.OnBuyVipGift();
         Engine.Frames(5);
         Assert.Equal(diamonds + 50, Me.Diamond);

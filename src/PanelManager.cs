@@ -101,10 +101,11 @@ public class PanelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The player has entered the game: the login panels close.
+    /// The player has entered the game: the login panels close and the title bar shows.
     /// </summary>
     public void OnLogin()
     {
+        PlayerTitle.GetInstance().ShowPlayerTitle(true);
         foreach (BasePanel panel in panels.Values)
         {
             NGUITools.SetActive(panel.gameObject, false);

@@ -38,6 +38,7 @@ public static class AndroidDevice
         IappPay();
         Russian();
         Permissions();
+        Returns("com.unity3d.player.UnityPlayer", "currentActivity", () => new AndroidJavaObject("com.unity3d.player.UnityPlayer.currentActivity"));
     }
 
     static void Huawei()

@@ -57,7 +57,7 @@ public partial class GameServer
                     w.Write((int)target.Id); Str(w, target.Name); w.Write(target.Level); w.Write(target.Icon);
                     w.Write(PlayerFleet.Length * target.Level * 100);   // a ship counts 100 a level
                     Str(w, guilds.TryGetValue(target.Id, out string name) ? name : string.Empty);
-                    w.Write((byte)0);   // VIP levels are not kept here
+                    w.Write((byte)VipOf(target).Level);
                 }));
                 break;
             case 2517:
@@ -132,9 +132,9 @@ public partial class GameServer
     }
 
     // 2504, 2506: who said it, the text, icon and VIP level
-    static byte[] Said(Role p, string text)
+    byte[] Said(Role p, string text)
     {
-        return W(w => { w.Write((int)p.Id); Str(w, p.Name); Str(w, text); w.Write(p.Icon); w.Write((byte)0); });
+        return W(w => { w.Write((int)p.Id); Str(w, p.Name); Str(w, text); w.Write(p.Icon); w.Write((byte)VipOf(p).Level); });
     }
 
     // A player who has gone is skipped

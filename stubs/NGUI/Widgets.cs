@@ -1,13 +1,10 @@
 // Stand-in for NGUI's widgets: labels, sprites, textures, inputs, toggles, popup lists.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
     public int width = 100;
     public int height = 20;
-    public Color color = Color.white;
-    public int depth;
     public virtual void MakePixelPerfect() { }
 }
 
@@ -44,7 +41,6 @@ public class UIToggle : MonoBehaviour
 
 public class UIPopupList : MonoBehaviour
 {
-    public List<string> items = new List<string>();
     public string value;
 }
 

@@ -52,19 +52,15 @@ namespace UnityEngine
             return answers.TryGetValue(className + "#" + method, out var answer) ? answer(args) : null;
         }
 
-        static T As<T>(object value, string owner, string field)
+        static T As<T>(object value)
         {
-            if (value is T t) return t;
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(owner + "." + field);
-            return default(T);
+            return value is T t ? t : default(T);
         }
 
         public void Call(string method, params object[] args) { Record(method, args); }
-        public T Call<T>(string method, params object[] args) { return As<T>(Record(method, args), className, method); }
-        public T Get<T>(string field) { return As<T>(Record(field, null), className, field); }
         public void CallStatic(string method, params object[] args) { Record(method, args); }
-        public T CallStatic<T>(string method, params object[] args) { return As<T>(Record(method, args), className, method); }
-        public T GetStatic<T>(string field) { return As<T>(Record(field, null), className, field); }
+        public T CallStatic<T>(string method, params object[] args) { return As<T>(Record(method, args)); }
+        public T GetStatic<T>(string field) { return As<T>(Record(field, null)); }
 
         public void Dispose() { }
     }

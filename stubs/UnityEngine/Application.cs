@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor,
+        OSXEditor, OSXPlayer, WindowsPlayer, WindowsWebPlayer, WindowsEditor,
         IPhonePlayer, Android, WP8Player
     }
 
@@ -33,8 +33,6 @@ namespace UnityEngine
         public static float time;
         public static float deltaTime;
         public static int frameCount;
-        public static float timeScale = 1f;
-        public static float realtimeSinceStartup { get { return time; } }
     }
 
     public static class Screen
@@ -46,14 +44,12 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier = "device-" + Environment.MachineName;
-        public static string deviceModel = "stand-in";
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }

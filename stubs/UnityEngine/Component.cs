@@ -11,17 +11,11 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string method) { gameObject.SendMessage(method); }
         public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
     }
 
     public class Behaviour : Component
@@ -39,7 +33,6 @@ namespace UnityEngine
                 if (value) Wake(); else if (live) { live = false; Engine.Invoke(this, "OnDisable", null); }
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 
         /// <summary>Awake once when the object is first active, then OnEnable each time it becomes live.</summary>
         internal void Wake()
@@ -63,7 +56,6 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = Engine.FindMethod(GetType(), methodName, value);
@@ -82,19 +74,7 @@ namespace UnityEngine
         {
             foreach (var c in coroutines.Where(c => c.methodName == methodName).ToList()) c.Stop();
         }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in coroutines.Where(c => c.routine == routine).ToList()) c.Stop();
-        }
-        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToList()) c.Stop(); }
-
-        public void Invoke(string methodName, float time) { StartCoroutine(Delay(methodName, time)); }
-        IEnumerator Delay(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.Invoke(this, methodName, null);
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -103,8 +83,6 @@ namespace UnityEngine
         private Transform parentTransform;
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localEulerAngles;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
@@ -142,7 +120,5 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
-        public bool IsChildOf(Transform p) { return this == p || (parentTransform != null && parentTransform.IsChildOf(p)); }
     }
 }

@@ -161,7 +161,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
     /// <summary>A running coroutine: steps once a frame once what it waits for is ready; nested routines run inside it.</summary>

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool isAsset;
         public Transform transform { get; }
         public bool activeSelf { get; internal set; } = true;
-        public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
@@ -53,9 +51,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -111,11 +107,6 @@ namespace UnityEngine
                     if (!b.destroyed && Engine.Invoke(b, method, value)) received = true;
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform t in transform.children.ToList()) t.gameObject.BroadcastMessage(method, value, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

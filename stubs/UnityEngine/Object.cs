@@ -25,9 +25,7 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static void Destroy(Object o) { Destroy(o, 0f); }
-        public static void Destroy(Object o, float delay) { if (!IsNull(o)) Engine.destroyQueue.Add(o); }
-        public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
+        public static void Destroy(Object o) { if (!IsNull(o)) Engine.destroyQueue.Add(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -42,15 +40,6 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Clone(original, null); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Clone(original, null);
-            GameObject go = copy as GameObject ?? ((Component)copy).gameObject;
-            go.transform.position = position;
-            return copy;
-        }
-
         /// <summary>Copies the object's hierarchy into the scene; references inside it point at the copies.</summary>
         static Object Clone(Object original, Transform parent)
         {
@@ -93,7 +82,7 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
                     // As Unity, only serialized fields are copied; the others keep their initial values.
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (!f.IsPublic) continue;
                     object v = f.GetValue(from);
                     // a field holding a plain object (a list, a table) keeps what the copy's own initializer made
                     if (v != null && !(v is Object) && !(v is Array) && !(v is string) && !f.FieldType.IsValueType) continue;
@@ -111,6 +100,4 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
-    public class SerializeField : Attribute { }
 }

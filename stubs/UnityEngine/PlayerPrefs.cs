@@ -32,17 +32,11 @@ namespace UnityEngine
         static string Get(string key) { return Values.TryGetValue(key, out string v) ? v : null; }
 
         public static void SetInt(string key, int value) { Set(key, "i" + value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s" + value); }
         public static int GetInt(string key, int defaultValue = 0)
         {
             string v = Get(key);
             return v != null && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key);
-            return v != null && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue;
         }
         public static string GetString(string key, string defaultValue = "")
         {
@@ -51,7 +45,6 @@ namespace UnityEngine
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {

@@ -32,7 +32,6 @@ namespace UnityEngine
             string last = path.Substring(path.LastIndexOf('/') + 1);
             if (typeof(Texture).IsAssignableFrom(type) && type != typeof(Object)) return new Texture2D(1, 1) { name = last };
             if (type == typeof(AudioClip)) return new AudioClip { name = last };
-            if (type == typeof(Sprite)) return new Sprite { name = last };
             if (prefabs.TryGetValue(path, out Object cached) && cached)
                 return type.IsInstanceOfType(cached) ? cached : ((GameObject)cached).GetComponent(type);
             Type script = ComponentNamed(last);
@@ -82,8 +81,6 @@ namespace UnityEngine
                 Fill(made, depth + 1);
             }
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     public class TextAsset : Object
@@ -99,7 +96,7 @@ namespace UnityEngine
         public int height { get; protected set; }
     }
 
-    public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
+    public enum TextureFormat { RGB24 }
 
     /// <summary>A blank picture of the given size: RGB pixels, rows from the bottom as Unity keeps them.</summary>
     public class Texture2D : Texture
@@ -148,11 +145,7 @@ namespace UnityEngine
         static byte[] Int(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
     }
 
-    public class Sprite : Object { }
     public class AudioClip : Object { }
     public class Font : Object { }
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
+    public class Shader : Object { }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int value) { AddField(fieldName, value.ToString()); }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         /// <summary>The device's network: a request to a host named here goes to the address (host:port) given.</summary>
@@ -26,7 +26,6 @@ namespace UnityEngine
         public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
 
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form)
@@ -49,7 +48,5 @@ namespace UnityEngine
             catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
             done = true;
         }
-
-        public void Dispose() { }
     }
 }

@@ -91,6 +91,10 @@ public class GameManager : MonoBehaviour
         }
         instance = this;
         DontDestroyOnLoad(gameObject);
+        if (PlayerPrefs.HasKey("CurLanguage"))
+        {
+            language = (GameLanguage)System.Enum.Parse(typeof(GameLanguage), PlayerPrefs.GetString("CurLanguage"));
+        }
         gameObject.AddComponent<MusicManager>();
         gameObject.AddComponent<LoadingControl>();
         gameObject.AddComponent<TipManager>();

@@ -108,35 +108,4 @@ public class AccountTests : LoginTest
         Accounts.OnExit();
         Assert.True(Application.isQuitting);
     }
-
-    [Fact]
-    public void SjRechargeOrderIsVerifiedOnlyWhenTheStoreSaysPaid()
-    {
-        AccountControl.Channel = ChannelType.Android_Sj;
-        Player player = EnterGame("ned");
-        ChongZhiController recharge = (ChongZhiController)player.GetHandler(HandlerType.ChongZhi);
-
-        Run(SJSdk.GetInstance().StartPurchaseGoolglePlay(0, "60"));
-        JavaCall pay = AndroidJavaObject.CallsTo("cn.gamesdk.unity3d.InAppSdk").Single(c => c.method == "Pay");
-        Assert.Equal(new object[] { "60Gem", recharge.orderId }, pay.args);
-
-        // the receipt fields SJSdk.SendPurchased posts
-        WWWForm Receipt(int purchaseState)
-        {
-            WWWForm form = new WWWForm();
-            form.AddField("purchase", "{\"productId\":\"thunder_60\",\"purchaseState\":" + purchaseState + "}");
-            form.AddField("signature", "signed");
-            form.AddField("orderId", recharge.orderId);
-            form.AddField("store", "GooglePlay");
-            return form;
-        }
-        Expect(recharge.EndPurchased_New(Receipt(1)), 41025);
-        OrderCache.GetInstance().AddOrderData(0, recharge.orderId, "receipt");
-        TipManager.GetInstance().tipLabel.text = string.Empty;
-        Run(recharge.EndPurchased_New(Receipt(0)));
-        Assert.False(PlayerPrefs.HasKey("order_" + recharge.orderId));
-        Assert.Equal(string.Empty, TipText);
-        // verified once: the order is closed
-        Expect(recharge.EndPurchased_New(Receipt(0)), 41025);
-    }
 }

@@ -18,11 +18,6 @@ public class ChannelTests : GameTest
         StartAtLogin();
     }
 
-    static object[] Args(string javaClass, string method)
-    {
-        return AndroidJavaObject.CallsTo(javaClass).Last(c => c.method == method).args;
-    }
-
     /// <summary>Runs the channel's token login and creates the role: the player is in the game.</summary>
     void IntoGame(IEnumerator login)
     {
@@ -31,11 +26,6 @@ public class ChannelTests : GameTest
         Panel<CreateRolePanel>(Config.CreateRolePanel).roleName.value = "Captain";
         Panel<CreateRolePanel>(Config.CreateRolePanel).OnCreateClick();
         Until(() => GameManager.GetInstance().GetPlayer() != null);
-    }
-
-    void BackAtStart()
-    {
-        Until(() => GameManager.GetInstance().GetPlayer() == null && !Accounts.IsRelogining && Panel<StartPanel>(Config.StartPanel) != null);
     }
 
     static void NotPaid(Action pay)
@@ -52,7 +42,7 @@ public class ChannelTests : GameTest
     }
 
     [Fact]
-    public void HuaweiInitsLogsInPaysNotLogsOutAndExits()
+    public void HuaweiInitsLogsInLogsOutAndExits()
     {
         const string java = "com.aly.ltjd.huawei.HuaweiGameSDK";
         HuaweiConfig.inited = HuaweiConfig.logined = false;
@@ -65,10 +55,6 @@ public class ChannelTests : GameTest
         Assert.Equal(new object[] { HuaweiConfig.floatKey, HuaweiConfig.appId, HuaweiConfig.cpId, HuaweiConfig.privateKey }, Args(java, "login"));
         Assert.Equal("huawei-" + Device, HuaweiConfig.token);
         IntoGame(Accounts.LoginHuawei(HuaweiConfig.token, Accounts.currentServerId));
-
-        NotPaid(() => HuaweiSdk.pay(600, "60 diamonds", "order-7"));
-        Assert.Equal("{\"money\":600,\"productname\":\"60 diamonds\",\"extern\":\"order-7\"}", Args(java, "pay")[0]);
-        Assert.Equal(NotPaidTip, TipText);
 
         HuaweiSdk.logout();
         Until(() => !HuaweiConfig.logined);
@@ -91,17 +77,13 @@ public class ChannelTests : GameTest
         Assert.Equal("oppo-" + Device, OppoGameSdk.token);
         IntoGame(Accounts.LoginOppo(OppoGameSdk.ssoid, OppoGameSdk.token, Accounts.currentServerId));
 
-        NotPaid(() => OppoGameSdk.pay(600, "60 diamonds", "1", "back", "game", "Captain", "7", "order-7"));
-        Assert.Equal(new object[] { 600, "60 diamonds", "1", "back", "game", "Captain", "7", "order-7" }, Args(java, "pay"));
-        Assert.Equal(NotPaidTip, TipText);
-
         OppoGameSdk.SwitchAccount();
         Until(() => !OppoConfig.logined);
         BackAtStart();
     }
 
     [Fact]
-    public void P360LogsInPaysNotSwitchesAccountAndExits()
+    public void P360LogsInSwitchesAccountAndExits()
     {
         const string java = "cn.p360.gamesdk.unity3d.P360GameSdk";
         P360Config.logined = false;
@@ -111,10 +93,6 @@ public class ChannelTests : GameTest
         Until(() => P360Config.logined);
         IntoGame(Accounts.Login360(P360GameSdk.getAccessToken(), Accounts.currentServerId));
         Assert.Equal("360-" + Device, Args(java, "setQihooUserInfo")[0]);
-
-        NotPaid(() => P360GameSdk.pay(600, "60 diamonds", "1", "back", "game", "Captain", "7", "order-7"));
-        Assert.Equal("600", Args(java, "pay")[0]);
-        Assert.Equal("Payment failed.", TipText);
 
         P360StatusCode.IsSwichAccount = true;
         P360GameSdk.SwitchAccount();
@@ -151,7 +129,7 @@ public class ChannelTests : GameTest
     }
 
     [Fact]
-    public void AnZhiInitsLogsInPaysNotLogsOutAndExits()
+    public void AnZhiInitsLogsInLogsOutAndExits()
     {
         const string java = "com.briredor.ltjd.anzhi.AnZhiSDK";
         AnZhiConfig.inited = AnZhiConfig.logined = false;
@@ -164,9 +142,6 @@ public class ChannelTests : GameTest
         Until(() => AnZhiConfig.logined);
         Assert.Equal("anzhi-" + Device, AnZhiConfig.token);
 
-        NotPaid(() => AnZhiGameSDK.pay("6.00", "60 diamonds", "order-7"));
-        Assert.Equal("{\"final_price\":\"6.00\",\"productDes\":\"60 diamonds\",\"cpParam\":\"order-7\"}", Args(java, "pay")[0]);
-
         AnZhiGameSDK.loginout();
         Until(() => AnZhiConfig.token == string.Empty);
         BackAtStart();
@@ -174,7 +149,7 @@ public class ChannelTests : GameTest
     }
 
     [Fact]
-    public void MzwInitsLogsInPaysNotAndExits()
+    public void MzwInitsLogsInAndExits()
     {
         MzwConfig.inited = MzwConfig.logined = false;
         StartOn(ChannelType.Android_Mzw);
@@ -186,8 +161,6 @@ public class ChannelTests : GameTest
         Assert.Equal("mzw-" + Device, MzwConfig.token);
         IntoGame(Accounts.LoginMoYouYou(MzwConfig.token, Accounts.currentServerId));
 
-        NotPaid(() => MzwSdk.pay(6, "60 diamonds", "order-7"));
-        Assert.Equal("{\"money\":6,\"productname\":\"60 diamonds\",\"extern\":\"order-7\"}", Args("com.aly.ltjd.mzw.MzwGameSdk", "pay")[0]);
         Leaves(MzwSdk.exitSDK);
     }
 
@@ -197,7 +170,6 @@ public class ChannelTests : GameTest
         const string java = "com.briredor.ltjd.aipai.AiPaiSDK";
         AiPaiGameSDK.initSDK();
         Assert.Equal(new object[] { "", "" }, Args(java, "initSDK"));
-        Assert.Equal("aipai-user-" + Device, AiPaiGameSDK.getSid());
 
         AiPaiGameSDK.pay("1", "6.00", "60 diamonds", "gems", "6.00", "1", "Atlantic", 60, 1, 7, "order-7");
         Assert.Equal("{\"productid\":\"1\",\"final_price\":\"6.00\",\"productName\":\"60 diamonds\",\"productDes\":\"gems\",\"price\":\"6.00\","

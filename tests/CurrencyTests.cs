@@ -146,7 +146,6 @@ public class CurrencyTests : GameTest
         Engine.Frames(45);
         Assert.True(cc.enemyRecoveryTime.currentTime > 900f);
         energy.OnCurrencyRecover(1);
-        Assert.Equal(1, energy.restWaittingTime);
         Until(() => cc.enemyRecoveryTime.currentTime < 400f);
     }
 

@@ -72,9 +72,12 @@ public class EffectTests : GameTest
         Engine.Frame();
         Assert.Equal("first", bubble.textLabel.text);
 
-        Assert.True(Engine.RunUntil(() => bubble.textLabel.text != "first", 5));
+        Assert.True(Engine.RunUntil(() => !bubble.animation.isPlaying, 5));
+        Engine.Frame();
         Assert.Equal(new string('x', 45) + "....", bubble.textLabel.text);
-        Engine.Frames(60);
-        Assert.Equal(new string('x', 45) + "....", bubble.textLabel.text);
+        bubble.AddMSG(new string('x', 50));
+        Assert.True(Engine.RunUntil(() => !bubble.animation.isPlaying, 5));
+        Engine.Frame();
+        Assert.False(bubble.animation.isPlaying);
     }
 }

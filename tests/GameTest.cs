@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -52,6 +53,18 @@ public abstract class GameTest : IDisposable
     protected static T Panel<T>(string name) where T : BasePanel
     {
         return PanelManager.GetInstance().GetPanel(name) as T;
+    }
+
+    /// <summary>The arguments of the last call of the Java class's method.</summary>
+    protected static object[] Args(string javaClass, string method)
+    {
+        return AndroidJavaObject.CallsTo(javaClass).Last(c => c.method == method).args;
+    }
+
+    /// <summary>Waits until a relogin has ended at the start panel.</summary>
+    protected void BackAtStart()
+    {
+        Until(() => GameManager.GetInstance().GetPlayer() == null && !Accounts.IsRelogining && Panel<StartPanel>(Config.StartPanel) != null);
     }
 
     protected static string TipText { get { return TipManager.GetInstance().tipLabel.text; } }

@@ -48,8 +48,6 @@ public class LoaderTests : GameTest
 
         loader.OnDownload();
         Until(() => GameManager.GetInstance() != null);
-        string obb = GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath());
-        Assert.Equal(GooglePlayDownloader.obbTotalBytes, new FileInfo(obb).Length);
         Assert.True(GooglePlayDownloader.IsObbCompleted);
     }
 

@@ -40,11 +40,6 @@ public class RechargeTests : GameTest
         return new[] { i.moneyLabel.text, i.dimLabel.text, i.extraDimLabel.text, i.tagObj.activeSelf ? i.tag.text : "-", i.icon.icon.mainTexture.name };
     }
 
-    static object[] LastCall(string javaClass, string method)
-    {
-        return AndroidJavaObject.CallsTo(javaClass).Last(c => c.method == method).args;
-    }
-
     /// <summary>Buys the item; returns when the store's answer has been handled.</summary>
     static void Buy(ChongZhiItem item, string javaClass, string method)
     {
@@ -113,7 +108,7 @@ public class RechargeTests : GameTest
         Until(() => !GameManager.IsChongZhi);
         Assert.NotEmpty(Controller.orderId);
         Assert.Equal(args.Replace("{order}", Controller.orderId).Replace("{url}", server.LoginUrl).Replace("{id}", Me.id.ToString()),
-            string.Join("|", LastCall(java, method)));
+            string.Join("|", Args(java, method)));
         Assert.Equal(tip, TipText);
         Assert.Equal(diamonds, Me.Diamond);
     }
@@ -128,7 +123,7 @@ public class RechargeTests : GameTest
         diamonds += Me.Diamond;
 
         Buy(Item(panel, 0), InAppSdk, "Pay");
-        Assert.Equal(new object[] { sku, Controller.orderId }, LastCall(InAppSdk, "Pay"));
+        Assert.Equal(new object[] { sku, Controller.orderId }, Args(InAppSdk, "Pay"));
         Assert.Equal(tip, TipText);
         Assert.Equal("0", panel.vipLabel.text);
 

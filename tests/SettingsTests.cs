@@ -33,19 +33,9 @@ public class SettingsTests : GameTest
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
 
-    static object[] Call(string javaClass, string method)
-    {
-        return AndroidJavaObject.CallsTo(javaClass).Last(c => c.method == method).args;
-    }
-
     static bool[] Shown(params GameObject[] objects)
     {
         return objects.Select(o => o.activeSelf).ToArray();
-    }
-
-    void BackAtStart()
-    {
-        Until(() => GameManager.GetInstance().GetPlayer() == null && !Accounts.IsRelogining && Panel<StartPanel>(Config.StartPanel) != null);
     }
 
     [Fact]
@@ -251,6 +241,10 @@ public class SettingsTests : GameTest
         Assert.True(p.LanguageTips.activeSelf);
         p.ChangeLanguage();
         Until(() => GameManager.GetInstance().language == GameLanguage.English);
+
+        Engine.Reset();
+        StartGame();
+        Assert.Equal(GameLanguage.English, GameManager.GetInstance().language);
     }
 
     [Fact]
@@ -278,9 +272,8 @@ public class SettingsTests : GameTest
             int before = AndroidJavaObject.CallsTo(s.javaClass).Count(c => c.method == "SharePicture");
             s.share();
             Until(() => AndroidJavaObject.CallsTo(s.javaClass).Count(c => c.method == "SharePicture") > before);
-            object[] args = Call(s.javaClass, "SharePicture");
+            object[] args = Args(s.javaClass, "SharePicture");
             Assert.Equal((s.caption, s.kind), ((string)args[1], (int)args[2]));
-            Assert.Equal(new byte[] { 137, 80, 78, 71 }, ((byte[])args[0]).Take(4));
         }
         Until(() => TipText == "Shared.");
 

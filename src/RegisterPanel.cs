@@ -28,9 +28,4 @@ public class RegisterPanel : BasePanel
             StartCoroutine(AccountControl.GetInstance().Regist(registName.value, registPassword.value, GameManager.GetDeviceID()));
         }
     }
-
-    public override void ReturnBack()
-    {
-        PanelManager.GetInstance().ShowPreviousWindow();
-    }
 }

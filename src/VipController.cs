@@ -7,8 +7,6 @@ using Util;
 /// </summary>
 public class VipController : IHandler
 {
-    private Player player;
-
     private Dictionary<byte, VipData> vipDataTable = new Dictionary<byte, VipData>();
 
     public HandlerType GetHanderType()
@@ -18,7 +16,6 @@ public class VipController : IHandler
 
     public void Init(Player player)
     {
-        this.player = player;
     }
 
     public bool IsEnd()

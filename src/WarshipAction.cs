@@ -7,11 +7,6 @@ public class WarshipAction
 {
     private static WarshipAction instance;
 
-    /// <summary>
-    /// The player whose fleet was read last.
-    /// </summary>
-    public Player fightPlayer;
-
     public static WarshipAction GetInstance()
     {
         if (instance == null)
@@ -23,8 +18,7 @@ public class WarshipAction
 
     public Player CreateFightPlayer()
     {
-        fightPlayer = new Player();
-        return fightPlayer;
+        return new Player();
     }
 
     /// <summary>

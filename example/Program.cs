@@ -28,10 +28,12 @@ public static class Program
         new GameObject("CheckPermission").AddComponent<CheckPermission>();
     }
 
-    public static void Main()
+    /// <summary>The argument, if any, is the build's channel (a ChannelType name).</summary>
+    public static void Main(string[] args)
     {
         Application.persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game");
         AndroidDevice.Install();
+        if (args.Length > 0) AccountControl.Channel = Enum.Parse<ChannelType>(args[0]);
         Run(Console.In, Console.Out);
     }
 
@@ -69,11 +71,16 @@ public static class Program
             case "click" when target != null:
                 target.SendMessage(words.Length > 2 ? words[2] : "OnClick", SendMessageOptions.DontRequireReceiver);
                 return;
+            // what the main scene's buttons open: a panel through PanelManager, another screen under GameManager
+            case "open" when Resources.Load(words[1]) is GameObject prefab:
+                if (prefab.GetComponent<BasePanel>() != null) PanelManager.GetInstance().ShowPanel(words[1]);
+                else ((GameObject)UnityEngine.Object.Instantiate(prefab)).transform.parent = GameManager.GetInstance().transform;
+                return;
             case "type" when target != null && target.GetComponent<UIInput>() != null:
                 target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : string.Empty;
                 return;
         }
-        output.WriteLine(target == null && words.Length > 1 ? "no object " + words[1] : "commands: click PATH [METHOD], type PATH TEXT, screen, quit");
+        output.WriteLine(target == null && words.Length > 1 ? "no object " + words[1] : "commands: click PATH [METHOD], type PATH TEXT, open PATH, screen, quit");
     }
 
     static string PathOf(Transform t)

@@ -153,6 +153,10 @@ public class GameManager : MonoBehaviour
         {
             MainAction.GetInstance().ProcessMessage(msgId, buffer);
         }
+        if (NetManager.GetInstance().TakeLost())
+        {
+            StartCoroutine(AccountControl.GetInstance().Reconnection());
+        }
     }
 
     /// <summary>

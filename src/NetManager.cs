@@ -18,6 +18,7 @@ namespace GameClientNet
         private TcpClient client;
         private NetworkStream stream;
         private bool connecting;
+        private bool lost;
         private Queue<KeyValuePair<ushort, ByteBuffer>> received = new Queue<KeyValuePair<ushort, ByteBuffer>>();
 
         public static NetManager GetInstance()
@@ -63,15 +64,17 @@ namespace GameClientNet
 
         public void CloseNet()
         {
-            if (client != null)
-            {
-                client.Close();
-            }
-            client = null;
-            stream = null;
+            TcpClient closing = client;
             lock (received)
             {
+                client = null;
+                stream = null;
+                lost = false;
                 received.Clear();
+            }
+            if (closing != null)
+            {
+                closing.Close();
             }
         }
 
@@ -115,6 +118,19 @@ namespace GameClientNet
             return false;
         }
 
+        /// <summary>
+        /// True once after the server side dropped the connection that the game had not closed itself.
+        /// </summary>
+        public bool TakeLost()
+        {
+            lock (received)
+            {
+                bool was = lost;
+                lost = false;
+                return was;
+            }
+        }
+
         private void Receive(TcpClient tcp, NetworkStream from)
         {
             try
@@ -137,6 +153,10 @@ namespace GameClientNet
             catch (Exception)
             {
                 tcp.Close();
+                lock (received)
+                {
+                    lost |= client == tcp;
+                }
             }
         }
     }

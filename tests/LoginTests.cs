@@ -184,15 +184,15 @@ public class LoginTests : LoginTest
     }
 
     [Fact]
-    public void WithoutTheGameServerReconnectingAndEnteringShowTip22()
+    public void ALostGameConnectionAndEnteringWithoutTheServerShowTip22()
     {
-        // logged in without connecting, on the start panel
-        StartAtLogin();
-        Run(Accounts.Regist("hal", "pw"));
-        Run(Accounts.Login("hal", "pw", Accounts.currentServerId, false));
+        EnterGame("hal");
         server.Stop();
+        Until(() => TipText == Tip(22));
 
-        Expect(Accounts.Reconnection(), 22);
+        // back at the start panel, entering can't connect either
+        GameManager.GetInstance().StartCoroutine(Accounts.ReLogin());
+        BackAtStart();
         TipManager.GetInstance().tipLabel.text = string.Empty;
         Panel<StartPanel>(Config.StartPanel).OnEnterGame();
         Until(() => TipText == Tip(22));

@@ -34,9 +34,19 @@ public class UIInput : MonoBehaviour
     public bool isSelected;
 }
 
+/// <summary>A tap flips a lone toggle (group 0) and turns on one of a group, turning the others of its group off.</summary>
 public class UIToggle : MonoBehaviour
 {
     public bool value;
+    public int group;
+
+    void OnClick()
+    {
+        if (group != 0)
+            foreach (UIToggle other in FindObjectsOfType<UIToggle>())
+                if (other.group == group) other.value = false;
+        value = group != 0 || !value;
+    }
 }
 
 public class UIPopupList : MonoBehaviour

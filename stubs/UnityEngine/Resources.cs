@@ -50,7 +50,7 @@ namespace UnityEngine
         }
 
         /// <summary>Adds components to the prefab's objects: a line each, the object's path under
-        /// the prefab, then the names of its components.</summary>
+        /// the prefab, then the names of its components, or Component.field=value for a value the prefab sets.</summary>
         static void Wire(GameObject prefab, string file)
         {
             if (!File.Exists(file)) return;
@@ -59,7 +59,14 @@ namespace UnityEngine
                 string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length < 2) continue;
                 GameObject target = prefab.transform.Find(words[0]).gameObject;
-                foreach (string component in words.Skip(1)) Fill(target.AddComponent(ComponentNamed(component)), 1);
+                foreach (string component in words.Skip(1))
+                {
+                    string[] set = component.Split('.', '=');
+                    if (set.Length < 3) { Fill(target.AddComponent(ComponentNamed(component)), 1); continue; }
+                    Component c = target.GetComponent(ComponentNamed(set[0]));
+                    FieldInfo f = c.GetType().GetField(set[1]);
+                    f.SetValue(c, Convert.ChangeType(set[2], f.FieldType));
+                }
             }
         }
 

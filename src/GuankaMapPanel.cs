@@ -24,6 +24,16 @@ public class GuankaMapPanel : BasePanel
         instance = this;
     }
 
+    /// <summary>
+    /// Shows the text and the details of the stage shown.
+    /// </summary>
+    public override void Refresh()
+    {
+        base.Refresh();
+        ShowDesText();
+        ShowGuankaDetail();
+    }
+
     public void ShowDesText()
     {
         desLabel.text = guankaController.CurShowMapInfo.describe.Replace("\\n", "\n");

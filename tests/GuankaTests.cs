@@ -150,12 +150,14 @@ public class GuankaTests : GameTest
     }
 
     [Fact]
-    public void StageInfoRefreshesTheStageAndTheMapDetail()
+    public void TheMapShowsTheStageShownAndStageInfoRefreshesIt()
     {
         Player p = EnterGame("eli");
-        GuankaMapPanel panel = ShowMap();
         Stage(101).challengeNum = 0;
         Stage(101).State = GuankaState.PASS;
+        GuankaMapPanel panel = ShowMap();
+        Until(() => panel.challengeLabel.text == "0/12");
+        Assert.Equal("Pirates hold the harbour.\nDrive them out.", panel.desLabel.text);
         Sync(Stage(101));
         Assert.Equal((12, GuankaState.OPEN, 0), (Stage(101).challengeNum, Stage(101).State, Stage(101).reSetNeedDim));
         Assert.Equal("12/12", panel.challengeLabel.text);

@@ -71,10 +71,13 @@ public static class Program
             case "click" when target != null:
                 target.SendMessage(words.Length > 2 ? words[2] : "OnClick", SendMessageOptions.DontRequireReceiver);
                 return;
-            // what the main scene's buttons open: a panel through PanelManager, another screen under GameManager
-            case "open" when Resources.Load(words[1]) is GameObject prefab:
-                if (prefab.GetComponent<BasePanel>() != null) PanelManager.GetInstance().ShowPanel(words[1]);
-                else ((GameObject)UnityEngine.Object.Instantiate(prefab)).transform.parent = GameManager.GetInstance().transform;
+            // what the main scene's buttons open: a panel through PanelManager, another screen under
+            // GameManager, made ready and shown as PanelManager does a panel
+            case "open" when GameManager.GetInstance() != null && Resources.Load(words[1]) is GameObject prefab:
+                if (prefab.GetComponent<BasePanel>() != null) { PanelManager.GetInstance().ShowPanel(words[1]); return; }
+                var screen = (GameObject)UnityEngine.Object.Instantiate(prefab);
+                screen.transform.parent = GameManager.GetInstance().transform;
+                foreach (string step in new[] { "Init", "Show", "Refresh" }) screen.SendMessage(step, SendMessageOptions.DontRequireReceiver);
                 return;
             case "type" when target != null && target.GetComponent<UIInput>() != null:
                 target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : string.Empty;

@@ -23,6 +23,7 @@ public class SystemOptionPanel : BasePanel
 
     public GameObject Win_Spread;
 	public GameObject Win_GiftPackage;
+	public UIInput Input_DuiHuan;
 	public GameObject  Win_GMOnLine;
 	public GameObject Win_Sound;
 
@@ -527,6 +528,11 @@ public class SystemOptionPanel : BasePanel
         GameManager.GetInstance().StartCoroutine(SJSdk.GetInstance().ToMyCard());
     }
 
+
+    public void DuiHuanClick()
+    {
+        SystemOptionAction.GetInstance().ApplyDuiHuan(Input_DuiHuan.value);
+    }
 
     public void CancelGiftPackage()
     {

@@ -91,7 +91,9 @@ public class SettingsTests : GameTest
         server.AddGiftCode("SEA-2", "launch", (1, 1, 50));
         server.AddGiftCode("SEA-3", "autumn", (1, 1, 10));
 
-        Action.ApplyDuiHuan("NOPE");
+        SystemOptionPanel p = Open();
+        p.Input_DuiHuan.value = "NOPE";
+        p.DuiHuanClick();
         Until(() => TipText == "No such gift code.");
         Action.ApplyDuiHuan("SEA-1");
         Until(() => TipText == "Received Gold x500, Medal x3.");

@@ -8,6 +8,7 @@ static class Program
     static void Main()
     {
         GameServer server = GameServer.Start(8650, 8651);
+        server.AddGiftCode("WELCOME", "launch", (1, 2, 500));   // a gift code to try from the host (the README names it)
         Console.WriteLine("login server " + server.LoginUrl);
         Console.WriteLine("game server 127.0.0.1:" + server.TcpPort);
         string line;

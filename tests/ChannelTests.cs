@@ -18,10 +18,12 @@ public class ChannelTests : GameTest
         StartAtLogin();
     }
 
-    /// <summary>Runs the channel's token login and creates the role: the player is in the game.</summary>
-    void IntoGame(IEnumerator login)
+    /// <summary>Runs the channel's token login, or enters from the start panel through the channel's
+    /// SDK, and creates the role: the player is in the game.</summary>
+    void IntoGame(IEnumerator login = null)
     {
-        Accounts.StartCoroutine(login);
+        if (login != null) Accounts.StartCoroutine(login);
+        else Panel<StartPanel>(Config.StartPanel).OnEnterGame();
         Until(() => Panel<CreateRolePanel>(Config.CreateRolePanel) != null);
         Panel<CreateRolePanel>(Config.CreateRolePanel).roleName.value = "Captain";
         Panel<CreateRolePanel>(Config.CreateRolePanel).OnCreateClick();
@@ -42,25 +44,31 @@ public class ChannelTests : GameTest
     }
 
     [Fact]
-    public void HuaweiInitsLogsInLogsOutAndExits()
+    public void HuaweiLogsInFromTheStartPanelLogsOutExitsAndLogsInAgainOnTheNextStart()
     {
         const string java = "com.aly.ltjd.huawei.HuaweiGameSDK";
         HuaweiConfig.inited = HuaweiConfig.logined = false;
         StartOn(ChannelType.Android_Huawei);
-
-        HuaweiSdk.initSDK();
         Until(() => HuaweiConfig.inited);
-        HuaweiSdk.login();
-        Until(() => HuaweiConfig.logined);
-        Assert.Equal(new object[] { HuaweiConfig.floatKey, HuaweiConfig.appId, HuaweiConfig.cpId, HuaweiConfig.privateKey }, Args(java, "login"));
+
+        IntoGame();
+        Assert.Equal(new object[] { "buoy" + (int)ChannelType.Android_Huawei, HuaweiConfig.appId, HuaweiConfig.cpId, HuaweiConfig.privateKey }, Args(java, "login"));
         Assert.Equal("huawei-" + Device, HuaweiConfig.token);
-        IntoGame(Accounts.LoginHuawei(HuaweiConfig.token, Accounts.currentServerId));
+        Assert.Contains(AndroidJavaObject.CallsTo(java), c => c.method == "submitExtendData" && ((string)c.args[0]).Contains("\"gameRole\":\"Captain\""));
+        uint account = AccountControl.udid;
 
         HuaweiSdk.logout();
         Until(() => !HuaweiConfig.logined);
         BackAtStart();
         Assert.Equal(string.Empty, HuaweiConfig.token);
         Leaves(HuaweiSdk.exitSDK);
+
+        // the next start on this device logs the same account in, whose role loads at once
+        Engine.Reset();
+        StartOn(ChannelType.Android_Huawei);
+        Panel<StartPanel>(Config.StartPanel).OnEnterGame();
+        Until(() => GameManager.GetInstance().GetPlayer() != null);
+        Assert.Equal((account, "Captain"), (AccountControl.udid, GameManager.GetInstance().GetPlayer().name));
     }
 
     [Fact]
@@ -70,12 +78,9 @@ public class ChannelTests : GameTest
         OppoConfig.logined = false;
         StartOn(ChannelType.Android_Oppo);
 
-        OppoGameSdk.initSDK();
         Assert.Equal(2, Args(java, "initSDK").Length);
-        OppoGameSdk.login();
-        Until(() => OppoConfig.logined);
+        IntoGame();
         Assert.Equal("oppo-" + Device, OppoGameSdk.token);
-        IntoGame(Accounts.LoginOppo(OppoGameSdk.ssoid, OppoGameSdk.token, Accounts.currentServerId));
 
         OppoGameSdk.SwitchAccount();
         Until(() => !OppoConfig.logined);
@@ -89,9 +94,7 @@ public class ChannelTests : GameTest
         P360Config.logined = false;
         StartOn(ChannelType.Android_360);
 
-        P360GameSdk.login();
-        Until(() => P360Config.logined);
-        IntoGame(Accounts.Login360(P360GameSdk.getAccessToken(), Accounts.currentServerId));
+        IntoGame();
         Assert.Equal("360-" + Device, Args(java, "setQihooUserInfo")[0]);
 
         P360StatusCode.IsSwichAccount = true;
@@ -100,6 +103,21 @@ public class ChannelTests : GameTest
         BackAtStart();
         Assert.True(P360Config.logined);
         Leaves(P360GameSdk.exitSDK);
+    }
+
+    [Fact]
+    public void CancelledSdkLoginStaysOnTheStartPanel()
+    {
+        OppoConfig.logined = false;
+        AndroidDevice.loginFails = true;
+        StartOn(ChannelType.Android_Oppo);
+
+        Panel<StartPanel>(Config.StartPanel).OnEnterGame();
+        Until(() => TipText == "Login was not completed.");
+        Engine.Frames(2);
+        Assert.False(OppoConfig.logined);
+        Assert.True(Panel<StartPanel>(Config.StartPanel).gameObject.activeSelf);
+        Assert.Null(Panel<CreateRolePanel>(Config.CreateRolePanel));
     }
 
     [Fact]
@@ -200,17 +218,11 @@ public class ChannelTests : GameTest
     {
         RussConfig.CurUserId = string.Empty;
         StartOn(channel);
-        bool ucube = channel == ChannelType.Android_Ucube;
 
-        if (ucube) UcubeSdk.login();
-        else { RussSdk.initSDK(); RussSdk.login(); }
-        Until(() => Accounts.IsLoginSdk);
-        string user = RussConfig.CurUserId;
-        Assert.Equal(sdk + "-user-" + Device, user);
-        int server = Accounts.currentServerId;
-        IntoGame(ucube ? Accounts.LoginUcube(user, server) : channel == ChannelType.Android_VK ? Accounts.LoginVK(user, server) : Accounts.LoginFaceBook(user, server));
+        IntoGame();
+        Assert.Equal(sdk + "-user-" + Device, RussConfig.CurUserId);
 
-        if (ucube) UcubeSdk.LoginOut();
+        if (channel == ChannelType.Android_Ucube) UcubeSdk.LoginOut();
         else RussSdk.LoginOut();
         Until(() => !Accounts.IsLoginSdk);
         BackAtStart();

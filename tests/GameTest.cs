@@ -47,7 +47,7 @@ public abstract class GameTest : IDisposable
     protected void StartAtLogin()
     {
         StartGame();
-        Until(() => Accounts != null && Accounts.serList.Count > 0 && Panel<LoginPanel>(Config.LoginPanel) != null);
+        Until(() => Accounts != null && Accounts.serList.Count > 0 && Panel<StartPanel>(Config.StartPanel) != null);
     }
 
     protected static T Panel<T>(string name) where T : BasePanel

@@ -1,8 +1,8 @@
 // Stand-in for the Android Java side of the channel SDKs (sign-in, billing, sharing) and the
 // permission requests. Each SDK's Java class answers the game as the real one does: a Unity message
 // to its callback object by name, which arrives on a later frame. Init answers inited, login answers
-// a token made from the device id, logout answers logged out, and every payment answers not paid;
-// only a test's own call may set paid.
+// a token made from the device id (or failed when told to), logout answers logged out, and every
+// payment answers not paid; only a test's own call may set paid.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -18,6 +18,10 @@ public static class AndroidDevice
     /// <summary>Payments answer paid; only a test's own call sets it.</summary>
     public static bool paid;
 
+    /// <summary>The Huawei, Oppo, 360 and Russian SDK logins answer failed or cancelled: a test's own
+    /// call sets it, or the setting SDK_LOGIN_FAILS=1 in the environment.</summary>
+    public static bool loginFails;
+
     /// <summary>The permissions the user refuses when asked.</summary>
     public static readonly HashSet<string> refused = new HashSet<string>();
 
@@ -26,6 +30,7 @@ public static class AndroidDevice
     public static void Install()
     {
         paid = false;
+        loginFails = Environment.GetEnvironmentVariable("SDK_LOGIN_FAILS") == "1";
         refused.Clear();
         granted.Clear();
         Huawei();
@@ -46,7 +51,7 @@ public static class AndroidDevice
         const string sdk = "com.aly.ltjd.huawei.HuaweiGameSDK";
         Action<string, Func<object[], string>> on = (method, answer) => On(sdk, method, () => "HuaweiCallbackMessage", "OnHuaweiGameSdkCallback", answer);
         on("initSDK", a => Message("InitSDK", 1, string.Empty));
-        on("login", a => Message("Login", 1, Json("accesstoken", Token("huawei"), "username", Token("huawei-user"))));
+        on("login", a => loginFails ? Message("Login", 0, string.Empty) : Message("Login", 1, Json("accesstoken", Token("huawei"), "username", Token("huawei-user"))));
         on("logout", a => Message("Logout", 0, string.Empty));
         on("pay", a => Message("Pay", paid ? 0 : -1, string.Empty));
         on("exitSDK", a => Message("ExitSDK", -702, "exit"));
@@ -57,7 +62,7 @@ public static class AndroidDevice
     {
         const string sdk = "com.game.u3d.nearme.OppoGameSdk";
         Action<string, Func<object[], string>> on = (method, answer) => On(sdk, method, () => "OppoCallbackMessage", "OnOppoGameSdkCallback", answer);
-        on("login", a => Json("callbackType", "Login", "code", 1).ToJson());
+        on("login", a => Json("callbackType", "Login", "code", loginFails ? 0 : 1).ToJson());
         on("getUserInfo", a => Json("callbackType", "GetUserInfo", "code", 1, "ssoid", Token("oppo-user"), "token", Token("oppo")).ToJson());
         on("SwitchAccount", a => Json("callbackType", "UserLoginOut", "code", 1).ToJson());
         on("pay", a => Json("callbackType", "Pay", "code", paid ? 1 : -1).ToJson());
@@ -67,7 +72,7 @@ public static class AndroidDevice
     {
         const string sdk = "cn.p360.gamesdk.unity3d.P360GameSdk";
         Action<string, Func<object[], string>> on = (method, answer) => On(sdk, method, () => "P360CallbackMessage", "OnP360GameSdkCallback", answer);
-        on("login", a => Json("callbackType", "Login", "code", 1).ToJson());
+        on("login", a => Json("callbackType", "Login", "code", loginFails ? -1 : 1).ToJson());
         on("SwitchAccount", a => Json("callbackType", "SwitchAccount", "code", 1).ToJson());
         on("pay", a => Json("callbackType", "Pay", "code", paid ? 0 : 1, "msg", paid ? "Paid." : "Payment failed.").ToJson());
         on("exitSDK", a => Json("callbackType", "ExitSDK", "code", 2).ToJson());
@@ -141,7 +146,7 @@ public static class AndroidDevice
             Func<string> to = () => GameObject.Find("MilaNorCallbackMessage") != null ? "MilaNorCallbackMessage" : "RussCallbackMessage";
             Action<string, Func<object[], string>> on = (method, answer) => On(name, method, to, "OnGameSdkCallback", answer);
             on("initSDK", a => Russ(channel, "InitSDK", 0, string.Empty));
-            on("Login", a => Russ(channel, "Login", 0, Token(user + "-user")));
+            on("Login", a => loginFails ? Russ(channel, "Login", 1, string.Empty) : Russ(channel, "Login", 0, Token(user + "-user")));
             on("Logout", a => Russ(channel, "Logout", 0, string.Empty));
             on("SharePicture", a => Russ(channel, "SharePicture", 0, string.Empty));
             Returns(name, name == vk ? "GetUserId" : "getUserId", () => Token(user + "-user"));

@@ -51,8 +51,9 @@ namespace GameClientNet
                 try
                 {
                     tcp.EndConnect(result);
-                    stream = tcp.GetStream();
-                    new Thread(() => Receive(tcp, tcp.GetStream())) { IsBackground = true }.Start();
+                    NetworkStream opened = tcp.GetStream();
+                    stream = opened;
+                    new Thread(() => Receive(tcp, opened)) { IsBackground = true }.Start();
                 }
                 catch (Exception e)
                 {

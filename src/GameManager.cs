@@ -104,6 +104,7 @@ public class GameManager : MonoBehaviour
         gameObject.AddComponent<TimeManager>();
         GameObject title = Object.Instantiate(ResManager.LoadExist("Prefabs/UI/PlayerTitle")) as GameObject;
         title.transform.parent = transform;
+        title.SetActive(false);
         AddSdkCallback();
     }
 

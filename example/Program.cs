@@ -58,7 +58,7 @@ public static class Program
     {
         string[] words = command.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+        GameObject target = words.Length > 1 ? Find(words[1]) : null;
         switch (words[0])
         {
             case "quit": Application.Quit(); return;
@@ -82,12 +82,33 @@ public static class Program
             case "type" when target != null && target.GetComponent<UIInput>() != null:
                 target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : string.Empty;
                 return;
+            case "type" when target != null && target.GetComponent<UIPopupList>() != null:   // choosing the popup's entry
+                target.GetComponent<UIPopupList>().value = words.Length > 2 ? words[2] : string.Empty;
+                return;
         }
         output.WriteLine(target == null && words.Length > 1 ? "no object " + words[1] : "commands: click PATH [METHOD], type PATH TEXT, open PATH, screen, quit");
     }
 
+    /// <summary>Finds the object at a path whose step NAME[N] is the Nth child of that name (the first without [N]).</summary>
+    static GameObject Find(string path)
+    {
+        string[] steps = path.Split('/');
+        GameObject found = GameObject.Find(steps[0]);
+        foreach (string step in steps.Skip(1))
+        {
+            if (found == null) return null;
+            int open = step.EndsWith("]") ? step.LastIndexOf('[') : -1;
+            string name = open < 0 ? step : step.Substring(0, open);
+            int n = open < 0 ? 1 : int.Parse(step.Substring(open + 1, step.Length - open - 2));
+            found = found.transform.Cast<Transform>().Where(c => c.name == name).ElementAtOrDefault(n - 1)?.gameObject;
+        }
+        return found != null && found.activeInHierarchy ? found : null;
+    }
+
     static string PathOf(Transform t)
     {
-        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        if (t.parent == null) return t.name;
+        int n = t.parent.Cast<Transform>().TakeWhile(c => c != t).Count(c => c.name == t.name) + 1;
+        return PathOf(t.parent) + "/" + t.name + (n > 1 ? "[" + n + "]" : "");
     }
 }

@@ -21,4 +21,10 @@ public class WordLabelItem : MonoBehaviour
     {
         return itemValue;
     }
+
+    public void OnClick()
+    {
+        ChatPanel chatPanel = (ChatPanel)PanelManager.GetInstance().GetPanel(Config.ChatPanel);
+        chatPanel.WordChose(base.gameObject);
+    }
 }

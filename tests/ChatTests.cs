@@ -84,9 +84,10 @@ public class ChatTests : GameTest
         Say("you SCUM");
         float sent = Time.time;
         Until(() => Time.time > sent + 5);
-        WordLabelItem phrase = panel.commonWord.GetComponentsInChildren<WordLabelItem>()[1];
-        panel.WordChose(phrase.gameObject);
+        panel.UsefullWord();
+        panel.commonWord.GetComponentsInChildren<WordLabelItem>()[1].SendMessage("OnClick");   // a phrase's tap
         Assert.Equal("Anyone for a duel?", panel.input.value);
+        Assert.False(panel.WordLabel.activeSelf);
         panel.Send();
 
         Until(() => server.WorldChat.Count == 2);

@@ -76,7 +76,7 @@ public class LoginTests : LoginTest
         Assert.Equal(1, Accounts.currentServerId);
         Assert.Equal("Atlantic", panel.label_Server.text);
 
-        panel.selectCommunity.AddComponent<UIPopupList>().value = "Pacific";
+        panel.selectCommunity.GetComponent<UIPopupList>().value = "Pacific";
         panel.OnSelectionChange();
         Assert.Equal(2, Accounts.currentServerId);
         Run(Accounts.GetServerList());

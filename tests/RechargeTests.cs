@@ -190,10 +190,7 @@ public class RechargeTests : GameTest
         Me.level = 8;
         panel.Refresh();
         Assert.True(panel.localObj1.activeSelf && panel.localObj2.activeSelf && panel.localObj3.activeSelf);
-        // The prefab's local panel carries NewChongZhiPanel
-        panel.localPanel = (Object.Instantiate(Resources.Load("Prefabs/UI/NewChongZhiPanel")) as GameObject);
         NewChongZhiPanel local = panel.localPanel.GetComponent<NewChongZhiPanel>();
-        panel.localPanel.SetActive(false);
 
         foreach (var open in new (System.Action, string)[] { (panel.openATMPanel, "Rp15000"), (panel.openTelkPanel, "Rp16500"), (panel.openStarPanel, "Rp17000") })
         {

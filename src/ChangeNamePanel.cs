@@ -7,6 +7,8 @@ public class ChangeNamePanel : MonoBehaviour
 {
     private static ChangeNamePanel instance;
 
+    public UIInput nameInput;
+
     public static ChangeNamePanel GetInstance()
     {
         return instance;
@@ -18,11 +20,19 @@ public class ChangeNamePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// The server took the new name: the prompt closes and the panel shows the name.
+    /// The OK button: the typed name goes to the server.
+    /// </summary>
+    public void OnOkClick()
+    {
+        AccountControl.GetInstance().SetPlayerName(nameInput.value);
+    }
+
+    /// <summary>
+    /// The server took the new name: the prompt closes and the detail shows the name.
     /// </summary>
     public void ChangeNameSuccess()
     {
         NGUITools.SetActive(gameObject, false);
-        PanelManager.GetInstance().RefrushCurrentPanel();
+        transform.parent.GetComponent<PlayerDetail>().Refresh();
     }
 }

@@ -74,6 +74,7 @@ public class GameManager : MonoBehaviour
         new SharePool(),
         new LanguagePool(),
         new RechargePool(),
+        new LevelPool(),
     };
 
     public static GameManager GetInstance()

@@ -246,6 +246,10 @@ public class PlayerAction:IAction{
 
         // Seeds the last level and exp before Init runs.
         player.SetLastLvAndExp(player.level, player.exp);
+        // The level's experience and energy caps.
+        LevelInfo levelInfo = LevelPool.GetLevelInfo(player.level);
+        player.exp_max = levelInfo.needExp;
+        player.MaxEnergy = levelInfo.maxEnergy;
         player.Init();
         // For example, iconId 7 gives "icon7". OnApplySavePlayerIcon and PlayerIconItem use the
         // same naming.

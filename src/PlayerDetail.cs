@@ -4,6 +4,7 @@ public class PlayerDetail : MonoBehaviour
 {
 
 
+    public UILabel nameLabel;
     public UILabel expLabel;
     public UILabel prestigeLabel;
     public UILabel fightPowerLable;
@@ -53,6 +54,7 @@ public class PlayerDetail : MonoBehaviour
     public void Refresh()
     {
         Player player = GameManager.GetInstance().GetPlayer();
+        nameLabel.text = player.name;
         // For example, exp 120 with exp_max 500 shows "120/500".
         expLabel.text = player.exp + "/" + player.exp_max;
         fightPowerLable.text = player.fightPower.ToString();

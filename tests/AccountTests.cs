@@ -9,14 +9,16 @@ public class AccountTests : LoginTest
     public void PlayerRequestsChangeTheRoleAndDeletingItGoesBackToTheStart()
     {
         Player player = EnterGame("ike");
-        new GameObject("ChangeNamePanel").AddComponent<ChangeNamePanel>();   // the open rename prompt
+        PlayerDetail detail = (Object.Instantiate(Resources.Load("Prefabs/UI/PlayerDetail")) as GameObject).GetComponent<PlayerDetail>();
+        ChangeNamePanel prompt = detail.ChangeNamePanel.GetComponent<ChangeNamePanel>();   // the detail's rename prompt
         server.LevelCap = 70;
         server.FunctionShields[2] = 1;
         player.functionShieldDic[FunctionShieldType.ViewAndPK] = new FunctionShieldInfo();
         player.playerMilitaryRank = 9;
 
         PlayerAction action = PlayerAction.GetInstance();
-        action.SetPlayerName("ike2");
+        prompt.nameInput.value = "ike2";
+        prompt.OnOkClick();
         action.SetTeam(2);
         action.ApplySavePlayerIcon(7);
         action.ApplyLvMax();
@@ -24,7 +26,7 @@ public class AccountTests : LoginTest
         action.ApplyGetPlayerMilitaryRank();
         Until(() => player.playerMilitaryRank == 0);
 
-        Assert.Equal("ike2", player.name);
+        Assert.Equal(("ike2", "ike2", false), (player.name, detail.nameLabel.text, prompt.gameObject.activeSelf));
         Assert.Equal(2, (int)player.school);
         Assert.Equal(("icon7", 7), (player.icon, (int)player.iconId));
         Assert.Equal(70, player.MaxLv);

@@ -218,4 +218,11 @@ public class CurrencyTests : GameTest
         Until(() => p.iconId == 3);
         Assert.Equal("icon3", p.icon);
     }
+
+    [Fact]
+    public void ANewRoleHasTheCapsOfItsLevel()
+    {
+        Player p = EnterGame("ned");
+        Assert.Equal((150, 100), (p.exp_max, p.MaxEnergy));
+    }
 }

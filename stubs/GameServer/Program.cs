@@ -9,6 +9,7 @@ static class Program
     {
         GameServer server = GameServer.Start(8650, 8651);
         server.AddGiftCode("WELCOME", "launch", (1, 2, 500));   // a gift code to try from the host (the README names it)
+        server.FunctionShields[(byte)FunctionShieldType.ChangeName] = (byte)FunctionShieldState.Open;   // renaming, on the player detail
         Console.WriteLine("login server " + server.LoginUrl);
         Console.WriteLine("game server 127.0.0.1:" + server.TcpPort);
         string line;

@@ -79,6 +79,11 @@ public static class Program
                 screen.transform.parent = GameManager.GetInstance().transform;
                 foreach (string step in new[] { "Init", "Show", "Refresh" }) screen.SendMessage(step, SendMessageOptions.DontRequireReceiver);
                 return;
+            // the battle scene's stand-in: ends the battle the server started, won with STARS stars, or lost
+            case "battle" when GameManager.GetInstance()?.GetPlayer()?.GetHandler(HandlerType.GUANKA) is GuankaController { CurrentMapInfo: GuankaMapInfo stage }:
+                if (words.Length > 1 && byte.TryParse(words[1], out byte stars)) GuankaAction.GetInstance().GuankaEnd((short)stage.id, stars, 1);
+                else GuankaAction.GetInstance().ApplyGuankaFail((short)stage.id);
+                return;
             case "type" when target != null && target.GetComponent<UIInput>() != null:
                 target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : string.Empty;
                 return;
@@ -86,7 +91,7 @@ public static class Program
                 target.GetComponent<UIPopupList>().value = words.Length > 2 ? words[2] : string.Empty;
                 return;
         }
-        output.WriteLine(target == null && words.Length > 1 ? "no object " + words[1] : "commands: click PATH [METHOD], type PATH TEXT, open PATH, screen, quit");
+        output.WriteLine(target == null && words.Length > 1 ? "no object " + words[1] : "commands: click PATH [METHOD], type PATH TEXT, open PATH, battle STARS|lost, screen, quit");
     }
 
     /// <summary>Finds the object at a path whose step NAME[N] is the Nth child of that name (the first without [N]).</summary>

@@ -53,6 +53,7 @@ public class Config
     public const string PlayerIconItem = "Prefabs/UI/PlayerIconItem";
     public const string BattleReportPanel = "Prefabs/UI/BattleReportPanel";
     public const string MopUpResultPanel = "Prefabs/UI/MopUpResultPanel";
+    public const string GuanKaNoteItem = "Prefabs/UI/GuanKaNoteItem";
     public const string ManageSailorsGroup = "Prefabs/UI/ManageSailorsGroup";
     public const string SailorItem = "Prefabs/UI/SailorItem";
     public const string ShiphouseSailorItem = "Prefabs/UI/ShiphouseSailorItem";

@@ -16,7 +16,7 @@ public class GuankaTests : GameTest
     /// <summary>Fights the stage and wins it with the stars; returns when the result is in.</summary>
     static void Win(Player p, short id, byte stars)
     {
-        A.ApplyStartBattle((ushort)id);
+        Choose(id).OnBattle();
         Until(() => G(p).CurrentMapInfo != null && G(p).CurrentMapInfo.id == id && B(p).ExpNum == 0);
         A.GuankaEnd(id, stars, 0);
         Until(() => B(p).ExpNum > 0);
@@ -35,6 +35,20 @@ public class GuankaTests : GameTest
         PanelManager.GetInstance().ShowPanel("Prefabs/UI/GuankaMapPanel");
         Until(() => GuankaMapPanel.GetInstance() != null);
         return GuankaMapPanel.GetInstance();
+    }
+
+    /// <summary>Shows the map and taps the stage's item on it.</summary>
+    static GuankaMapPanel Choose(int id)
+    {
+        GuankaMapPanel panel = ShowMap();
+        Until(() => Item(panel, id) != null);
+        Item(panel, id).SendMessage("OnClick");
+        return panel;
+    }
+
+    static GuanKaNoteItem Item(GuankaMapPanel panel, int id)
+    {
+        return panel.guankaGrid.GetComponentsInChildren<GuanKaNoteItem>().FirstOrDefault(i => i.guanka.id == id);
     }
 
     [Fact]
@@ -102,7 +116,7 @@ public class GuankaTests : GameTest
         Player p = EnterGame("cat");
         GuankaController g = G(p);
         BattleController b = B(p);
-        A.ApplyStartBattle(101);
+        Choose(101).OnBattle();
         Until(() => g.CurrentMapInfo == Stage(101));
         Assert.Same(Stage(101), g.CurShowMapInfo);
         new GameObject("Guide").AddComponent<GuidePanel>();
@@ -134,7 +148,9 @@ public class GuankaTests : GameTest
         Player p = EnterGame("dot");
         GuankaController g = G(p);
         Win(p, 101, 3);
-        A.ApplyMopUp(true);
+        Until(() => g.GetMapInfo(102) != null);
+        GuankaMapPanel panel = Choose(101);
+        panel.OnMopUpOnce();
         Until(() => g.MopUpFightList.Count == 1);
         MopUpFight run = g.MopUpFightList[0];
         Assert.Equal((1, 20), (run.fightNum, run.exp));
@@ -143,7 +159,7 @@ public class GuankaTests : GameTest
         Assert.Equal((10, 1), (Stage(101).challengeNum, g.CurrentSweepCount));
         Until(() => Panel<MopUpResultPanel>(Config.MopUpResultPanel) != null);
 
-        A.ApplyMopUp(false);
+        panel.OnMopUpTen();
         Until(() => g.MopUpFightList.Count == 10);
         Assert.Equal(Enumerable.Range(1, 10), g.MopUpFightList.Select(f => f.fightNum));
         Assert.Equal((0, 11), (Stage(101).challengeNum, g.CurrentSweepCount));
@@ -156,11 +172,9 @@ public class GuankaTests : GameTest
         Stage(101).challengeNum = 0;
         Stage(101).State = GuankaState.PASS;
         GuankaMapPanel panel = ShowMap();
-        Until(() => panel.challengeLabel.text == "0/12");
+        Until(() => panel.challengeLabel.text == "12/12");
         Assert.Equal("Pirates hold the harbour.\nDrive them out.", panel.desLabel.text);
-        Sync(Stage(101));
-        Assert.Equal((12, GuankaState.OPEN, 0), (Stage(101).challengeNum, Stage(101).State, Stage(101).reSetNeedDim));
-        Assert.Equal("12/12", panel.challengeLabel.text);
+        Assert.Equal((GuankaState.OPEN, 0), (Stage(101).State, Stage(101).reSetNeedDim));
     }
 
     [Fact]
@@ -168,15 +182,17 @@ public class GuankaTests : GameTest
     {
         Player p = EnterGame("fay");
         Win(p, 101, 3);
-        A.ReSetGuankaCount(101);
+        Until(() => G(p).GetMapInfo(102) != null);
+        GuankaMapPanel panel = Choose(101);
+        panel.OnReset();
         Until(() => Stage(101).reSetCount == 1);
         Assert.Equal((12, 50), (Stage(101).challengeNum, Stage(101).reSetNeedDim));
 
-        A.ReSetGuankaCount(101);
+        panel.OnReset();
         Until(() => Stage(101).reSetCount == 2);
         Assert.Equal(100, Stage(101).reSetNeedDim);
 
-        A.ReSetGuankaCount(101);
+        panel.OnReset();
         Sync(Stage(101));
         Assert.Equal((2, 100), (Stage(101).reSetCount, Stage(101).reSetNeedDim));
     }
@@ -185,7 +201,7 @@ public class GuankaTests : GameTest
     public void LostBattleEndsItWithoutAResult()
     {
         Player p = EnterGame("gus");
-        A.ApplyStartBattle(101);
+        Choose(101).OnBattle();
         Until(() => G(p).CurrentMapInfo == Stage(101));
         A.ApplyGuankaFail(101);
         A.GuankaEnd(101, 3, 0);
@@ -199,15 +215,16 @@ public class GuankaTests : GameTest
         Player p = EnterGame("hal");
         Win(p, 101, 3);
         GuankaSceneInfo scene = G(p).GetSceneInfo(1);
-        A.ApplyOpenBox(scene, 1);
+        GuankaMapPanel panel = ShowMap();
+        panel.OnOpenBox1();
         Until(() => scene.BoxStateList[0] == 2);
         Assert.Equal("Received Medal x1.", TipText);
-        A.ApplyOpenBox(scene, 2);
+        panel.OnOpenBox2();
         Until(() => scene.BoxStateList[1] == 2);
         Assert.Equal("Received Gold x500, Diamond x20.", TipText);
 
-        A.ApplyOpenBox(scene, 3);
-        A.ApplyOpenBox(scene, 2);
+        panel.OnOpenBox3();
+        panel.OnOpenBox2();
         Sync(Stage(101));
         Assert.Equal(new byte[] { 2, 2, 0 }, scene.BoxStateList);
         Assert.Equal("Received Gold x500, Diamond x20.", TipText);
@@ -235,13 +252,11 @@ public class GuankaTests : GameTest
     public void NoteItemShowsTheStageTextWithLineBreaksAndAClickSelectsIt()
     {
         Player p = EnterGame("jon");
-        GuankaMapPanel panel = ShowMap();
-        var item = (Object.Instantiate(Resources.Load("Prefabs/UI/GuanKaNoteItem")) as GameObject).GetComponent<GuanKaNoteItem>();
-        item.SetItem(Stage(102));
-        Assert.Equal("The straits are blocked.\nBreak through.", item.nodeLabel.text);
-
-        item.SendMessage("OnClick");
+        Win(p, 101, 3);
+        GuankaMapPanel panel = Choose(102);
+        Assert.Equal("The straits are blocked.\nBreak through.", Item(panel, 102).nodeLabel.text);
         Assert.Same(Stage(102), G(p).CurShowMapInfo);
-        Assert.Equal(item.nodeLabel.text, panel.desLabel.text);
+        Assert.Equal(Item(panel, 102).nodeLabel.text, panel.desLabel.text);
+        Until(() => panel.challengeLabel.text == "5/5");
     }
 }

@@ -129,7 +129,7 @@ public class GuankaTests : GameTest
         Assert.Equal(new[] { (T.GOLD, 100), (T.OIL, 0) }, b.Reward_Currency.Select(c => (c.type, c.restAmount)));
         Assert.Equal(new Dictionary<short, int> { { 1001, 2 } }, b.Goods);
         Assert.Equal((20, 10, 10), (b.ExpNum, b.CaptainPoint, g.captainExp));
-        Until(() => Panel<BattleReportPanel>(Config.BattleReportPanel) != null && GuidePanel.GetInstance() == null);
+        Until(() => Panel<BattleReportPanel>(Config.BattleReportPanel)?.rewardLabel.text == "Exp x20, Gold x100, Oil x0, Medal x1, Medal x2" && GuidePanel.GetInstance() == null);
         Assert.True(Panel<BattleReportPanel>(Config.BattleReportPanel).gameObject.activeSelf);
 
         Until(() => Captain(p, 1) != null && g.GetMapInfo(102) != null);
@@ -157,7 +157,7 @@ public class GuankaTests : GameTest
         Assert.Equal(new[] { (T.GOLD, 100) }, run.currencyList.Select(c => (c.type, c.restAmount)));
         Assert.Equal(new[] { (1001, 2) }, run.GetMopUpGoodsInfoList().Select(i => (i.goodId, i.goodCount)));
         Assert.Equal((10, 1), (Stage(101).challengeNum, g.CurrentSweepCount));
-        Until(() => Panel<MopUpResultPanel>(Config.MopUpResultPanel) != null);
+        Until(() => Panel<MopUpResultPanel>(Config.MopUpResultPanel)?.resultLabel.text == "1: Exp x20, Gold x100, Medal x2");
 
         panel.OnMopUpTen();
         Until(() => g.MopUpFightList.Count == 10);

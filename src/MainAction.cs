@@ -41,6 +41,10 @@ public class MainAction
         {
             return ChatAction.GetInstance();
         }
+        if (msgId / 100 == 14)
+        {
+            return WarshipAction.GetInstance();
+        }
         if (msgId / 100 == 16)
         {
             return GuankaAction.GetInstance();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One post of a ship's cabin: locked, empty, or the sailor serving on it; its buttons show when
-/// it is the post clicked.
+/// it is the post clicked, and a click lists the sailors for the post.
 /// </summary>
 public class SailorPostItem : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class SailorPostItem : MonoBehaviour
     public GameObject buttons;
 
     public SailorType sailorType;
+    public SailorPostType sailorPostType;
     public bool isOpen;
     public SailorData data;
 
@@ -32,5 +33,12 @@ public class SailorPostItem : MonoBehaviour
     public void ResetButtons(GameObject button)
     {
         NGUITools.SetActive(buttons, button == gameObject);
+    }
+
+    void OnClick()
+    {
+        ShipHousePanel.instance.inPositionSailorItemGroup.ResetSailorButtons(gameObject);
+        NGUITools.SetActive(ShipHousePanel.instance.allSailorsItemGroup.gameObject, true);
+        ShipHousePanel.instance.allSailorsItemGroup.SetChooseSailorPostType(sailorType, sailorPostType);
     }
 }

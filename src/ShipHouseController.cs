@@ -5,7 +5,27 @@ using System.Collections;
 /// </summary>
 public class ShipHouseController : IHandler
 {
-    public AbsWarship curSelectShip;
+    private AbsWarship selectShip;
+
+    /// <summary>
+    /// The ship chosen, the player's flag ship while none was chosen.
+    /// </summary>
+    public AbsWarship curSelectShip
+    {
+        get
+        {
+            if (selectShip == null)
+            {
+                WarshipController warshipController = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.WARSHIP) as WarshipController;
+                return warshipController.GetFlagShip();
+            }
+            return selectShip;
+        }
+        set
+        {
+            selectShip = value;
+        }
+    }
 
     public HandlerType GetHanderType()
     {

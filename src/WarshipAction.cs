@@ -1,9 +1,10 @@
 using Util;
 
 /// <summary>
-/// Reads the fleets of other players that the game server sends.
+/// Reads the player's own ships (1402, among the login messages) and the fleets of other players
+/// that the game server sends.
 /// </summary>
-public class WarshipAction
+public class WarshipAction : IAction
 {
     private static WarshipAction instance;
 
@@ -14,6 +15,34 @@ public class WarshipAction
             instance = new WarshipAction();
         }
         return instance;
+    }
+
+    public void ProcessMessage(ushort msgId, ByteBuffer buffer)
+    {
+        switch (msgId)
+        {
+            case 1402:
+                OnApplyWarshipList(buffer);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Count, then each ship's id and template; the first is the flag ship.
+    /// </summary>
+    public void OnApplyWarshipList(ByteBuffer readBytes)
+    {
+        ushort count;
+        readBytes.ReadUInt16(out count);
+        WarshipController warshipController = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.WARSHIP) as WarshipController;
+        for (int i = 0; i < count; i++)
+        {
+            int id;
+            ushort templateId;
+            readBytes.ReadInt32(out id);
+            readBytes.ReadUInt16(out templateId);
+            warshipController.AddWarship(id, templateId, i == 0);
+        }
     }
 
     public Player CreateFightPlayer()

@@ -1,10 +1,14 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Makes warships, registered with the player under HandlerType.WARSHIP.
+/// Makes warships and keeps the player's own, registered with the player under HandlerType.WARSHIP.
 /// </summary>
 public class WarshipController : IHandler
 {
+    private Player player;
+
+    private List<AbsWarship> warshipList = new List<AbsWarship>();
+
     public HandlerType GetHanderType()
     {
         return HandlerType.WARSHIP;
@@ -12,6 +16,8 @@ public class WarshipController : IHandler
 
     public void Init(Player player)
     {
+        this.player = player;
+        warshipList.Clear();
     }
 
     public bool IsEnd()
@@ -27,6 +33,24 @@ public class WarshipController : IHandler
         AbsWarship warship = new AbsWarship(WarshipPool.GetInfo(templateId), owner);
         warship.SetCaptain(captain);
         return warship;
+    }
+
+    /// <summary>
+    /// One of the player's own ships, with its gunners' and seamen's cabins as its template gives them.
+    /// </summary>
+    public void AddWarship(int id, ushort templateId, bool isFlagShip)
+    {
+        AbsWarship warship = NewWarShip(templateId, player, null);
+        warship.id = id;
+        warship.gunnerCabin = new SailorCabin(warship, SailorType.GUNNER, warship.warshipInfo.gunnerPostNum, warship.warshipInfo.gunnerOpenNum);
+        warship.seamanCabin = new SailorCabin(warship, SailorType.SEAMAN, warship.warshipInfo.seamanPostNum, warship.warshipInfo.seamanOpenNum);
+        warship.SetFlagShip(isFlagShip);
+        warshipList.Add(warship);
+    }
+
+    public AbsWarship GetFlagShip()
+    {
+        return warshipList.Find(warship => warship.isFlagShip);
     }
 
     /// <summary>

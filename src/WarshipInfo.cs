@@ -1,6 +1,6 @@
 /// <summary>
-/// A warship template of Data/warship: the captain it comes with (an officer id, 0 for none) and
-/// its default units (unit ids, ';' between).
+/// A warship template of Data/warship: the captain it comes with (an officer id, 0 for none), its
+/// default units (unit ids, ';' between), and its gunners' and seamen's posts with how many are open.
 /// </summary>
 public class WarshipInfo
 {
@@ -8,4 +8,8 @@ public class WarshipInfo
     public string name = string.Empty;
     public ushort officer;
     public string units = string.Empty;
+    public int gunnerPostNum;
+    public int gunnerOpenNum;
+    public int seamanPostNum;
+    public int seamanOpenNum;
 }

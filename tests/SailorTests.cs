@@ -95,14 +95,26 @@ public class SailorTests : GameTest
     }
 
     [Fact]
-    public void AssignToAPostListsTheFittingSailorsFourAPage()
+    public void TheLoginBringsTheFlagShipWithTheCabinsOfItsTemplate()
     {
-        Enter(((ushort)1, 0), ((ushort)1, 9), ((ushort)2, 0), ((ushort)3, 0), ((ushort)3, 0), ((ushort)3, 0), ((ushort)4, 0), ((ushort)5, 0));
-        AllSailorsItemGroup g = Show<ShipHousePanel>(ShipHousePanelPath).allSailorsItemGroup;
+        Player p = EnterGame("sid");
+        AbsWarship ship = ((ShipHouseController)p.GetHandler(HandlerType.ShipHouse)).curSelectShip;
+        Assert.Equal((1, "Frigate", true, p), (ship.id, ship.warshipInfo.name, ship.isFlagShip, ship.owner));
+        Assert.Equal(new[] { true, true, true, false }, ship.gunnerCabin.GetPositionStateList());
+        Assert.Equal(new[] { true, true, false, false }, ship.seamanCabin.GetPositionStateList());
+    }
+
+    [Fact]
+    public void TappingAPostListsTheFittingSailorsFourAPage()
+    {
+        Enter(((ushort)1, 0), ((ushort)1, 1), ((ushort)2, 0), ((ushort)3, 0), ((ushort)3, 0), ((ushort)3, 0), ((ushort)4, 0), ((ushort)5, 0));
+        ShipHousePanel panel = Show<ShipHousePanel>(ShipHousePanelPath);
+        AllSailorsItemGroup g = panel.allSailorsItemGroup;
         Assert.False(g.gameObject.activeSelf);
-        g.toggleInOffice.value = g.toggleFree.value = true;
-        g.gameObject.SetActive(true);
-        g.SetChooseSailorPostType(SailorType.GUNNER, SailorPostType.MAIN_GUN);
+        g.toggleInOffice.value = true;
+        var posts = panel.inPositionSailorItemGroup.gunnerPostItemList.Concat(panel.inPositionSailorItemGroup.seamanPostItemList).ToList();
+        posts[1].gameObject.SendMessage("OnClick");
+        Assert.Equal(new[] { 1 }, Enumerable.Range(0, 8).Where(i => posts[i].buttons.activeSelf));
         Func<string[]> names = () => Shown<ShiphouseSailorItem>(g.grid).Select(i => i.labName.text).ToArray();
         Until(() => names().Count(n => n != "") == 4);
         Assert.Equal(new[] { "Sea Demon", "Marksman", "Marksman", "Marksman" }, names());
@@ -136,24 +148,12 @@ public class SailorTests : GameTest
     [Fact]
     public void SailorsInPositionFillTheOpenPostsOfTheChosenShip()
     {
-        Enter(((ushort)1, 9), ((ushort)3, 9), ((ushort)2, 8), ((ushort)5, 9), ((ushort)6, 0));
+        Enter(((ushort)1, 1), ((ushort)3, 1), ((ushort)2, 2), ((ushort)5, 1), ((ushort)6, 0));
         InPositionSailorItemGroup g = Show<ShipHousePanel>(ShipHousePanelPath).inPositionSailorItemGroup;
-        Func<List<SailorPostItem>> posts = () => Enumerable.Range(0, 4).Select(i =>
-            (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/SailorPostItem")) as GameObject).GetComponent<SailorPostItem>()).ToList();
-        g.gunnerPostItemList = posts();
-        g.seamanPostItemList = posts();
-        var ship = new AbsWarship(null, GameManager.GetInstance().GetPlayer()) { id = 9 };
-        ship.gunnerCabin = new SailorCabin(ship, SailorType.GUNNER, 4, 3);
-        ship.seamanCabin = new SailorCabin(ship, SailorType.SEAMAN, 4, 2);
-        ((ShipHouseController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ShipHouse)).curSelectShip = ship;
-        PanelManager.GetInstance().RefrushCurrentPanel();
-
         Assert.Equal(new[] { "Gun Layer", "Marksman", "", "" }, g.gunnerPostItemList.Select(i => i.labName.text));
         Assert.Equal(new[] { "Deckhand", "", "", "" }, g.seamanPostItemList.Select(i => i.labName.text));
         var all = g.gunnerPostItemList.Concat(g.seamanPostItemList).ToList();
         Assert.Equal("--EL-ELL", string.Concat(all.Select(i => i.emptyObj.activeSelf ? "E" : i.lockObj.activeSelf ? "L" : "-")));
         Assert.Equal(new[] { SailorType.GUNNER, SailorType.SEAMAN }, all.Select(i => i.sailorType).Distinct());
-        g.ResetSailorButtons(all[5].gameObject);
-        Assert.Equal(new[] { 5 }, Enumerable.Range(0, 8).Where(i => all[i].buttons.activeSelf));
     }
 }

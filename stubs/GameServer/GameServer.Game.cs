@@ -17,6 +17,7 @@ public partial class GameServer
         public uint Id, Account;
         public string Name;
         public byte Level = 1, Team, Icon = 1, Rank;
+        public ushort Ship = 101;   // the template of its one ship, ship 1
         // a new role's stock
         public int Exp, Feat, Diamond = 100, Gold = 5000, Iron = 2000, Oil = 1500, ColorMetal, PartsSpare, Score, Prestige,
             PvpPoint, GuildPoint, CaptainPoint, FriendPoint, SailorSoul;
@@ -104,11 +105,12 @@ public partial class GameServer
                 {
                     Send(c, 10000, W(w =>
                     {
-                        w.Write((byte)4);
+                        w.Write((byte)5);
                         w.Write((ushort)1102); w.Write(Snapshot(p));
                         w.Write((ushort)1120); w.Write(LevelCap);
                         w.Write((ushort)1126); w.Write(Shields());
                         w.Write((ushort)1602); w.Write(CampaignState(p));
+                        w.Write((ushort)1402); w.Write((ushort)1); w.Write(1); w.Write(p.Ship);   // its ships: count, then id and template
                     }));
                     p.LastTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 }

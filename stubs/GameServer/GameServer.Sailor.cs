@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the sailors' requests. Each role's sailors are kept here; a
-// new role gets NewPlayerSailors when it first asks for its list (1901, answered by 1902).
+// new role gets NewPlayerSailors when it first asks for its list (1901, answered by 1902), those
+// with ship 1 serving on its one ship.
 // Dismissing (1903/1904) takes out the role's free sailors among those asked and gives
 // SoulsPerQuality sailor souls per quality point of each; 1905/1906 tell what one would give.
 using System.Collections.Generic;
@@ -18,7 +19,8 @@ public partial class GameServer
     }
 
     /// <summary>The kinds (and ships, 0 for none) of the sailors a new role gets.</summary>
-    public readonly List<(ushort info, int ship)> NewPlayerSailors = new List<(ushort info, int ship)> { (1, 0), (2, 0), (5, 0), (6, 0) };
+    public readonly List<(ushort info, int ship)> NewPlayerSailors = new List<(ushort info, int ship)>
+        { (1, 0), (2, 0), (5, 0), (6, 0), (3, 1), (3, 1), (7, 1), (3, 0), (3, 0), (4, 0) };
     public int SoulsPerQuality = 10;
     const int SailorSoulType = 18;
     readonly Dictionary<uint, List<Sailor>> sailors = new Dictionary<uint, List<Sailor>>();

@@ -84,15 +84,18 @@ namespace UnityEngine
                     // As Unity, only serialized fields are copied; the others keep their initial values.
                     if (!f.IsPublic) continue;
                     object v = f.GetValue(from);
-                    // a field holding a plain object (a list, a table) keeps what the copy's own initializer made
-                    if (v != null && !(v is Object) && !(v is Array) && !(v is string) && !f.FieldType.IsValueType) continue;
+                    bool objects = (v is Array ? v.GetType().GetElementType() : f.FieldType.IsGenericType && v is System.Collections.IList
+                        ? f.FieldType.GetGenericArguments()[0] : typeof(object)).IsSubclassOf(typeof(Object));
+                    // a field holding a plain object (a table, a list of other values) keeps what the copy's own initializer made
+                    if (v != null && !(v is Object) && !(v is Array) && !(v is string) && !f.FieldType.IsValueType && !objects) continue;
                     if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
-                    else if (v is Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))
+                    else if (objects)
                     {
-                        var arr = (Array)a.Clone();
-                        for (int i = 0; i < arr.Length; i++)
-                            if (arr.GetValue(i) is Object e && map.TryGetValue(e, out Object m)) arr.SetValue(m, i);
-                        v = arr;
+                        // an array or a list of objects, as Unity serializes both
+                        var list = (System.Collections.IList)(v is Array a ? a.Clone() : Activator.CreateInstance(f.FieldType, v));
+                        for (int i = 0; i < list.Count; i++)
+                            if (list[i] is Object e && map.TryGetValue(e, out Object m)) list[i] = m;
+                        v = list;
                     }
                     f.SetValue(to, v);
                 }

@@ -50,7 +50,9 @@ namespace UnityEngine
         }
 
         /// <summary>Adds components to the prefab's objects: a line each, the object's path under
-        /// the prefab, then the names of its components, or Component.field=value for a value the prefab sets.</summary>
+        /// the prefab (made if missing), then the names of its components, or Component.field=value for a
+        /// value the prefab sets: an enum by name, or for a list, the paths of its objects under this one,
+        /// ';' between.</summary>
         static void Wire(GameObject prefab, string file)
         {
             if (!File.Exists(file)) return;
@@ -58,16 +60,45 @@ namespace UnityEngine
             {
                 string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length < 2) continue;
-                GameObject target = prefab.transform.Find(words[0]).gameObject;
+                GameObject target = At(prefab.transform, words[0]).gameObject;
                 foreach (string component in words.Skip(1))
                 {
                     string[] set = component.Split('.', '=');
                     if (set.Length < 3) { Fill(target.AddComponent(ComponentNamed(component)), 1); continue; }
                     Component c = target.GetComponent(ComponentNamed(set[0]));
                     FieldInfo f = c.GetType().GetField(set[1]);
-                    f.SetValue(c, Convert.ChangeType(set[2], f.FieldType));
+                    f.SetValue(c, Value(f.FieldType, set[2], target.transform));
                 }
             }
+        }
+
+        static object Value(Type type, string value, Transform under)
+        {
+            if (type.IsEnum) return Enum.Parse(type, value);
+            if (!type.IsGenericType) return Convert.ChangeType(value, type);
+            var list = (System.Collections.IList)Activator.CreateInstance(type);
+            foreach (string path in value.Split(';')) list.Add(At(under, path).gameObject.GetComponent(type.GetGenericArguments()[0]));
+            return list;
+        }
+
+        /// <summary>The object at the path, a step NAME[N] being the Nth child of that name; the missing ones are made.</summary>
+        static Transform At(Transform t, string path)
+        {
+            foreach (string step in path.Split('/'))
+            {
+                int open = step.EndsWith("]") ? step.LastIndexOf('[') : -1;
+                string name = open < 0 ? step : step.Substring(0, open);
+                int n = open < 0 ? 1 : int.Parse(step.Substring(open + 1, step.Length - open - 2));
+                List<Transform> same = t.Cast<Transform>().Where(c => c.name == name).ToList();
+                for (int i = same.Count; i < n; i++)
+                {
+                    var child = new GameObject(name, true);
+                    child.transform.SetParent(t);
+                    same.Add(child.transform);
+                }
+                t = same[n - 1];
+            }
+            return t;
         }
 
         /// <summary>Gives each empty public field of an object or script type a new child object.</summary>

@@ -86,7 +86,8 @@ public class SystemOptionAction : IAction
 	public void SendSpread(int id)
 	{
 		Util.ByteBuffer buffer = new Util.ByteBuffer();
-
+		buffer.WriteInt32(id);
+		NetMsg.SendMsg(3405, buffer);
 	}
 
 	public void ApplyDuiHuan(string str)

@@ -123,10 +123,14 @@ public class TipManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows what the rewards gave, each by name and count.
+    /// Shows what the rewards gave, each by name and count; no rewards show nothing.
     /// </summary>
     public void ShowAddItem(List<RewardData> list)
     {
+        if (list.Count == 0)
+        {
+            return;
+        }
         List<string> items = new List<string>();
         foreach (RewardData reward in list)
         {

@@ -145,8 +145,53 @@ public class SettingsTests : GameTest
         Action.sendStartGameGMInfo();
         Until(() => !gm.pubCurState);
         Action.getGmInfo();
-        Until(() => !p.UISpriteDian.activeSelf);
+        Until(() => gm.myaskinfo[0] != first);
         Assert.Equal(2, gm.myaskinfo.Count);
+        Open();
+        Assert.False(p.UISpriteDian.activeSelf);
+    }
+
+    [Fact]
+    public void InviteCodeOfAnotherRoleBringsItsRewardOnce()
+    {
+        Player player = EnterGame("invitee");
+        uint inviter = server.AddRole(Accounts.currentServerId, "drake");
+        Func<int> rewards = () => { lock (Debug.lines) return Debug.lines.Count(l => l.StartsWith("Tip 16201")); };
+        int before = rewards();
+        SystemOptionPanel p = Open();
+        p.OnSpread();
+        Assert.Equal(player.id.ToString(), p.Label_ID.text);
+        foreach (uint id in new[] { player.id, 99u, inviter, inviter })
+        {
+            p.Input_ID.value = id.ToString();
+            p.SpreadClick();
+        }
+        Action.ApplyDuiHuan("NOPE");
+        Until(() => TipText == "No such gift code.");
+        Assert.Equal(before + 1, rewards());
+        Assert.Contains("Tip 16201: Received Diamond x100.", Debug.lines);
+    }
+
+    [Fact]
+    public void GmPanelSendsAQuestionAndListsItWithItsReply()
+    {
+        Player player = EnterGame("questioner");
+        Open().openGmOnline();
+        Until(() => Panel<GmOnlinePanel>(Config.GmOnlinePanel) != null);
+        GmOnlinePanel gm = Panel<GmOnlinePanel>(Config.GmOnlinePanel);
+        void Ask(string title, string text, string type)
+        {
+            gm.titleInput.value = title;
+            gm.descInput.value = text;
+            gm.typeInput.value = type;
+            gm.SendClick();
+        }
+        Ask("Lost ship", "My cruiser vanished.", "2");
+        Until(() => gm.askListLabel.text == "Lost ship: My cruiser vanished.\n");
+        server.ReplyGm(player.id, "Lost ship", "Found it in port.");
+        Ask("Payment", "Where are my diamonds?", "1");
+        Until(() => gm.askListLabel.text == "Lost ship: My cruiser vanished.\nFound it in port.\nPayment: Where are my diamonds?\n");
+        Assert.Equal("2", gm.askNumLabel.text);
     }
 
     [Fact]

@@ -1,10 +1,11 @@
 // Stand-in for the game's servers: the settings' requests, as SystemOptionAction reads the replies.
 // 3401 a gift code (the LanGang user name after it is not needed): 3402 result 0 no such code,
 // 2 the code is used, 3 the role has had a gift of its batch, 1 given, then 3406 its rewards.
-// 3403 the exchange state: 3404 1 open. 3481 the role's GM questions: 3482 how many it asked
-// today, the count, then each question; the replies count as read. 3483 a question: 3484 how many
-// it asked today. 3485 the reply state: 3486 1 when a reply is not read yet. 3411 a comment or
-// fans prompt, recorded.
+// 3403 the exchange state: 3404 1 open. 3405 the inviter's role id: 3406 the invite's reward
+// (Diamond x100) once a role, for a role that exists and is not its own, else no rewards. 3481 the
+// role's GM questions: 3482 how many it asked today, the count, then each question; the replies
+// count as read. 3483 a question: 3484 how many it asked today. 3485 the reply state: 3486 1 when
+// a reply is not read yet. 3411 a comment or fans prompt, recorded.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +32,7 @@ public partial class GameServer
     public bool GiftExchangeOpen = true;
     readonly Dictionary<string, GiftCode> giftCodes = new Dictionary<string, GiftCode>();
     readonly HashSet<(uint role, string batch)> giftsHad = new HashSet<(uint role, string batch)>();
+    readonly HashSet<uint> invited = new HashSet<uint>();   // roles that had the invite's reward
     readonly Dictionary<uint, List<GmQuestion>> gmQuestions = new Dictionary<uint, List<GmQuestion>>();
     readonly Dictionary<uint, List<byte>> shopComments = new Dictionary<uint, List<byte>>();
     int nextQuestion = 1;
@@ -54,6 +56,12 @@ public partial class GameServer
                     w.Write((byte)gift.Rewards.Length);
                     foreach (var r in gift.Rewards) { w.Write(r.type); w.Write(r.id); w.Write(r.count); }
                 }));
+                return true;
+            case 3405:
+                int inviter;
+                b.ReadInt32(out inviter);
+                bool rewarded = inviter != p.Id && RoleById(inviter.ToString()) != null && invited.Add(p.Id);
+                Send(c, 3406, rewarded ? W(w => { w.Write((byte)1); w.Write((byte)1); w.Write((ushort)1); w.Write(100); }) : new byte[] { 0 });
                 return true;
             case 3403: Send(c, 3404, new[] { GiftExchangeOpen ? (byte)1 : (byte)0 }); return true;
             case 3481:
@@ -106,6 +114,16 @@ public partial class GameServer
     public void AddGiftCode(string code, string batch, params (byte type, ushort id, int count)[] rewards)
     {
         lock (gate) giftCodes[code] = new GiftCode { Batch = batch, Rewards = rewards };
+    }
+
+    /// <summary>Another player's role on the server; its id.</summary>
+    public uint AddRole(int server, string name)
+    {
+        lock (gate)
+        {
+            Account a = NewAccount(name, null);
+            return (roles[(server, a.Id)] = new Role { Id = nextRole++, Account = a.Id, Name = name }).Id;
+        }
     }
 
     /// <summary>The GM replies to the role's question with this title.</summary>

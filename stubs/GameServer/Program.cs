@@ -9,6 +9,8 @@ static class Program
     {
         GameServer server = GameServer.Start(8650, 8651);
         server.AddGiftCode("WELCOME", "launch", (1, 2, 500));   // a gift code to try from the host (the README names it)
+        server.Announcement = "Double rewards at sea this weekend!";   // the notice the settings show
+        server.AddRole(1, "Drake");   // another player's role on Atlantic, id 1, for an invite code
         Console.WriteLine("login server " + server.LoginUrl);
         Console.WriteLine("game server 127.0.0.1:" + server.TcpPort);
         string line;

@@ -170,6 +170,9 @@ public partial class AccountControl : MonoBehaviour {
                     // This case uses break rather than yield break. Nothing follows the switch, so
                     // the coroutine ends either way.
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
 			}
 		}
 	}
@@ -306,6 +309,9 @@ public partial class AccountControl : MonoBehaviour {
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
+                default:
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
 			}
@@ -449,6 +455,9 @@ public partial class AccountControl : MonoBehaviour {
                     TipManager.GetInstance().ShowTip(50020);
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
 			}
 		}
 	}
@@ -586,6 +595,9 @@ public partial class AccountControl : MonoBehaviour {
                     TipManager.GetInstance().ShowTip(50020);
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         }
     }
@@ -718,6 +730,9 @@ public partial class AccountControl : MonoBehaviour {
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
+                default:
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
             }
@@ -857,6 +872,9 @@ public partial class AccountControl : MonoBehaviour {
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
+                default:
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
 			}

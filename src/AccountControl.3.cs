@@ -158,8 +158,9 @@ public partial class AccountControl : MonoBehaviour
 			TipManager.GetInstance().ShowTip(50020);
 			LoadingControl.GetInstance().EndLoading(1);
 			break;
-		// A status not listed here shows no tip and does not call EndLoading.
+		// A status not listed here shows no tip; it only ends the loading.
 		default:
+			LoadingControl.GetInstance().EndLoading(1);
 			break;
 		}
     }
@@ -294,6 +295,7 @@ public partial class AccountControl : MonoBehaviour
                 LoadingControl.GetInstance().EndLoading(1);
                 break;
             default:
+                LoadingControl.GetInstance().EndLoading(1);
                 break;
         }
     }
@@ -427,6 +429,7 @@ public partial class AccountControl : MonoBehaviour
                 LoadingControl.GetInstance().EndLoading(1);
                 break;
             default:
+                LoadingControl.GetInstance().EndLoading(1);
                 break;
         }
     }
@@ -601,6 +604,7 @@ public partial class AccountControl : MonoBehaviour
 			LoadingControl.GetInstance().EndLoading(1);
 			break;
 		default:
+			LoadingControl.GetInstance().EndLoading(1);
 			break;
 		}
 
@@ -765,6 +769,7 @@ public partial class AccountControl : MonoBehaviour
 			LoadingControl.GetInstance().EndLoading(1);
 			break;
 		default:
+			LoadingControl.GetInstance().EndLoading(1);
 			break;
 		}
 	}
@@ -897,6 +902,7 @@ public partial class AccountControl : MonoBehaviour
 			LoadingControl.GetInstance().EndLoading(1);
 			break;
 		default:
+			LoadingControl.GetInstance().EndLoading(1);
 			break;
 		}
 	}

@@ -128,6 +128,7 @@ public partial class AccountControl : MonoBehaviour
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
                 default:
+                    LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
             }
 
@@ -269,6 +270,7 @@ public partial class AccountControl : MonoBehaviour
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
                 default:
+                    LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
             }
 
@@ -415,6 +417,7 @@ public partial class AccountControl : MonoBehaviour
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
                 default:
+                    LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
             }
 
@@ -505,6 +508,10 @@ public partial class AccountControl : MonoBehaviour
                     HuaweiConfig.floatKey = strList[1];
                     HuaweiConfig.inited = true;
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
+                    break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
+                    HuaweiConfig.obtainKeyFail = true;
                     break;
              }
         }
@@ -680,6 +687,7 @@ public partial class AccountControl : MonoBehaviour
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
                 default:
+                    LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
             }
 
@@ -830,6 +838,7 @@ public partial class AccountControl : MonoBehaviour
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
                 default:
+                    LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
             }
 

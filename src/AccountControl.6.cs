@@ -485,7 +485,14 @@ public partial class AccountControl : MonoBehaviour {
                 curPasswordlist.Add(pwtemp);
             }
         }
-        if ((curAccountlist.Count < loginsaveusercache) && (!curAccountlist.Contains(username))) {
+        int index = curAccountlist.IndexOf(username);
+        if (index >= 0) {
+            curPasswordlist[index] = password;
+        } else {
+            if (curAccountlist.Count >= loginsaveusercache) {
+                curAccountlist.RemoveAt(curAccountlist.Count - 1);
+                curPasswordlist.RemoveAt(curPasswordlist.Count - 1);
+            }
             curAccountlist.Insert(0, username);
             curPasswordlist.Insert(0, password);
         }
@@ -566,6 +573,7 @@ public partial class AccountControl : MonoBehaviour {
         Debug.Log(loginWWW.url);
         yield return loginWWW;
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty)) {
+            TipManager.GetInstance().ShowTip(22);
         }
         else {
             string result = loginWWW.text;

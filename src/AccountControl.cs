@@ -151,7 +151,7 @@ public partial class AccountControl : MonoBehaviour
     {
         Debug.Log("GetServerList");
         WWWForm loginForm = new WWWForm();
-        loginForm.AddField("username", name);
+        loginForm.AddField("username", account.name);
         ResManager.Version tempVersion = ResManager.GetInstance().GetClientVersion();
         loginForm.AddField("v1", tempVersion.version1);
         loginForm.AddField("v2", tempVersion.version2);
@@ -371,6 +371,9 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(50020);
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
+                default:
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
             }
         } 
     }
@@ -514,6 +517,9 @@ public partial class AccountControl : MonoBehaviour
                     break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
+                    LoadingControl.GetInstance().EndLoading(1);
+                    break;
+                default:
                     LoadingControl.GetInstance().EndLoading(1);
                     break;
             }

@@ -217,9 +217,13 @@ public class AllSailorsItemGroup : MonoBehaviour
         {
             pageAni.Play("PageUpEnd");
         }
-        while (pageAni.isPlaying)
+        while (pageAni != null && pageAni.isPlaying)
         {
             yield return 1;
+        }
+        if (pageAni == null)
+        {
+            yield break;
         }
         if (pageAni.transform.localPosition.x != 0)
         {
@@ -254,9 +258,13 @@ public class AllSailorsItemGroup : MonoBehaviour
         {
             pageAni.Play("PageDownEnd");
         }
-        while (pageAni.isPlaying)
+        while (pageAni != null && pageAni.isPlaying)
         {
             yield return 1;
+        }
+        if (pageAni == null)
+        {
+            yield break;
         }
         if (pageAni.transform.localPosition.x != 0)
         {

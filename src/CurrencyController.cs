@@ -137,14 +137,13 @@ public class CurrencyController : IHandler
                 player.captainPoint = amount;
                 break;
             case Currency.CURRENCY_TYPE.FEAT:
-                // Feat is written only when rank data exists; otherwise the set is silently
-                // dropped and the cached copy is left unchanged.
+                // Feat goes to the rank data when it exists, and always to the cached copy.
                 MilitaryRankController militaryRankHandler = (MilitaryRankController)player.GetHandler(HandlerType.MILITARY_RANK);
                 if (militaryRankHandler.militaryRankData != null)
                 {
                     militaryRankHandler.militaryRankData.selfExploit = amount;
-                    player.Feat = amount;
                 }
+                player.Feat = amount;
                 break;
             default:
                 break;
@@ -434,9 +433,9 @@ public class CurrencyController : IHandler
                     TipManager.GetInstance().ShowTip(50026, null, null, null, null);
                 break;
             case Currency.CURRENCY_TYPE.ENERGY:
-                // Energy always sends the buy-energy request, whether or not the player has
-                // enough.
-                ShopAction.GetInstance().ApplyGemForEnergy();
+                // Short of energy, the buy-energy request is sent.
+                if (canUse == false)
+                    ShopAction.GetInstance().ApplyGemForEnergy();
                 break;
             case Currency.CURRENCY_TYPE.DIAMOND:
                 if (canUse == false)

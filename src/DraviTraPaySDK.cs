@@ -46,7 +46,7 @@ public class DraviTraPaySDK : MonoBehaviour {
     {
         if (instance == null)
         {
-            instance = new DraviTraPaySDK();
+            instance = new GameObject("DraviTraPaySDK").AddComponent<DraviTraPaySDK>();
         }
         return instance;
     }

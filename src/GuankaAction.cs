@@ -111,30 +111,29 @@ public class GuankaAction : IAction
 			readBytes.ReadInt16(out id);
 
 			GuankaSceneInfo info = handler.GetSceneInfo(id);
-			// A missing scene is logged, but the following lines still use info, so an unknown id
-			// throws there.
+			// A missing scene is logged and its fields are read past.
 			if (info != null) info.State = GuankaState.OPEN;
 			else Debug.LogError("场景ID不存在. ID=" + id);
 
 			byte state;
 			readBytes.ReadByte(out state);
 			// The server state overrides the OPEN set just above.
-			info.State = (GuankaState)state;
+			if (info != null) info.State = (GuankaState)state;
 
 			byte box1;
 			readBytes.ReadByte(out box1);
-			info.BoxStateList[0] = box1;
+			if (info != null) info.BoxStateList[0] = box1;
 
 			byte box2;
 			readBytes.ReadByte(out box2);
-			info.BoxStateList[1] = box2;
+			if (info != null) info.BoxStateList[1] = box2;
 
 			byte box3;
 			readBytes.ReadByte(out box3);
-			info.BoxStateList[2] = box3;
+			if (info != null) info.BoxStateList[2] = box3;
 
 			// Scenes arrive in order, so the last non-closed scene becomes the current one.
-			if (info.State != GuankaState.CLOSE) handler.CurrentSceneInfo = info;
+			if (info != null && info.State != GuankaState.CLOSE) handler.CurrentSceneInfo = info;
 		}
 
 		short count;

@@ -159,7 +159,7 @@ public class PlayerAction:IAction{
 				UserId = accountId.ToString();
 			}
 			
-			buffer.WriteStringByInt16("b205ac4e-2096-429e-a192-bbc430159cc1");
+			buffer.WriteStringByInt16(UniCloud.DeviceId);
 
 			// The platform is always written as "Android" here. RegistPlayer picks it from
 			// Application.platform instead.

@@ -379,8 +379,12 @@ public class RussCallbackMessage : MonoBehaviour
                             }
                         }
                         // Binding is offered only when the account has no players; otherwise tip
-                        // 2006 is shown.
-                        if (curListid.Count <= 0)
+                        // 2006 is shown. A failed lookup shows its tip and offers nothing.
+                        if (loginwww.error != null && !loginwww.error.Equals(string.Empty))
+                        {
+                            TipManager.GetInstance().ShowTip(22);
+                        }
+                        else if (curListid.Count <= 0)
                         {
                             TipManager.GetInstance().ShowRussBdingTips();
                         }
@@ -421,7 +425,11 @@ public class RussCallbackMessage : MonoBehaviour
                                 curListid.Add(int.Parse(str[i]));
                             }
                         }
-                        if (curListid.Count <= 0)
+                        if (loginwww.error != null && !loginwww.error.Equals(string.Empty))
+                        {
+                            TipManager.GetInstance().ShowTip(22);
+                        }
+                        else if (curListid.Count <= 0)
                         {
                             TipManager.GetInstance().ShowRussBdingTips();
                         }
@@ -494,11 +502,10 @@ public class RussCallbackMessage : MonoBehaviour
         WWW checkWWW = new WWW(sttr + "?binding_account="+ udid + "&target_account="+AccountControl.udid+"&token="+
             AccountControl.GetInstance().BangdingToken+ "&is_delete=" + false);
         yield return checkWWW;
-        // On a network error no tip is shown, but loading still ends and the panel refreshes
-        // below.
+        // A network error shows its tip; loading still ends and the panel refreshes below.
         if (checkWWW.error != null && !checkWWW.error.Equals(string.Empty))
         {
-
+            TipManager.GetInstance().ShowTip(22);
         }
         else
         {

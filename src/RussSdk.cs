@@ -119,8 +119,8 @@ public class RussSdk
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0, true);
         // Encodes before Compress so the PNG is built from the uncompressed RGB24 pixels.
         byte[] imagebytes = tex.EncodeToPNG();
-        // The texture is never destroyed here, so each share keeps a full-screen texture alive.
         tex.Compress(false);
+        Object.Destroy(tex);
         FaceBookSdk.SharePicture(imagebytes, dec, ID);
     }
 
@@ -133,6 +133,7 @@ public class RussSdk
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0, true);
         byte[] imagebytes = tex.EncodeToPNG();
         tex.Compress(false);
+        Object.Destroy(tex);
        VkSdk.SharePicture(imagebytes, dec, id);
     }
 

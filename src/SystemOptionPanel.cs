@@ -513,8 +513,10 @@ public class SystemOptionPanel : BasePanel
 
     public void SpreadClick()
     {
-        // int.Parse throws on empty or non-numeric input.
-        SystemOptionAction.GetInstance().SendSpread(int.Parse(Input_ID.value));
+        // Empty or non-numeric input sends nothing.
+        int id;
+        if (int.TryParse(Input_ID.value, out id))
+            SystemOptionAction.GetInstance().SendSpread(id);
     }
 
 

@@ -32,7 +32,9 @@ public class WaveEffect : MonoBehaviour {
 	public void SetHide(){
 		if (isExist) {
 			for (int i = 0; i < particles_1.Length; i++) {
-				particles_1 [i].emissionRate = 0;
+				if (particles_1 [i] != null) {
+					particles_1 [i].emissionRate = 0;
+				}
 			}
 		}
 	}
@@ -43,7 +45,9 @@ public class WaveEffect : MonoBehaviour {
 		SetImmediate (true);
 		if (isExist) {
 			for (int i = 0; i < particles_1.Length; i++) {
-				particles_1 [i].emissionRate = Emission_PS [i];
+				if (particles_1 [i] != null) {
+					particles_1 [i].emissionRate = Emission_PS [i];
+				}
 			}
 		}
 	}

@@ -50,6 +50,10 @@ public class ChannelTests : GameTest
         HuaweiConfig.inited = HuaweiConfig.logined = false;
         StartOn(ChannelType.Android_Huawei);
         Until(() => HuaweiConfig.inited);
+        // the SDK's own init answer marks it inited too
+        HuaweiConfig.inited = false;
+        HuaweiSdk.initSDK();
+        Until(() => HuaweiConfig.inited);
 
         IntoGame();
         Assert.Equal(new object[] { "buoy" + (int)ChannelType.Android_Huawei, HuaweiConfig.appId, HuaweiConfig.cpId, HuaweiConfig.privateKey }, Args(java, "login"));
@@ -221,6 +225,7 @@ public class ChannelTests : GameTest
 
         IntoGame();
         Assert.Equal(sdk + "-user-" + Device, RussConfig.CurUserId);
+        Assert.Equal(UniCloud.DeviceId, server.DeviceOf(AccountControl.udid));
 
         if (channel == ChannelType.Android_Ucube) UcubeSdk.LoginOut();
         else RussSdk.LoginOut();
@@ -275,8 +280,13 @@ public class ChannelTests : GameTest
         Answer<P360CallbackMessage>("OnP360GameSdkCallback", "{\"callbackType\":\"ExitSDK\",\"code\":0}");
         Answer<OppoCallbackMessage>("OnOppoGameSdkCallback", "{\"callbackType\":\"Login\",\"code\":0}");
         Engine.Frames(2);
+        // Huawei's float key is refused to another channel's build
+        HuaweiConfig.inited = HuaweiConfig.obtainKeyFail = false;
+        Accounts.StartCoroutine(Accounts.ObtainHuaweiFloatKey());
+        Until(() => HuaweiConfig.obtainKeyFail);
 
         Assert.False(HuaweiConfig.logined);
+        Assert.False(HuaweiConfig.inited);
         Assert.False(MzwConfig.logined);
         Assert.Null(MzwConfig.token);
         Assert.False(P360Config.logined);

@@ -33,7 +33,7 @@ public class CurrencyTests : GameTest
         Assert.Equal(-1, cc.GetCurrencyMaxLimit(T.GOLD));
 
         cc.SetCurrencyAmount(T.FEAT, 50);
-        Assert.Equal(0, cc.GetCurrencyAmount(T.FEAT));
+        Assert.Equal(50, cc.GetCurrencyAmount(T.FEAT));
         var rank = (MilitaryRankController)p.GetHandler(HandlerType.MILITARY_RANK);
         rank.militaryRankData = new MilitaryRankData { selfExploit = 7 };
         Assert.Equal(7, cc.GetCurrencyAmount(T.FEAT));
@@ -64,10 +64,15 @@ public class CurrencyTests : GameTest
         TipManager.GetInstance().tipLabel.text = string.Empty;
         Assert.True(cc.UseCurrency(T.GOLD, 100));
         Assert.Equal(string.Empty, TipText);
+        // only a shortfall of energy asks to buy it; the recovery request after both is answered last
+        Until(() => cc.enemyRecoveryTime != null);
         p.Energy = 5;
         Assert.True(cc.UseCurrency(T.ENERGY, 5));
         Assert.False(cc.UseCurrency(T.ENERGY, 6));
-        Until(() => server.EnergyBuys(p.id) == 2);
+        cc.enemyRecoveryTime.currentTime = 1000f;
+        cc.ApplyRecoverJingLi();
+        Until(() => cc.enemyRecoveryTime.currentTime < 400f);
+        Assert.Equal(1, server.EnergyBuys(p.id));
 
         var need = new List<Currency> { C(T.GOLD, 300), C(T.STEEL, 100), C(T.DIAMOND, 0) };
         Assert.False(cc.IsHaveCurrency(need));

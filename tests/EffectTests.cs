@@ -36,6 +36,17 @@ public class EffectTests : GameTest
         wave.SetShow();
         Assert.True(root.activeSelf);
         Assert.Equal(new[] { 5f, 7f, 9f, 11f }, expected.Select(ps => ps.emissionRate));
+
+        // particles set before Awake may leave an empty slot, which hiding and showing pass over
+        var set = new GameObject("set");
+        set.SetActive(false);
+        var setWave = set.AddComponent<WaveEffect>();
+        setWave.particles_1 = new[] { Particles(Child(set, "c"), 3), null };
+        set.SetActive(true);
+        setWave.SetHide();
+        Assert.Equal(0f, setWave.particles_1[0].emissionRate);
+        setWave.SetShow();
+        Assert.Equal(3f, setWave.particles_1[0].emissionRate);
     }
 
     [Fact]

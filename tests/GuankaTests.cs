@@ -68,8 +68,8 @@ public class GuankaTests : GameTest
         var buffer = new ByteBuffer();
         buffer.WriteInt16(0);
         buffer.WriteInt16(3);
-        buffer.WriteByte(2);
-        foreach (short scene in new short[] { 1, 2 })
+        buffer.WriteByte(3);
+        foreach (short scene in new short[] { 1, 99, 2 })
         {
             buffer.WriteInt16(scene); buffer.WriteByte((byte)scene); buffer.WriteByte(2); buffer.WriteByte(1); buffer.WriteByte(0);
         }

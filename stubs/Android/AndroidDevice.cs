@@ -2,7 +2,8 @@
 // permission requests. Each SDK's Java class answers the game as the real one does: a Unity message
 // to its callback object by name, which arrives on a later frame. Init answers inited, login answers
 // a token made from the device id (or failed when told to), logout answers logged out, and every
-// payment answers not paid; only a test's own call may set paid.
+// payment answers not paid; only a test's own call may set paid. The analytics SDK's device id is
+// made from the device id too.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -43,6 +44,7 @@ public static class AndroidDevice
         IappPay();
         Russian();
         Permissions();
+        Returns("com.aly.ltjd.unicloud.UniCloud", "getDeviceId", () => Token("unicloud"));
         Returns("com.unity3d.player.UnityPlayer", "currentActivity", () => new AndroidJavaObject("com.unity3d.player.UnityPlayer.currentActivity"));
     }
 

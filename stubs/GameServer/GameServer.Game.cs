@@ -97,6 +97,12 @@ public partial class GameServer
             }
             c.Account = account;
             c.Server = server;
+            if (id == 1105 && RussianChannels.Contains(channel))
+            {
+                byte gm;
+                b.ReadByte(out gm);
+                b.ReadStringByInt16(out a.Device);
+            }
             roles.TryGetValue((server, account), out p);
             if (id == 1105)
             {

@@ -16,7 +16,7 @@ public partial class GameServer
     class Account
     {
         public uint Id;
-        public string Name, Password, Token, Mess = string.Empty;
+        public string Name, Password, Token, Mess = string.Empty, Device;   // Device: the Russian 1105's device id
         public bool Locked, Examine;
         public NameValueCollection Profile = new NameValueCollection();   // sex, district, city
         public List<int> Bound = new List<int>();   // channels bound to the account, reply field 8
@@ -31,6 +31,10 @@ public partial class GameServer
     static readonly string[] UserFields = { "userId", "uid", "openId", "ssoid", "un", "username", "accessToken", "access_token", "token", "sid" };
     static readonly string[] SecretFields = { "token", "session", "authtoken", "accessToken", "access_token", "sid", "signature", "state" };
     const int UcubeChannel = 1004;
+    // The only channel that is given Huawei's float key
+    static readonly string HuaweiChannel = ((int)ChannelType.Android_Huawei).ToString();
+    // The Russian channels, whose 1105 carries the analytics device id after the GM flag
+    static readonly int[] RussianChannels = { 1001, 1002, 1003, 1004 };
     // The America channels, whose Facebook login reads the bound flag and the bound token
     static readonly string[] AmericaChannels = { "19", "20" };
 
@@ -92,6 +96,16 @@ public partial class GameServer
             List<Account> found = ByName(name);
             foreach (Account a in found) a.Examine = on;
             return found.Count > 0;
+        }
+    }
+
+    /// <summary>The device id that the account's last Russian 1105 carried.</summary>
+    public string DeviceOf(uint accountId)
+    {
+        lock (gate)
+        {
+            Account a;
+            return accounts.TryGetValue(accountId, out a) ? a.Device : null;
         }
     }
 
@@ -157,7 +171,7 @@ public partial class GameServer
             case "server/list": return ServerList();
             case "server/logicplayer": return LogicPlayers(f["account_id"]);
             case "getAccountState": return Find(f["account"]) is Account a && a.Examine ? "1" : "0";
-            case "huawei/buoy": return "1,buoy" + f["channel"];
+            case "huawei/buoy": return f["channel"] == HuaweiChannel ? "1,buoy" + f["channel"] : "0";
         }
         if (path == "ucube/login" && f["accountId"] != null) return BindUcube(f["accessToken"], f["accountId"]);
         if (ChannelLogins.Contains(path)) return ChannelLogin(path, f);

@@ -54,16 +54,16 @@ public partial class AccountControl : MonoBehaviour
 			default:
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "10":
+			case Server_WeiHu:
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "4":
+			case Password_Not_Correct:
 				Debug.Log("Password_Not_Correct");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "0":
+			case Regist_Succeed_New_User:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -114,7 +114,7 @@ public partial class AccountControl : MonoBehaviour
 					NetManager.GetInstance().CloseNet();
 				}
 				break;
-			case "1":
+			case Login_Succeed_Exist_Actor:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -157,25 +157,25 @@ public partial class AccountControl : MonoBehaviour
 					NetManager.GetInstance().CloseNet();
 				}
 				break;
-			case "2":
+			case Account_Not_Exist:
 				Debug.Log("Account_Not_Exist");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "3":
+			case Account_Locked:
 				Debug.Log("Account_Locked");
 				TipManager.GetInstance().ShowTip(20078);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "6":
+			case Data_Ex:
 				TipManager.GetInstance().ShowTip(20074);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "7":
+			case Ser_Ex:
 				TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "9":
+			case Account_Check_Error:
 				TipManager.GetInstance().ShowTip(20082);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
@@ -229,16 +229,16 @@ public partial class AccountControl : MonoBehaviour
 			default:
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "10":
+			case Server_WeiHu:
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "4":
+			case Password_Not_Correct:
 				Debug.Log("Password_Not_Correct");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "0":
+			case Regist_Succeed_New_User:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -282,7 +282,7 @@ public partial class AccountControl : MonoBehaviour
 					LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				}
 				break;
-			case "1":
+			case Login_Succeed_Exist_Actor:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -322,25 +322,25 @@ public partial class AccountControl : MonoBehaviour
 					LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				}
 				break;
-			case "2":
+			case Account_Not_Exist:
 				Debug.Log("Account_Not_Exist");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "3":
+			case Account_Locked:
 				Debug.Log("Account_Locked");
 				TipManager.GetInstance().ShowTip(20078);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "6":
+			case Data_Ex:
 				TipManager.GetInstance().ShowTip(20074);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "7":
+			case Ser_Ex:
 				TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "9":
+			case Account_Check_Error:
 				TipManager.GetInstance().ShowTip(20082);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				// Status 9 also logs out of the CyreVo SDK, which only this method does.
@@ -388,16 +388,16 @@ public partial class AccountControl : MonoBehaviour
 			default:
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "10":
+			case Server_WeiHu:
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "4":
+			case Password_Not_Correct:
 				Debug.Log("Password_Not_Correct");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "0":
+			case Regist_Succeed_New_User:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -448,7 +448,7 @@ public partial class AccountControl : MonoBehaviour
 				break;
 			// Status 1 does not read fields 5-7, so isBdingDraviTraFB and muguafbtoken keep
 			// whatever they held before.
-			case "1":
+			case Login_Succeed_Exist_Actor:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -472,25 +472,25 @@ public partial class AccountControl : MonoBehaviour
 					NetManager.GetInstance().CloseNet();
 				}
 				break;
-			case "2":
+			case Account_Not_Exist:
 				Debug.Log("Account_Not_Exist");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "3":
+			case Account_Locked:
 				Debug.Log("Account_Locked");
 				TipManager.GetInstance().ShowTip(20078);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "6":
+			case Data_Ex:
 				TipManager.GetInstance().ShowTip(20074);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "7":
+			case Ser_Ex:
 				TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "9":
+			case Account_Check_Error:
 				TipManager.GetInstance().ShowTip(20082);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
@@ -538,16 +538,16 @@ public partial class AccountControl : MonoBehaviour
 			default:
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "10":
+			case Server_WeiHu:
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "4":
+			case Password_Not_Correct:
 				Debug.Log("Password_Not_Correct");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "0":
+			case Regist_Succeed_New_User:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -578,7 +578,7 @@ public partial class AccountControl : MonoBehaviour
 					PlayerPrefs.SetInt("DraviTraLoginType", (byte)DraviTraCallbackController.loginType);
 				}
 				break;
-			case "1":
+			case Login_Succeed_Exist_Actor:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -606,25 +606,25 @@ public partial class AccountControl : MonoBehaviour
 					PlayerPrefs.SetInt("DraviTraLoginType", (byte)DraviTraCallbackController.loginType);
 				}
 				break;
-			case "2":
+			case Account_Not_Exist:
 				Debug.Log("Account_Not_Exist");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "3":
+			case Account_Locked:
 				Debug.Log("Account_Locked");
 				TipManager.GetInstance().ShowTip(20078);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "6":
+			case Data_Ex:
 				TipManager.GetInstance().ShowTip(20074);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "7":
+			case Ser_Ex:
 				TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "9":
+			case Account_Check_Error:
 				TipManager.GetInstance().ShowTip(20082);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
@@ -673,16 +673,16 @@ public partial class AccountControl : MonoBehaviour
 			default:
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "10":
+			case Server_WeiHu:
 				TipManager.GetInstance().ShowTip(50020);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "4":
+			case Password_Not_Correct:
 				Debug.Log("Password_Not_Correct");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "0":
+			case Regist_Succeed_New_User:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -715,7 +715,7 @@ public partial class AccountControl : MonoBehaviour
 					PlayerPrefs.SetInt("LastLoginType", (int)Channel);
 				}
 				break;
-			case "1":
+			case Login_Succeed_Exist_Actor:
 				udid = uint.Parse(strList[1]);
 				account.id = udid;
 				logic = "http://" + strList[2];
@@ -750,25 +750,25 @@ public partial class AccountControl : MonoBehaviour
 					PlayerPrefs.SetInt("LastLoginType", (int)Channel);
 				}
 				break;
-			case "2":
+			case Account_Not_Exist:
 				Debug.Log("Account_Not_Exist");
 				TipManager.GetInstance().ShowTip(21);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "3":
+			case Account_Locked:
 				Debug.Log("Account_Locked");
 				TipManager.GetInstance().ShowTip(20078);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "6":
+			case Data_Ex:
 				TipManager.GetInstance().ShowTip(20074);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "7":
+			case Ser_Ex:
 				TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;
-			case "9":
+			case Account_Check_Error:
 				TipManager.GetInstance().ShowTip(20082);
 				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				break;

@@ -106,20 +106,20 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(20078);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "4":
+                case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
 					TipManager.GetInstance().ShowTip(21);
 					LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
@@ -248,20 +248,20 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(20078);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "4":
+                case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
 					TipManager.GetInstance().ShowTip(21);
 					LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
@@ -395,20 +395,20 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(20078);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "4":
+                case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
 					TipManager.GetInstance().ShowTip(21);
 					LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
@@ -665,20 +665,20 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(20078);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "4":
+                case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
 					TipManager.GetInstance().ShowTip(21);
 					LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
@@ -816,20 +816,20 @@ public partial class AccountControl : MonoBehaviour
                     TipManager.GetInstance().ShowTip(20078);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "4":
+                case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
 					TipManager.GetInstance().ShowTip(21);
 					LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
                     LoadingControl.GetInstance().EndLoading(LoadingControl.LoginMode);
                     break;

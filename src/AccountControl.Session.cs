@@ -27,7 +27,7 @@ public partial class AccountControl : MonoBehaviour {
             string logic = string.Empty;
             status = strList[0];
             switch (status) {
-                case "0":
+                case Regist_Succeed_New_User:
                     PlayerPrefs.SetString("loginName", name);
                     PlayerPrefs.SetString("loginPassword", password);
                     PlayerPrefs.Save();
@@ -51,24 +51,24 @@ public partial class AccountControl : MonoBehaviour {
                             GameManager.GetInstance().StartCoroutine(LoginSJ(name, password, AccountControl.GetInstance().currentServerId, false));
                     }
                     break;
-                case "3":
+                case Account_Locked:
                     Debug.Log("Account_Locked");
                     break;
-                case "4":
+                case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
                     break;
-                case "5":
+                case Account_Exist_On_Regist:
                     Debug.Log("Account_Exist");
                     TipManager.GetInstance().ShowTip(20079);
                     break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
                     break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
                     break;
-                case "8":
+                case Account_Name_Wrongful:
                     TipManager.GetInstance().ShowTip(41051);
                     break;
             }
@@ -605,7 +605,7 @@ public partial class AccountControl : MonoBehaviour {
         {
             isGetExamineSign = false;
             TipManager.GetInstance().ShowNoReconnectionTip(accountId, mess);
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
         }
         else
         {

@@ -12,7 +12,7 @@ public partial class AccountControl : MonoBehaviour {
 	public IEnumerator LoginYouLong(string token, int logicid)
 	{
 	    var customChannel = 0;
-		LoadingControl.GetInstance().StartLoading(1);
+		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();
 		
@@ -40,7 +40,7 @@ public partial class AccountControl : MonoBehaviour {
 		// fails.
 		if(loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-		    LoadingControl.GetInstance().EndLoading(1);
+		    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 		    TipManager.GetInstance().ShowTip(20054);
 			yield break;
 		}
@@ -91,7 +91,7 @@ public partial class AccountControl : MonoBehaviour {
 			        else
 			        {
 			            Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            // CloseNet is called only when the connect attempt fails. The success path
 			            // keeps the connection open for InitPlayer.
@@ -125,7 +125,7 @@ public partial class AccountControl : MonoBehaviour {
 			        {
 			            Debug.Log("Create connection failed.");
                         // EndLoading here balances StartLoading(1) on the failed-connect path.
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            NetManager.GetInstance().CloseNet();
 			        }
@@ -136,42 +136,41 @@ public partial class AccountControl : MonoBehaviour {
                     // Unknown account and wrong password both show tip 21, so the player sees the
                     // same message for either.
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Account_Locked:
 			        Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-			        LoadingControl.GetInstance().EndLoading(1);
+			        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Password_Not_Correct:
 			        Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
-                // Statuses 6, 7 and 9 are matched as literal strings. Each one only shows its tip
-                // and ends loading.
-                case "6":
+                // Statuses 6, 7 and 9 each only show their tip and end loading.
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "7":
+                case Ser_Ex:
                     // The tip text comes from Config.ConfigString through the version-error tip,
                     // not from a numeric tip id.
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     // This case uses break rather than yield break. Nothing follows the switch, so
                     // the coroutine ends either way.
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
 			}
 		}
@@ -184,7 +183,7 @@ public partial class AccountControl : MonoBehaviour {
 	public IEnumerator LoginKuaiYong(string token, int logicid)
 	{
 	    var customChannel = 0;
-		LoadingControl.GetInstance().StartLoading(1);
+		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();
 		
@@ -205,7 +204,7 @@ public partial class AccountControl : MonoBehaviour {
 		
 		if(loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-		    LoadingControl.GetInstance().EndLoading(1);
+		    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 		    TipManager.GetInstance().ShowTip(20054);
 			yield break;
 		}
@@ -244,7 +243,7 @@ public partial class AccountControl : MonoBehaviour {
 			        else
 			        {
 			            Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            NetManager.GetInstance().CloseNet();
 			        }
@@ -274,7 +273,7 @@ public partial class AccountControl : MonoBehaviour {
 			        else
 			        {
 			            Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            NetManager.GetInstance().CloseNet();
 			        }
@@ -283,36 +282,36 @@ public partial class AccountControl : MonoBehaviour {
 			    case Account_Not_Exist:
 			        Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Account_Locked:
 			        Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-			        LoadingControl.GetInstance().EndLoading(1);
+			        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Password_Not_Correct:
 			        Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
 			}
 		}
@@ -326,7 +325,7 @@ public partial class AccountControl : MonoBehaviour {
 	public IEnumerator LoginM4399(string uid, string state, int logicid)
 	{
 	    var customChannel = 0;
-		LoadingControl.GetInstance().StartLoading(1);
+		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();
 
@@ -351,7 +350,7 @@ public partial class AccountControl : MonoBehaviour {
 		
 		if(loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-		    LoadingControl.GetInstance().EndLoading(1);
+		    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 		    TipManager.GetInstance().ShowTip(20054);
 			yield break;
 		}
@@ -390,7 +389,7 @@ public partial class AccountControl : MonoBehaviour {
 			        else
 			        {
 			            Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            NetManager.GetInstance().CloseNet();
 			        }
@@ -418,7 +417,7 @@ public partial class AccountControl : MonoBehaviour {
 			        else
 			        {
 			            Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            NetManager.GetInstance().CloseNet();
 			        }
@@ -427,36 +426,36 @@ public partial class AccountControl : MonoBehaviour {
 			    case Account_Not_Exist:
 			        Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Account_Locked:
 			        Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-			        LoadingControl.GetInstance().EndLoading(1);
+			        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Password_Not_Correct:
 			        Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
 			}
 		}
@@ -468,7 +467,7 @@ public partial class AccountControl : MonoBehaviour {
     public IEnumerator LoginKugou(string token, string username, int logicid)
     {
         var customChannel = 0;
-        LoadingControl.GetInstance().StartLoading(1);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 
         WWWForm loginForm = new WWWForm();
 
@@ -492,7 +491,7 @@ public partial class AccountControl : MonoBehaviour {
         // after the tip.
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(20054);
         }
         else
@@ -530,7 +529,7 @@ public partial class AccountControl : MonoBehaviour {
                     else
                     {
                         Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
                         NetManager.GetInstance().CloseNet();
                     }
@@ -558,7 +557,7 @@ public partial class AccountControl : MonoBehaviour {
                     else
                     {
                         Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
                         NetManager.GetInstance().CloseNet();
                     }
@@ -567,36 +566,36 @@ public partial class AccountControl : MonoBehaviour {
                 case Account_Not_Exist:
                     Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Account_Locked:
                     Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
             }
         }
@@ -608,7 +607,7 @@ public partial class AccountControl : MonoBehaviour {
     public IEnumerator LoginTencent(string openId, int logicid)
     {
         var customChannel = 0;
-        LoadingControl.GetInstance().StartLoading(1);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 
         WWWForm loginForm = new WWWForm();
 
@@ -630,7 +629,7 @@ public partial class AccountControl : MonoBehaviour {
         // Without a yield break the coroutine still ends here, because the else block is skipped.
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(20054);
         }
         else
@@ -667,7 +666,7 @@ public partial class AccountControl : MonoBehaviour {
                     else
                     {
                         Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
                         NetManager.GetInstance().CloseNet();
                     }
@@ -695,7 +694,7 @@ public partial class AccountControl : MonoBehaviour {
                     else
                     {
                         Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
                         NetManager.GetInstance().CloseNet();
                     }
@@ -704,36 +703,36 @@ public partial class AccountControl : MonoBehaviour {
                 case Account_Not_Exist:
                     Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Account_Locked:
                     Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
             }
         }
@@ -747,7 +746,7 @@ public partial class AccountControl : MonoBehaviour {
 	public IEnumerator LoginUCTest(string sid, int logicid)
     {
         var customChannel = 0;
-		LoadingControl.GetInstance().StartLoading(1);
+		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();
 		
@@ -770,7 +769,7 @@ public partial class AccountControl : MonoBehaviour {
 		
 		if(loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-		    LoadingControl.GetInstance().EndLoading(1);
+		    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 		    TipManager.GetInstance().ShowTip(20054);
 			yield break;
 		}
@@ -809,7 +808,7 @@ public partial class AccountControl : MonoBehaviour {
 			        else
 			        {
 			            Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            NetManager.GetInstance().CloseNet();
 			        }
@@ -837,7 +836,7 @@ public partial class AccountControl : MonoBehaviour {
 			        else
 			        {
 			            Debug.Log("Create connection failed.");
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                         TipManager.GetInstance().ShowTip(20054);
 			            NetManager.GetInstance().CloseNet();
 			        }
@@ -846,36 +845,36 @@ public partial class AccountControl : MonoBehaviour {
 			    case Account_Not_Exist:
 			        Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Account_Locked:
 			        Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-			        LoadingControl.GetInstance().EndLoading(1);
+			        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
 			    case Password_Not_Correct:
 			        Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			        yield break;
-                case "6":
+                case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "7":
+                case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
-                case "9":
+                case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     yield break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
 			}
 		}

@@ -17,7 +17,7 @@ public partial class AccountControl : MonoBehaviour
 
         // The loading screen opened here is closed by EndLoading(1) on each failure branch. On a
         // successful connect it is left open while InitPlayer runs.
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("ssoid", ssoid);
@@ -46,7 +46,7 @@ public partial class AccountControl : MonoBehaviour
         // here; a server-side refusal comes back as a status code in the text.
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			TipManager.GetInstance().ShowTip(20054);
 			yield break;
 		}
@@ -92,7 +92,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
                 Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				// The net layer is closed after a failed connect so that the next login attempt
 				// starts from a closed connection.
@@ -118,7 +118,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
                 Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				NetManager.GetInstance().CloseNet();
 			}
@@ -128,39 +128,39 @@ public partial class AccountControl : MonoBehaviour
 		case Account_Not_Exist:                
 			Debug.Log("Account_Not_Exist");
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		case Account_Locked:
 			Debug.Log("Account_Locked");
 			TipManager.GetInstance().ShowTip(20078);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		case Password_Not_Correct:                
 			Debug.Log("Password_Not_Correct");					
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
-        case "6":
+        case Data_Ex:
                 TipManager.GetInstance().ShowTip(20074);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-        case "7":
+        case Ser_Ex:
                 // A version mismatch uses its own tip call with a configured text instead of a tip
                 // id.
                 TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-        case "9":
+        case Account_Check_Error:
                 TipManager.GetInstance().ShowTip(20082);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             break;
-        case "10":
+        case Server_WeiHu:
 			TipManager.GetInstance().ShowTip(50020);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		// A status not listed here shows no tip; it only ends the loading.
 		default:
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		}
     }
@@ -173,7 +173,7 @@ public partial class AccountControl : MonoBehaviour
     {
         int customChannel = 0;
 
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("userId", userId);
@@ -194,7 +194,7 @@ public partial class AccountControl : MonoBehaviour
 
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(20054);
             yield break;
         }
@@ -232,7 +232,7 @@ public partial class AccountControl : MonoBehaviour
                 else
                 {
                     Debug.Log("Create connection failed.");
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     TipManager.GetInstance().ShowTip(20054);
                     NetManager.GetInstance().CloseNet();
                 }
@@ -256,7 +256,7 @@ public partial class AccountControl : MonoBehaviour
                 else
                 {
                     Debug.Log("Create connection failed.");
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     TipManager.GetInstance().ShowTip(20054);
                     NetManager.GetInstance().CloseNet();
                 }
@@ -264,38 +264,36 @@ public partial class AccountControl : MonoBehaviour
             case Account_Not_Exist:
                 Debug.Log("Account_Not_Exist");
                 TipManager.GetInstance().ShowTip(21);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
             case Account_Locked:
                 Debug.Log("Account_Locked");
                 TipManager.GetInstance().ShowTip(20078);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
             case Password_Not_Correct:
                 Debug.Log("Password_Not_Correct");
                 TipManager.GetInstance().ShowTip(21);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-            case "6":
+            case Data_Ex:
                 TipManager.GetInstance().ShowTip(20074);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-            case "7":
+            case Ser_Ex:
                 TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-            case "9":
+            case Account_Check_Error:
                 TipManager.GetInstance().ShowTip(20082);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-            // This branch uses the named constant for the maintenance status, where the Oppo, 360,
-            // EFun and Vivo variants match the literal "10". Both show tip 50020.
             case Server_WeiHu:
                 TipManager.GetInstance().ShowTip(50020);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
             default:
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
         }
     }
@@ -308,7 +306,7 @@ public partial class AccountControl : MonoBehaviour
     {
         int customChannel = 0;
 
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("accessToken", userId);
@@ -331,7 +329,7 @@ public partial class AccountControl : MonoBehaviour
 
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(20054);
             yield break;
         }
@@ -368,7 +366,7 @@ public partial class AccountControl : MonoBehaviour
                 else
                 {
                     Debug.Log("Create connection failed.");
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     TipManager.GetInstance().ShowTip(20054);
                     NetManager.GetInstance().CloseNet();
                 }
@@ -392,7 +390,7 @@ public partial class AccountControl : MonoBehaviour
                 else
                 {
                     Debug.Log("Create connection failed.");
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     TipManager.GetInstance().ShowTip(20054);
                     NetManager.GetInstance().CloseNet();
                 }
@@ -400,36 +398,36 @@ public partial class AccountControl : MonoBehaviour
             case Account_Not_Exist:
                 Debug.Log("Account_Not_Exist");
                 TipManager.GetInstance().ShowTip(21);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
             case Account_Locked:
                 Debug.Log("Account_Locked");
                 TipManager.GetInstance().ShowTip(20078);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
             case Password_Not_Correct:
                 Debug.Log("Password_Not_Correct");
                 TipManager.GetInstance().ShowTip(21);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-            case "6":
+            case Data_Ex:
                 TipManager.GetInstance().ShowTip(20074);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-            case "7":
+            case Ser_Ex:
                 TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-            case "9":
+            case Account_Check_Error:
                 TipManager.GetInstance().ShowTip(20082);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
             case Server_WeiHu:
                 TipManager.GetInstance().ShowTip(50020);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
             default:
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
         }
     }
@@ -442,7 +440,7 @@ public partial class AccountControl : MonoBehaviour
 	{
         int customChannel = 0;
 
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("access_token", token);
@@ -464,7 +462,7 @@ public partial class AccountControl : MonoBehaviour
 
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			TipManager.GetInstance().ShowTip(20054);
 			yield break;
 		}
@@ -523,7 +521,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
                 Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				NetManager.GetInstance().CloseNet();
 			}
@@ -567,7 +565,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
                 Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				NetManager.GetInstance().CloseNet();
 			}
@@ -575,36 +573,36 @@ public partial class AccountControl : MonoBehaviour
 		case Account_Not_Exist:                
 			Debug.Log("Account_Not_Exist");
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		case Account_Locked:
 			Debug.Log("Account_Locked");
 			TipManager.GetInstance().ShowTip(20078);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		case Password_Not_Correct:                
 			Debug.Log("Password_Not_Correct");					
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
-        case "6":
+        case Data_Ex:
                 TipManager.GetInstance().ShowTip(20074);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-        case "7":
+        case Ser_Ex:
                 TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                 break;
-        case "9":
+        case Account_Check_Error:
                 TipManager.GetInstance().ShowTip(20082);
-                LoadingControl.GetInstance().EndLoading(1);
+                LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             break;
-        case "10":
+        case Server_WeiHu:
 			TipManager.GetInstance().ShowTip(50020);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		default:
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		}
 
@@ -622,7 +620,7 @@ public partial class AccountControl : MonoBehaviour
 
 		int customChannel = 0;
 
-		LoadingControl.GetInstance().StartLoading(1, false);
+		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
 		WWWForm loginForm = new WWWForm();
 		// The timestamp, user id and signature are sent as EFunState holds them. They have to be
@@ -661,7 +659,7 @@ public partial class AccountControl : MonoBehaviour
 
 		if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			TipManager.GetInstance().ShowTip(20054);
 			GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(17, "CHYO_LOGIN_ERROR"));
 			yield break;
@@ -696,7 +694,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
 				Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				NetManager.GetInstance().CloseNet();
 			}
@@ -723,7 +721,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
 				Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				NetManager.GetInstance().CloseNet();
 			}
@@ -732,44 +730,44 @@ public partial class AccountControl : MonoBehaviour
 		case Account_Not_Exist:
 			Debug.Log("Account_Not_Exist");
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(18, "CHYO_LOGIN_FAILED"));
 			break;
 		case Account_Locked:
 			Debug.Log("Account_Locked");
 			TipManager.GetInstance().ShowTip(20078);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(18, "CHYO_LOGIN_FAILED"));
 			break;
 		case Password_Not_Correct:
 			Debug.Log("Password_Not_Correct");
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(18, "CHYO_LOGIN_FAILED"));
 			break;
-		case "6":
+		case Data_Ex:
 			TipManager.GetInstance().ShowTip(20074);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(18, "CHYO_LOGIN_FAILED"));
 			break;
-		case "7":
+		case Ser_Ex:
 			TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(18, "CHYO_LOGIN_FAILED"));
 			break;
-		case "9":
+		case Account_Check_Error:
 			TipManager.GetInstance().ShowTip(20082);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			// Status 9 is reported as a check failure (19), not as the general login failure (18).
 			GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(19, "CHYO_LOGIN_CHECK_FAILED"));
 			break;
 		// The maintenance status sends no tracking event.
-		case "10":
+		case Server_WeiHu:
 			TipManager.GetInstance().ShowTip(50020);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		default:
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		}
 	}
@@ -782,7 +780,7 @@ public partial class AccountControl : MonoBehaviour
 	{
 		int customChannel = 0;
 
-		LoadingControl.GetInstance().StartLoading(1, false);
+		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
 		WWWForm loginForm = new WWWForm();
 		loginForm.AddField("authtoken", token);
@@ -804,7 +802,7 @@ public partial class AccountControl : MonoBehaviour
 
 		if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
 		{
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			TipManager.GetInstance().ShowTip(20054);
 			yield break;
 		}
@@ -841,7 +839,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
 				Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				NetManager.GetInstance().CloseNet();
 			}
@@ -865,7 +863,7 @@ public partial class AccountControl : MonoBehaviour
 			else
 			{
 				Debug.Log("Create connection failed.");
-				LoadingControl.GetInstance().EndLoading(1);
+				LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 				TipManager.GetInstance().ShowTip(20054);
 				NetManager.GetInstance().CloseNet();
 			}
@@ -873,36 +871,36 @@ public partial class AccountControl : MonoBehaviour
 		case Account_Not_Exist:
 			Debug.Log("Account_Not_Exist");
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		case Account_Locked:
 			Debug.Log("Account_Locked");
 			TipManager.GetInstance().ShowTip(20078);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		case Password_Not_Correct:
 			Debug.Log("Password_Not_Correct");
 			TipManager.GetInstance().ShowTip(21);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
-		case "6":
+		case Data_Ex:
 			TipManager.GetInstance().ShowTip(20074);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
-		case "7":
+		case Ser_Ex:
 			TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
-		case "9":
+		case Account_Check_Error:
 			TipManager.GetInstance().ShowTip(20082);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
-		case "10":
+		case Server_WeiHu:
 			TipManager.GetInstance().ShowTip(50020);
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		default:
-			LoadingControl.GetInstance().EndLoading(1);
+			LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 			break;
 		}
 	}

@@ -245,7 +245,7 @@ public partial class AccountControl : MonoBehaviour
     }
     public IEnumerator visitorLogin(string name, string password, int id, bool loginLogicServer)
     {
-        LoadingControl.GetInstance().StartLoading(1);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("username", name);
@@ -272,7 +272,7 @@ public partial class AccountControl : MonoBehaviour
 
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(22);
         }
         else
@@ -310,7 +310,7 @@ public partial class AccountControl : MonoBehaviour
                     else
                     {
                         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     }
 
                     break;
@@ -336,50 +336,50 @@ public partial class AccountControl : MonoBehaviour
                     else
                     {
                         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     }
 
                     break;
                 case Account_Not_Exist:
                     Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Account_Locked:
                     Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
             }
         } 
     }
     public IEnumerator Login(string name, string password, int id, bool loginLogicServer)
     {
-        LoadingControl.GetInstance().StartLoading(1);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("username", name);
@@ -406,7 +406,7 @@ public partial class AccountControl : MonoBehaviour
 
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(22);
         }
         else
@@ -446,7 +446,7 @@ public partial class AccountControl : MonoBehaviour
                     else
                     {
                         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     }
                     if (GetInstance().GetAreaType() == AreaType.America)
                     {
@@ -479,7 +479,7 @@ public partial class AccountControl : MonoBehaviour
                     else
                     {
                         PanelManager.GetInstance().ShowPanel(Config.StartPanel);
-                        LoadingControl.GetInstance().EndLoading(1);
+                        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     }
                     if (GetInstance().GetAreaType() == AreaType.America)
                     {
@@ -491,36 +491,36 @@ public partial class AccountControl : MonoBehaviour
                 case Account_Not_Exist:
                     Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Account_Locked:
                     Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 case Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
                 default:
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
             }
         }
@@ -529,7 +529,7 @@ public partial class AccountControl : MonoBehaviour
     public IEnumerator LoginLoginServer()
     {
         
-        LoadingControl.GetInstance().StartLoading(1);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
         yield return StartCoroutine(ConnectServer(uri.Host, (ushort)uri.Port, 200));
 
         if (GameClientNet.NetManager.GetInstance().Connected)
@@ -539,7 +539,7 @@ public partial class AccountControl : MonoBehaviour
         else
         {
             Debug.Log("Create connection failed.");
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(22);
             GameClientNet.NetManager.GetInstance().CloseNet();
         }

@@ -112,7 +112,7 @@ public class PlayerAction:IAction{
 			}
 		}
 		
-        LoadingControl.GetInstance().EndLoading(1);
+        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
         LoadingControl.GetInstance().StartLoading(0, false, 0f);
         // Wire layout of 1105: account id, mess, channel id, server id, GM byte, then any
         // channel-specific strings. The server reads them in this order.
@@ -297,7 +297,7 @@ public class PlayerAction:IAction{
     /// </summary>
     public void RegistPlayer(uint accountId, string actorName, byte team,string mess)
     {
-        LoadingControl.GetInstance().StartLoading(1, false, 0f);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false, 0f);
         ByteBuffer buffer = new ByteBuffer();
         buffer.WriteUInt32(accountId);
         buffer.WriteStringByInt16(mess);

@@ -81,7 +81,7 @@ public class RussCallbackMessage : MonoBehaviour
     /// </summary>
     public IEnumerator LoginFaceBook(string userId, int logicid)
     {
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("accessToken", userId);
         loginForm.AddField("v1", ResManager.GetInstance().GetClientVersion().version1);
@@ -98,7 +98,7 @@ public class RussCallbackMessage : MonoBehaviour
         // A null or empty error string counts as success.
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(20054);
         }
         else
@@ -113,7 +113,7 @@ public class RussCallbackMessage : MonoBehaviour
             // Statuses not listed show nothing; only the final EndLoading runs.
             switch (status)
             {
-                case "0":
+                case AccountControl.Regist_Succeed_New_User:
                     // Field 1 must be a non-negative integer that fits a uint. uint.Parse throws
                     // otherwise and the coroutine stops.
                     udid = uint.Parse(strList[1]);
@@ -139,7 +139,7 @@ public class RussCallbackMessage : MonoBehaviour
                     }
                     break;
                 // Status 1 takes the same path as 0 but does not read field 2.
-                case "1":
+                case AccountControl.Login_Succeed_Exist_Actor:
                     udid = uint.Parse(strList[1]);
                     if (strList.Length > 6)
                     {
@@ -159,42 +159,42 @@ public class RussCallbackMessage : MonoBehaviour
                         TipManager.GetInstance().ShowTip(2004);
                     }
                     break;
-                case "2":
+                case AccountControl.Account_Not_Exist:
                     Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "3":
+                case AccountControl.Account_Locked:
                     Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "4":
+                case AccountControl.Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "6":
+                case AccountControl.Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "7":
+                case AccountControl.Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);//强制的   
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "9":
+                case AccountControl.Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "10":
+                case AccountControl.Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
             }
         }
         // Runs after every outcome, so the success paths, which never call EndLoading themselves,
         // still clear the loading screen.
-        LoadingControl.GetInstance().EndLoading(1);
+        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
     }
 
     /// <summary>
@@ -203,7 +203,7 @@ public class RussCallbackMessage : MonoBehaviour
     /// </summary>
     public IEnumerator LoginVK(string userId, int logicid)
     {
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("accessToken", userId);
         loginForm.AddField("v1", ResManager.GetInstance().GetClientVersion().version1);
@@ -219,7 +219,7 @@ public class RussCallbackMessage : MonoBehaviour
         Debug.Log("Login : " + loginWWW.text);
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(20054);
         }
         else
@@ -231,7 +231,7 @@ public class RussCallbackMessage : MonoBehaviour
             Debug.Log(" Status :" + status);
             switch (status)
             {
-                case "0":
+                case AccountControl.Regist_Succeed_New_User:
                     udid = uint.Parse(strList[1]);
                     logic = "http://" + strList[2];
                     if (strList.Length > 6)
@@ -252,7 +252,7 @@ public class RussCallbackMessage : MonoBehaviour
                         TipManager.GetInstance().ShowTip(2004);
                     }
                     break;
-                case "1":
+                case AccountControl.Login_Succeed_Exist_Actor:
                     udid = uint.Parse(strList[1]);
                     if (strList.Length > 6)
                     {
@@ -272,40 +272,40 @@ public class RussCallbackMessage : MonoBehaviour
                         TipManager.GetInstance().ShowTip(2004);
                     }
                     break;
-                case "2":
+                case AccountControl.Account_Not_Exist:
                     Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "3":
+                case AccountControl.Account_Locked:
                     Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "4":
+                case AccountControl.Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "6":
+                case AccountControl.Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "7":
+                case AccountControl.Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);//强制的   
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "9":
+                case AccountControl.Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
-                case "10":
+                case AccountControl.Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
             }
         }
-        LoadingControl.GetInstance().EndLoading(1);
+        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
 
     }
 
@@ -318,7 +318,7 @@ public class RussCallbackMessage : MonoBehaviour
     public IEnumerator LoginUcube(string userId, int logicid)
     {
         GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(16,"CHYO_LOGIN_START"));
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
         WWWForm loginForm = new WWWForm();
         loginForm.AddField("accessToken", userId);
         loginForm.AddField("v1", ResManager.GetInstance().GetClientVersion().version1);
@@ -334,7 +334,7 @@ public class RussCallbackMessage : MonoBehaviour
         int IsBangding = 0;
         if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
         {
-            LoadingControl.GetInstance().EndLoading(1);
+            LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
             TipManager.GetInstance().ShowTip(20054);
             GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(17,"CHYO_LOGIN_ERROR"));
         }
@@ -347,7 +347,7 @@ public class RussCallbackMessage : MonoBehaviour
             Debug.Log("Status :" + status);
             switch (status)
             {
-                case "0":
+                case AccountControl.Regist_Succeed_New_User:
                     udid = uint.Parse(strList[1]);
                     logic = "http://" + strList[2];
                     if (strList.Length > 6)
@@ -399,7 +399,7 @@ public class RussCallbackMessage : MonoBehaviour
                     }
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(20,"CHYO_LOGIN_SUCCESS"));
                     break;
-                case "1":
+                case AccountControl.Login_Succeed_Exist_Actor:
                     udid = uint.Parse(strList[1]);
                     if (strList.Length > 6)
                     {
@@ -444,48 +444,48 @@ public class RussCallbackMessage : MonoBehaviour
                     }
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(20, "CHYO_LOGIN_SUCCESS"));
                     break;
-                case "2":
+                case AccountControl.Account_Not_Exist:
                     Debug.Log("Account_Not_Exist");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(18,"CHYO_LOGIN_FAILED"));
                     break;
-                case "3":
+                case AccountControl.Account_Locked:
                     Debug.Log("Account_Locked");
                     TipManager.GetInstance().ShowTip(20078);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(18,"CHYO_LOGIN_FAILED"));
                     break;
-                case "4":
+                case AccountControl.Password_Not_Correct:
                     Debug.Log("Password_Not_Correct");
                     TipManager.GetInstance().ShowTip(21);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(18,"CHYO_LOGIN_FAILED"));
                     break;
-                case "6":
+                case AccountControl.Data_Ex:
                     TipManager.GetInstance().ShowTip(20074);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(18,"CHYO_LOGIN_FAILED"));
                     break;
-                case "7":
+                case AccountControl.Ser_Ex:
                     TipManager.GetInstance().ShowVersionErrorTip(Config.ConfigString[2537]);//强制的   
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(18,"CHYO_LOGIN_FAILED"));
                     break;
-                case "9":
+                case AccountControl.Account_Check_Error:
                     TipManager.GetInstance().ShowTip(20082);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ApplySendSystemPoint(19,"CHYO_LOGIN_CHECK_FAILED"));
                     // Status 9 is the only case that also signs the player out of Ucube.
                     UcubeSdk.LoginOut();
                     break;
-                case "10":
+                case AccountControl.Server_WeiHu:
                     TipManager.GetInstance().ShowTip(50020);
-                    LoadingControl.GetInstance().EndLoading(1);
+                    LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
                     break;
             }
         }
-        LoadingControl.GetInstance().EndLoading(1);
+        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
     }
 
     /// <summary>
@@ -495,7 +495,7 @@ public class RussCallbackMessage : MonoBehaviour
     /// </summary>
     public IEnumerator getBdinginfo()
     {
-        LoadingControl.GetInstance().StartLoading(1, false);
+        LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
         WWWForm form = new WWWForm();
         string sttr = Config.LoginServerURL + "binding/account";
         // Sent as a GET query string. The bool concatenates as "False".
@@ -536,7 +536,7 @@ public class RussCallbackMessage : MonoBehaviour
                     break;
             }
         }
-        LoadingControl.GetInstance().EndLoading(1);
+        LoadingControl.GetInstance().EndLoading(LOADING_STEP.LOGINING);
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
 

@@ -79,9 +79,7 @@ public partial class AccountControl : MonoBehaviour {
     public IEnumerator TestLogin(string uri, ushort port, uint udid) {
         yield return StartCoroutine(ConnectServer(uri, port, 200));
         if (GameClientNet.NetManager.GetInstance().Connected) {
-            string mess = (udid.ToString() + "dengluzhengchang");
-
-            PlayerAction.GetInstance().InitPlayer(udid, mess);
+            PlayerAction.GetInstance().InitPlayer(udid, udid.ToString() + "dengluzhengchang");
         }
     }
 
@@ -110,8 +108,8 @@ public partial class AccountControl : MonoBehaviour {
     /// <summary>
     /// 连接服务器
     /// </summary>
-    public IEnumerator ConnectServer(string ipStr, ushort post, int type = 200) {
-        NetManager.GetInstance().ConnectServer(ipStr, post, type);
+    public IEnumerator ConnectServer(string ipStr, ushort port, int type = 200) {
+        NetManager.GetInstance().ConnectServer(ipStr, port, type);
         while (NetManager.GetInstance().IsConnecting()) {
             yield return 10;
         }
@@ -268,8 +266,7 @@ public partial class AccountControl : MonoBehaviour {
                         extraData["roleLevel"] = player.level.ToString();
                         extraData["zoneId"] = curServerInfo.Logicid.ToString();
                         extraData["zoneName"] = curServerInfo.Logicname;
-                        string data = extraData.ToJson();
-                        UCGameSdk.submitExtendData("loginGameRole", data);
+                        UCGameSdk.submitExtendData("loginGameRole", extraData.ToJson());
                     }
                     else if (id.Equals("levelUp")) {
 
@@ -319,8 +316,7 @@ public partial class AccountControl : MonoBehaviour {
                 gameData["gameRank"] = player.level.ToString();//角色等级
                 gameData["gameArea"] = curServerInfo.Logicname;//游戏区服
                 gameData["gameSociaty"] = player.unionName;//所属社团
-                string datastr = gameData.ToJson();
-                HuaweiSdk.submitExtendData(datastr);
+                HuaweiSdk.submitExtendData(gameData.ToJson());
             }
             else if (id.Equals("levelUp")) {
                 JsonData gameData = new JsonData();
@@ -328,8 +324,7 @@ public partial class AccountControl : MonoBehaviour {
                 gameData["gameRank"] = player.level.ToString();//角色等级
                 gameData["gameArea"] = curServerInfo.Logicname;//游戏区服
                 gameData["gameSociaty"] = player.unionName;//所属社团
-                string datastr = gameData.ToJson();
-                HuaweiSdk.submitExtendData(datastr);
+                HuaweiSdk.submitExtendData(gameData.ToJson());
             }
         }
         else if (AccountControl.Channel == ChannelType.Android_Oppo) {
@@ -379,43 +374,40 @@ public partial class AccountControl : MonoBehaviour {
                     pl.name, pl.level.ToString(), pl.vipLevel.ToString(), pl.unionName.ToString(), pl.Diamond.ToString());
             }
         } else if (AccountControl.GetInstance().GetAreaType() == AreaType.America) {
-            Player player1 = GameManager.GetInstance().GetPlayer();
             if (id.Equals("createRole"))
             {
             }
             else if (id.Equals("levelUp"))
             {
-                if (player1.level == 5)
+                if (player.level == 5)
                 {
                     DraviTraGameSDK.toSendFBEventsList(3, 5);
                 }
-                else if (player1.level == 10)
+                else if (player.level == 10)
                 {
                     DraviTraGameSDK.toSendFBEventsList(3, 10);
                 }
-                else if (player1.level == 15)
+                else if (player.level == 15)
                 {
                     DraviTraGameSDK.toSendFBEventsList(3, 15);
                 }
             }
         }
         else if (AccountControl.Channel == ChannelType.Android_EFun) {
-            Player player1 = GameManager.GetInstance().GetPlayer();
             if (id.Equals("levelUp"))
             {
-                if (player1.level == 5)
+                if (player.level == 5)
                 {
                 }
             }
         }
         else if (AccountControl.Channel == ChannelType.Android_Indonesia)
         {
-            Player player1 = GameManager.GetInstance().GetPlayer();
             // 埋点统计
             if (id.Equals("levelUp"))
             {
                 int track_int = 0;
-                switch (player1.level)
+                switch (player.level)
                 {
                     case 5:
                         Debug.Log("玩家5级事件追踪");
@@ -444,10 +436,9 @@ public partial class AccountControl : MonoBehaviour {
         }
         else if (AccountControl.Channel == ChannelType.Android_YunOS)
         {
-            Player player1 = GameManager.GetInstance().GetPlayer();
             if (id.Equals("enterServer") || id.Equals("createRole"))
             {
-                YunOsSDK.setUserInfo(player1.id.ToString(), player1.name);
+                YunOsSDK.setUserInfo(player.id.ToString(), player.name);
             }
         }
         else if (AccountControl.Channel == ChannelType.Android_Sj || AccountControl.Channel == ChannelType.Android_SjFB) {
@@ -455,7 +446,6 @@ public partial class AccountControl : MonoBehaviour {
         }
         else if (AccountControl.GetInstance().GetAreaType() == AreaType.Russian)
         {
-            Player player1 = GameManager.GetInstance().GetPlayer();
             if (id.Equals("createRole"))
             {
                 AppFlyerSdk.Resit_Player();
@@ -478,11 +468,11 @@ public partial class AccountControl : MonoBehaviour {
         List<string> curAccountlist = new List<string>();
         List<string> curPasswordlist = new List<string>();
         for (int i = 0; i < loginsaveusercache; i++) {
-            string actemp = PlayerPrefs.GetString("loginName" + i, string.Empty);
-            string pwtemp = PlayerPrefs.GetString("loginPassword" + i, string.Empty);
-            if (actemp != string.Empty && pwtemp !=  string.Empty) {
-                curAccountlist.Add(actemp);
-                curPasswordlist.Add(pwtemp);
+            string savedName = PlayerPrefs.GetString("loginName" + i, string.Empty);
+            string savedPassword = PlayerPrefs.GetString("loginPassword" + i, string.Empty);
+            if (savedName != string.Empty && savedPassword !=  string.Empty) {
+                curAccountlist.Add(savedName);
+                curPasswordlist.Add(savedPassword);
             }
         }
         int index = curAccountlist.IndexOf(username);
@@ -514,7 +504,7 @@ public partial class AccountControl : MonoBehaviour {
                 result = ci.id;
             }
         } else {
-            result = (short)(int)AccountControl.Channel;
+            result = (short)AccountControl.Channel;
         }
         return result;
     }
@@ -537,19 +527,18 @@ public partial class AccountControl : MonoBehaviour {
 
     public IEnumerator ApplySendSystemPoint(int point, string info) {
         string idfa = SystemInfo.deviceUniqueIdentifier;
-        WWW loginWWW = new WWW(Config.LoginServerURL + "/statistic/guide_step?" + "point=" + point + "&info=" + info + "&idfa=" + idfa);
-        yield return loginWWW;
-        if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty)) {
-            Debug.Log("Login error : " + loginWWW.error);
+        WWW pointWWW = new WWW(Config.LoginServerURL + "/statistic/guide_step?" + "point=" + point + "&info=" + info + "&idfa=" + idfa);
+        yield return pointWWW;
+        if (pointWWW.error != null && !pointWWW.error.Equals(string.Empty)) {
+            Debug.Log("Login error : " + pointWWW.error);
         } else {
-            Debug.Log("Login : " + loginWWW.text);
+            Debug.Log("Login : " + pointWWW.text);
         }
     }
 
     public void GetBangdingInfo(string[] strList) {
         if (strList.Length > 6) {
-            string bd_token = strList[6];
-            BangdingToken = bd_token;
+            BangdingToken = strList[6];
         }
         if (strList.Length > 8) {
             BdingChannel.Clear();
@@ -569,14 +558,14 @@ public partial class AccountControl : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("accountId", udid.ToString());
         form.AddField("code", code);
-        WWW loginWWW = new WWW(Config.LoginServerURL + Config.HandleDelete, form);
-        Debug.Log(loginWWW.url);
-        yield return loginWWW;
-        if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty)) {
+        WWW deleteWWW = new WWW(Config.LoginServerURL + Config.HandleDelete, form);
+        Debug.Log(deleteWWW.url);
+        yield return deleteWWW;
+        if (deleteWWW.error != null && !deleteWWW.error.Equals(string.Empty)) {
             TipManager.GetInstance().ShowTip(22);
         }
         else {
-            string result = loginWWW.text;
+            string result = deleteWWW.text;
             switch (result) {
                 case "1":
                     if (AccountControl.Channel == ChannelType.Android_LanGang)
@@ -633,20 +622,20 @@ public partial class AccountControl : MonoBehaviour {
         form.AddField("oldPassword", oldPassword);
         form.AddField("newPassword", newPassword);
         form.AddField("channel", (int)Channel);
-        WWW loginWWW = new WWW(Config.LoginServerURL + Config.ChangeUserPassword, form);
-        yield return loginWWW;
-        if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty)) {
+        WWW passwordWWW = new WWW(Config.LoginServerURL + Config.ChangeUserPassword, form);
+        yield return passwordWWW;
+        if (passwordWWW.error != null && !passwordWWW.error.Equals(string.Empty)) {
             TipManager.GetInstance().ShowTip(500);
         }
-        else if (loginWWW.text.Equals("1")) {
+        else if (passwordWWW.text.Equals("1")) {
             TipManager.GetInstance().ShowTip(36);
             yield break;
         }
-        else if (loginWWW.text.Equals("2")) {
+        else if (passwordWWW.text.Equals("2")) {
             TipManager.GetInstance().ShowTip(35);
             yield break;
         }
-        else if (loginWWW.text.Equals("3")) {
+        else if (passwordWWW.text.Equals("3")) {
             TipManager.GetInstance().ShowTip(38);
             yield break;
         }

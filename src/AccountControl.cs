@@ -106,14 +106,14 @@ public partial class AccountControl : MonoBehaviour
         Debug.Log(loginwww.text.Length + "   **********");
         if (!string.IsNullOrEmpty(loginwww.text))
         {
-            string[] str = loginwww.text.Split(';');
+            string[] ids = loginwww.text.Split(';');
             Debug.Log(loginwww.text + "内容");
-            Debug.Log(str.Length + "长度");
+            Debug.Log(ids.Length + "长度");
             curListid.Clear();
-            for (int i = 0; i < str.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                Debug.Log(str[i] + "每一项");
-                curListid.Add(int.Parse(str[i]));
+                Debug.Log(ids[i] + "每一项");
+                curListid.Add(int.Parse(ids[i]));
             }
             foreachItem();
             for (int i = 0; i < allServerGroup.Count; i++)
@@ -169,28 +169,28 @@ public partial class AccountControl : MonoBehaviour
         }
         else
         {
-            JsonData responseString = JsonMapper.ToObject(loginWWW.text);
-            JsonData temp;
+            JsonData response = JsonMapper.ToObject(loginWWW.text);
+            JsonData serverData;
 
-            JsonData tempAll;
-            tempAll = responseString[("list")];
+            JsonData serverListData;
+            serverListData = response[("list")];
 
             serList.Clear();
             currentServerId = PlayerPrefs.GetInt("logicid", AccountControl.GetInstance().defaultServerId);
             bool isHave = false;
 
-            for (int i = 0; i < tempAll.Count; i++)
+            for (int i = 0; i < serverListData.Count; i++)
             {
-                temp = tempAll[i];
+                serverData = serverListData[i];
                 serTemp = new ServerInfo();
 
-                serTemp.index = tempAll.Count - i;
+                serTemp.index = serverListData.Count - i;
 
-                serTemp.Logicid = (int)temp["logicid"];
-                serTemp.Logicname = temp["logicname"].ToString();
-                serTemp.Logicip = temp["logicip"].ToString().Split(':')[0];
-                serTemp.LogicPort = ushort.Parse(temp["logicip"].ToString().Split(':')[1]);
-                serTemp.Status2 = (ServerState)(byte)((int)temp["status2"]);
+                serTemp.Logicid = (int)serverData["logicid"];
+                serTemp.Logicname = serverData["logicname"].ToString();
+                serTemp.Logicip = serverData["logicip"].ToString().Split(':')[0];
+                serTemp.LogicPort = ushort.Parse(serverData["logicip"].ToString().Split(':')[1]);
+                serTemp.Status2 = (ServerState)(byte)((int)serverData["status2"]);
 
                 serList.Add(serTemp);
 
@@ -759,16 +759,16 @@ public partial class AccountControl : MonoBehaviour
 
     public IEnumerator SetPlayerArea(ushort areaID, ushort provinceID)
     {
-        WWWForm iconForm = new WWWForm();
-        iconForm.AddField("udid", account.id.ToString());
-        iconForm.AddField("district", provinceID);
-        iconForm.AddField("city", areaID);
-        WWW iconWWW = new WWW(Config.LoginServerURL + Config.SetPlayerAreaInterface, iconForm);
-        yield return iconWWW;
+        WWWForm areaForm = new WWWForm();
+        areaForm.AddField("udid", account.id.ToString());
+        areaForm.AddField("district", provinceID);
+        areaForm.AddField("city", areaID);
+        WWW areaWWW = new WWW(Config.LoginServerURL + Config.SetPlayerAreaInterface, areaForm);
+        yield return areaWWW;
 
-        Debug.Log("Receive JSON : " + iconWWW.text);
+        Debug.Log("Receive JSON : " + areaWWW.text);
 
-        if (iconWWW.error != null && !iconWWW.error.Equals(string.Empty))
+        if (areaWWW.error != null && !areaWWW.error.Equals(string.Empty))
         {
             TipManager.GetInstance().ShowTip(22);
         }

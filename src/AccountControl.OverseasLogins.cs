@@ -602,7 +602,7 @@ public partial class AccountControl : MonoBehaviour
                     }
                     else if (GetInstance().GetAreaType() == AreaType.Formosa)
                     {
-                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", 1);
+                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", (int)MilaNorPlatformID.MilaNor);
                         SJSdk.GetInstance().milaNorAccount = new MilaNorAccount();
                         SJSdk.GetInstance().milaNorAccount.accountName = name;
                         SJSdk.GetInstance().milaNorAccount.password = password;
@@ -646,7 +646,7 @@ public partial class AccountControl : MonoBehaviour
                     }
                     else if (GetInstance().GetAreaType() == AreaType.Formosa)
                     {
-                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", 1);
+                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", (int)MilaNorPlatformID.MilaNor);
                         SJSdk.GetInstance().milaNorAccount = new MilaNorAccount();
                         SJSdk.GetInstance().milaNorAccount.accountName = name;
                         SJSdk.GetInstance().milaNorAccount.password = password;
@@ -767,7 +767,7 @@ public partial class AccountControl : MonoBehaviour
                     }
                     else if (GetInstance().GetAreaType() == AreaType.Formosa)
                     {
-                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", 2);
+                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", (int)MilaNorPlatformID.FB);
                     }
                         break;
                 case Login_Succeed_Exist_Actor:
@@ -803,7 +803,7 @@ public partial class AccountControl : MonoBehaviour
                     }
                     else if (GetInstance().GetAreaType() == AreaType.Formosa)
                     {
-                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", 2);
+                        PlayerPrefs.SetInt("MilaNorLoginPlatformID", (int)MilaNorPlatformID.FB);
                     }
                         break;
                 case Account_Not_Exist:

@@ -23,12 +23,12 @@ public class CheckPermission : MonoBehaviour
             jc.CallStatic(apiName, args);
         }
     }
-    private static bool ChecPermissionOne(string Permission)
+    private static bool CheckPermissionOne(string permission)
     {
         log("Unity3D CheckPermission calling...");
         using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
         {
-            return jc.CallStatic<bool>("CheckPermission", Permission);
+            return jc.CallStatic<bool>("CheckPermission", permission);
         }
     }
     private static void log(string msg)
@@ -43,7 +43,7 @@ public class CheckPermission : MonoBehaviour
         for (int i=0;i< checkPermissionList.Length;i++)
         {
             log("ChecPermission="+ checkPermissionList[i]);
-            if (ChecPermissionOne(checkPermissionList[i]))
+            if (CheckPermissionOne(checkPermissionList[i]))
             {
                 // Dictionary.Add throws if the same name appears twice in the array.
                 NeedPermissionList.Add(checkPermissionList[i],0);
@@ -62,19 +62,19 @@ public class CheckPermission : MonoBehaviour
     /// </summary>
     public static bool ChecPermissionList(string[] checkPermissionList)
     {
-        bool have_Request = true;
+        bool allGranted = true;
         for (int i = 0; i < checkPermissionList.Length; i++)
         {
             if (NeedPermissionList.ContainsKey(checkPermissionList[i]))
             {
-                have_Request = have_Request && (NeedPermissionList[checkPermissionList[i]] == 0);
+                allGranted = allGranted && (NeedPermissionList[checkPermissionList[i]] == 0);
             }
             else
             {
-                have_Request = false;
+                allGranted = false;
             }
         }
-        return have_Request;
+        return allGranted;
     }
 
     /// <summary>
@@ -85,15 +85,15 @@ public class CheckPermission : MonoBehaviour
     {
         log("OnRequestPermission=" + jsonstr);
         JsonData jsondata = JsonMapper.ToObject(jsonstr);
-        string perission = (string)jsondata["permission"];
+        string permission = (string)jsondata["permission"];
         int grantResult=(int)jsondata["grantResult"];
-        if (NeedPermissionList.ContainsKey(perission))
+        if (NeedPermissionList.ContainsKey(permission))
         {
-            NeedPermissionList[perission]= grantResult ;
+            NeedPermissionList[permission]= grantResult ;
         }
         else
         {
-            NeedPermissionList.Add(perission, grantResult);
+            NeedPermissionList.Add(permission, grantResult);
         }
     }
 }

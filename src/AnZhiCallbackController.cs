@@ -56,7 +56,7 @@ public class AnZhiCallbackController : MonoBehaviour
 	{
 		log(string.Format("AnZhiCallbackController - OnInitResult: code={0}, msg={1}", code, msg)) ;
 		// Init reports success as 1.
-		if(code == 1) {
+		if(code == AnZhiStatusCode.INIT_SUCCESS) {
 			log("init succeeded");
 			AnZhiConfig.inited = true;
 		} else {
@@ -73,7 +73,7 @@ public class AnZhiCallbackController : MonoBehaviour
 		log(string.Format("AnZhiCallbackController - OnLoginResult: code={0}, msg={1}", code, data)) ;
 		// Login reports success as 0, unlike init; see AnZhiStatusCode. On success, data must be a
 		// string token.
-		if(code == 0) {
+		if(code == AnZhiStatusCode.LOGIN_SUCESS) {
 			AnZhiConfig.token = (string)data;
 			AnZhiConfig.logined = true;
 			PanelManager.GetInstance ().RefrushCurrentPanel();
@@ -118,7 +118,7 @@ public class AnZhiCallbackController : MonoBehaviour
 	{
 		log(string.Format("AnZhiCallbackController - OnExitSDK: code={0}, msg={1}", code, msg)) ;
 		// 0 matches AnZhiStatusCode.KEY_OUT_GAME.
-		if(code == 0){
+		if(code == AnZhiStatusCode.KEY_OUT_GAME){
 			AccountControl.GetInstance().OnExit();
 		}
 	}

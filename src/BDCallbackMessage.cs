@@ -71,7 +71,7 @@ public class BDCallbackMessage : MonoBehaviour
 	{
 		log(string.Format("BDCallbackMessage - OnInitResult: code={0}, msg={1}", code, msg)) ;
 		// Success is 0 here, unlike the other SDK's 1. IsInitFinish is written on both paths.
-		if(code == 0) {
+		if(code == BDStatusCode.BD_SUCCESS) {
 			log("init succeeded");
 			BDGameSdk.IsInitFinish = true;			
 		} else {
@@ -91,7 +91,7 @@ public class BDCallbackMessage : MonoBehaviour
 		SendMessage("setMessage", string.Format("UCCallbackMessage - OnLoginResult: code={0}, msg={1}", code, msg));
 		// On success, the sid is read back from the SDK before the float view is shown. A failure
 		// leaves the panel unrefreshed.
-		if(code == 0) {
+		if(code == BDStatusCode.BD_SUCCESS) {
 			string sid = BDGameSdk.getSid();
 			log("login succeeded: sid=" + sid);
 			BDConfig.logined = true;
@@ -107,7 +107,7 @@ public class BDCallbackMessage : MonoBehaviour
 	private void OnLogout (int code, string msg)
 	{
 		log(string.Format("BDCallbackMessage - OnLogout: code={0}, msg={1}", code, msg)) ;
-		if(code == 0) {
+		if(code == BDStatusCode.BD_SUCCESS) {
 			BDConfig.logined = false;
 			GameManager.GetInstance ().StartCoroutine (AccountControl.GetInstance ().ReLogin ()); //用于重新登录
 			PanelManager.GetInstance().RefrushCurrentPanel();

@@ -107,8 +107,7 @@ public class AiPaiGameSDK : MonoBehaviour
         uplevel["uerid"] = uerid;
         uplevel["curserid"] = curserid;
         Debug.Log("Lvup------------------------");
-        string jsonto_json = uplevel.ToJson();
-        callSdkApi("tolevelUp", jsonto_json);
+        callSdkApi("tolevelUp", uplevel.ToJson());
     }
 
     public static void tocharge()

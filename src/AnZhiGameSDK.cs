@@ -135,13 +135,12 @@ public class AnZhiGameSDK : MonoBehaviour
 	public static void tolevelUp (int level, int uerid, int curserid)
 	{
 		// Key names go out exactly as written and must match what the Java side parses.
-		JsonData obj = new JsonData();
-		obj ["level"] = level;
-		obj ["uerid"] = uerid;
-		obj ["curserid"] = curserid;
+		JsonData uplevel = new JsonData();
+		uplevel ["level"] = level;
+		uplevel ["uerid"] = uerid;
+		uplevel ["curserid"] = curserid;
 		Debug.Log ("Lvup------------------------");
-		string str = obj.ToJson ();
-		callSdkApi ("tolevelUp", str);
+		callSdkApi ("tolevelUp", uplevel.ToJson ());
 	}
 	
 	public static void tocharge ()

@@ -45,7 +45,7 @@ public class AllSailorsItemGroup : MonoBehaviour
             return list;
         }
     }
-	private bool isFristRefresh = true;
+	private bool isFirstRefresh = true;
 	
     GuideController guideController
     {
@@ -101,10 +101,10 @@ public class AllSailorsItemGroup : MonoBehaviour
         var recordSailorList = tmpSailorList.GetRange(viewIndex * 4, pageCellNum);
 
         // 条件判断是否为第一次刷新
-        if (isFristRefresh)
+        if (isFirstRefresh)
         {
             // 如果是第一次刷新，设置为false，防止下次再触发
-            isFristRefresh = false;
+            isFirstRefresh = false;
             // The first fill builds the pooled items over several frames; later refreshes reuse
             // them at once.
             StartCoroutine(sailorItemListPool.RefreshAsyn(recordSailorList, "SetItemValue", string.Empty));
@@ -141,7 +141,7 @@ public class AllSailorsItemGroup : MonoBehaviour
     {
         CheckFit();
         // Page count rounds up: 9 sailors give 9 / 4 + 1 = 3 pages, 8 give exactly 2.
-        totalPage = tmpSailorList.Count % 4 > 0 ? tmpSailorList.Count / 4 + 1 : tmpSailorList.Count / 4;
+        totalPage = tmpSailorList.Count % pageCellNum > 0 ? tmpSailorList.Count / pageCellNum + 1 : tmpSailorList.Count / pageCellNum;
         this.Refresh();
     }
 
@@ -160,7 +160,7 @@ public class AllSailorsItemGroup : MonoBehaviour
             }
         }
 
-        totalPage = tmpSailorList.Count % 4 > 0 ? tmpSailorList.Count / 4 + 1 : tmpSailorList.Count / 4;
+        totalPage = tmpSailorList.Count % pageCellNum > 0 ? tmpSailorList.Count / pageCellNum + 1 : tmpSailorList.Count / pageCellNum;
 
         // Clamps viewIndex to the last page when the list shrank; with zero pages this gives -1,
         // which the next check lifts to 0.

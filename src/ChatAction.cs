@@ -125,12 +125,12 @@ public class ChatAction : IAction
     private void AddTeamMsg(Util.ByteBuffer readBytes)
     {
         ChatMsgInfo sendchat = new ChatMsgInfo();
-        byte num;
-        readBytes.ReadByte(out num);
-        UnityEngine.Debug.LogError("聊天个数+++" + num);
+        byte count;
+        readBytes.ReadByte(out count);
+        UnityEngine.Debug.LogError("聊天个数+++" + count);
         // The count is a single byte, so a packet carries at most 255 team messages. A count of 0
         // adds nothing.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
             readBytes.ReadByte(out sendchat.playTeam);
             UnityEngine.Debug.LogError(sendchat.playTeam);
@@ -189,19 +189,19 @@ public class ChatAction : IAction
     }
     public void OnRollMsg(Util.ByteBuffer readBytes)
     {
-        string str;
-        readBytes.ReadStringByInt16(out str);
+        string tip;
+        readBytes.ReadStringByInt16(out tip);
         ServerTips serverTips = new ServerTips();
-        serverTips.SetTip(str);
+        serverTips.SetTip(tip);
         TipManager.GetInstance().RollList.Add(serverTips.GetTip());
 
     }
     public void OnApplyGuildWarReport(Util.ByteBuffer readBytes)
     {
-        string str = string.Empty;
-        readBytes.ReadStringByInt16(out str);
+        string report = string.Empty;
+        readBytes.ReadStringByInt16(out report);
         ServerTips serverTips = new ServerTips();
-        serverTips.SetTip(str);
+        serverTips.SetTip(report);
         TipManager.GetInstance().ShowGuildWarFightReportTip(serverTips);
     }
     #endregion
@@ -219,15 +219,15 @@ public class ChatAction : IAction
         ChatPlayerInfo playerinfo = new ChatPlayerInfo();
 
         readBytes.ReadInt32(out playerinfo.playid);
-        string str;
-        readBytes.ReadStringByInt16(out str);
+        string playerName;
+        readBytes.ReadStringByInt16(out playerName);
         readBytes.ReadByte(out playerinfo.playerLevel);
         readBytes.ReadByte(out playerinfo.iconId);
         readBytes.ReadInt32(out playerinfo.fightPower);
         string alliance;
         readBytes.ReadStringByInt16(out alliance);
         readBytes.ReadByte(out playerinfo.VipLevel);
-        playerinfo.playername = str;
+        playerinfo.playername = playerName;
         playerinfo.alliance = alliance;
 
         // If the chat panel is not open, the player details are read and then discarded.

@@ -9,7 +9,7 @@ public class ChatChannelItem : MonoBehaviour {
 
     public UIButtonMessage buttonmsg;
 
-    private GameObject go;
+    private GameObject target;
 
     private ChatPool.e_ChannelStyle channelstyle;
     #region 属性
@@ -25,7 +25,7 @@ public class ChatChannelItem : MonoBehaviour {
     {
         set
         {
-            go = value;
+            target = value;
             buttonmsg.target = value;
         }
     }  

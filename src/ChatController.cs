@@ -200,9 +200,9 @@ public class ChatController : IHandler
 	public bool IsUsefullWord(string word)
 	{
 		Dictionary<ushort, ChatCommonInfo> commonLanguageTable = ChatPool.GetCommonLanguageTable();
-		foreach (ChatCommonInfo current in commonLanguageTable.Values)
+		foreach (ChatCommonInfo phrase in commonLanguageTable.Values)
 		{
-			if (current.dialogue.Equals(word))
+			if (phrase.dialogue.Equals(word))
 			{
 				return true;
 			}

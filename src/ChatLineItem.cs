@@ -94,7 +94,7 @@ public class ChatLineItem : MonoBehaviour
 	public static ChatLineItem.ChatLineItemInfo InitWorldItem(ChatMsgInfo msginfo)
 	{
 		string channelNameWithStyle = Config.GetChannelNameWithStyle(msginfo.style);
-		string str = ChatLineItem.AddTitle(msginfo.playername);
+		string playerName = ChatLineItem.AddTitle(msginfo.playername);
 		string chatstr = msginfo.chatstr;
 		ChatLineItem.ChatLineItemInfo chatLineItemInfo = new ChatLineItem.ChatLineItemInfo();
 		if (msginfo.style == ChatPool.e_ChannelStyle.All)
@@ -104,20 +104,20 @@ public class ChatLineItem : MonoBehaviour
 			if (msginfo.playid == 0)
 			{
 				chatLineItemInfo.channel = Config.GetStringWhithColor("[" + Config.ConfigString[1] + "]", Config.e_color.red);
-				chatLineItemInfo.name = Config.GetStringWhithColor(str, Config.e_color.red);
+				chatLineItemInfo.name = Config.GetStringWhithColor(playerName, Config.e_color.red);
 				chatLineItemInfo.text = Config.GetStringWhithColor(chatstr, Config.e_color.red);
 			}
 			else
 			{
 				chatLineItemInfo.channel = Config.GetStringWhithColor("[" + channelNameWithStyle + "]", Config.e_color.blue);
-				chatLineItemInfo.name = Config.GetStringWhithColor(str, Config.e_color.blue);
+				chatLineItemInfo.name = Config.GetStringWhithColor(playerName, Config.e_color.blue);
 				chatLineItemInfo.text = Config.GetStringWhithColor(chatstr, Config.e_color.white);
 			}
 		}
 		else if (msginfo.style == ChatPool.e_ChannelStyle.World)
 		{
 			chatLineItemInfo.channel = Config.GetStringWhithColor("[" + channelNameWithStyle + "]", Config.e_color.blue);
-			chatLineItemInfo.name = Config.GetStringWhithColor(str, Config.e_color.blue);
+			chatLineItemInfo.name = Config.GetStringWhithColor(playerName, Config.e_color.blue);
 			chatLineItemInfo.text = Config.GetStringWhithColor(chatstr, Config.e_color.white);
 		}
 		else if (msginfo.style == ChatPool.e_ChannelStyle.Private)
@@ -137,12 +137,12 @@ public class ChatLineItem : MonoBehaviour
 						" ",
 						Config.GetStringWhithColor(Config.ConfigString[11], Config.e_color.white),
 						" ",
-						Config.GetStringWhithColor(str, Config.e_color.purple)
+						Config.GetStringWhithColor(playerName, Config.e_color.purple)
 					});
 				}
 				else
 				{
-					chatLineItemInfo.name = Config.GetStringWhithColor(Config.ConfigString[12], Config.e_color.yellow) + Config.GetStringWhithColor(Config.ConfigString[11], Config.e_color.white) + Config.GetStringWhithColor(str, Config.e_color.purple) + Config.ConfigString[13];
+					chatLineItemInfo.name = Config.GetStringWhithColor(Config.ConfigString[12], Config.e_color.yellow) + Config.GetStringWhithColor(Config.ConfigString[11], Config.e_color.white) + Config.GetStringWhithColor(playerName, Config.e_color.purple) + Config.ConfigString[13];
 				}
 				chatLineItemInfo.text = Config.GetStringWhithColor(chatstr, Config.e_color.white);
 			}
@@ -153,7 +153,7 @@ public class ChatLineItem : MonoBehaviour
 				{
 					chatLineItemInfo.name = string.Concat(new string[]
 					{
-						Config.GetStringWhithColor(str, Config.e_color.purple),
+						Config.GetStringWhithColor(playerName, Config.e_color.purple),
 						" ",
 						Config.ConfigString[13],
 						" ",
@@ -164,7 +164,7 @@ public class ChatLineItem : MonoBehaviour
 				}
 				else
 				{
-					chatLineItemInfo.name = Config.GetStringWhithColor(str, Config.e_color.purple) + Config.GetStringWhithColor(Config.ConfigString[11], Config.e_color.white) + Config.GetStringWhithColor(Config.ConfigString[12], Config.e_color.yellow) + Config.ConfigString[13];
+					chatLineItemInfo.name = Config.GetStringWhithColor(playerName, Config.e_color.purple) + Config.GetStringWhithColor(Config.ConfigString[11], Config.e_color.white) + Config.GetStringWhithColor(Config.ConfigString[12], Config.e_color.yellow) + Config.ConfigString[13];
 				}
 				chatLineItemInfo.text = Config.GetStringWhithColor(chatstr, Config.e_color.white);
 			}
@@ -172,7 +172,7 @@ public class ChatLineItem : MonoBehaviour
 		else if (msginfo.style == ChatPool.e_ChannelStyle.Guild)
 		{
 			chatLineItemInfo.channel = Config.GetStringWhithColor("[" + channelNameWithStyle + "]", Config.e_color.Orange);
-			chatLineItemInfo.name = Config.GetStringWhithColor(str, Config.e_color.Orange);
+			chatLineItemInfo.name = Config.GetStringWhithColor(playerName, Config.e_color.Orange);
 			chatLineItemInfo.text = Config.GetStringWhithColor(chatstr, Config.e_color.white);
 		}
 		else if (msginfo.style == ChatPool.e_ChannelStyle.Team)
@@ -190,7 +190,7 @@ public class ChatLineItem : MonoBehaviour
 				num = 21;
 				chatLineItemInfo.channel = Config.GetStringWhithColor("[" + Config.ConfigString[num] + "]", Config.e_color.yellow);
 			}
-			chatLineItemInfo.name = Config.GetStringWhithColor(str, Config.e_color.blue);
+			chatLineItemInfo.name = Config.GetStringWhithColor(playerName, Config.e_color.blue);
 			chatLineItemInfo.text = Config.GetStringWhithColor(chatstr, Config.e_color.white);
 		}
 		return chatLineItemInfo;
@@ -201,20 +201,19 @@ public class ChatLineItem : MonoBehaviour
 	/// </summary>
 	private static string AddTitle(string str)
 	{
-		string result = str;
 		int title = GameManager.GetInstance().GetPlayer().title;
-		return result;
+		return str;
 	}
 
 	/// <summary>
 	/// Fills the tip template's two wildcards with the player names and returns the result.
 	/// </summary>
-	public static string ReplaceWord(ushort TemplateId, string player1, string player2)
+	public static string ReplaceWord(ushort TemplateId, string playerName, string otherPlayerName)
 	{
 		string[] parameter = new string[]
 		{
-			player1,
-			player2
+			playerName,
+			otherPlayerName
 		};
 		TipInfo tipInfo = TipPool.GetTipInfo(TemplateId);
 		tipInfo.ReplaceWildcard(parameter);

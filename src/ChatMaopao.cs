@@ -17,18 +17,18 @@ public class ChatMaopao : MonoBehaviour
 
 	private bool Change;
 
-	private string tmpMsg = string.Empty;
+	private string lastMsg = string.Empty;
 
-	private List<string> strList = new List<string>();
+	private List<string> msgQueue = new List<string>();
 
 	private void Update()
 	{
 		// Shows the next message only when no animation is playing, so messages never cut each
 		// other off.
-		if (this.strList.Count > 0 && !this.animation.isPlaying)
+		if (this.msgQueue.Count > 0 && !this.animation.isPlaying)
 		{
-			this.textLabel.text = this.Replace(this.strList[0]);
-			this.strList.RemoveAt(0);
+			this.textLabel.text = this.Replace(this.msgQueue[0]);
+			this.msgQueue.RemoveAt(0);
 			this.animation.Play("ChatAnimation_cross1");
 		}
 	}
@@ -36,10 +36,10 @@ public class ChatMaopao : MonoBehaviour
 	public void AddMSG(string Msg)
 	{
 		// Skips null and a repeat of the last message queued, even after it has been shown.
-		if (Msg != null && !this.tmpMsg.Equals(Msg))
+		if (Msg != null && !this.lastMsg.Equals(Msg))
 		{
-			this.strList.Add(Msg);
-			this.tmpMsg = Msg;
+			this.msgQueue.Add(Msg);
+			this.lastMsg = Msg;
 		}
 	}
 

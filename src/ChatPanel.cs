@@ -102,22 +102,22 @@ public class ChatPanel : BasePanel
 		this.chatcontroller = (ChatController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.CHAT);
 		this.chatcontroller.chatPanel = this;
 		Dictionary<ushort, ChatCommonInfo> commonLanguageTable = ChatPool.GetCommonLanguageTable();
-		foreach (ushort current in commonLanguageTable.Keys)
+		foreach (ushort wordId in commonLanguageTable.Keys)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(ResManager.LoadExist(Config.ComponentItemPath + Config.WordLabelItem)) as GameObject;
-			gameObject.transform.parent = this.commonWord.transform;
-			gameObject.transform.localScale = Vector3.one;
-			WordLabelItem component = gameObject.GetComponent<WordLabelItem>();
-			ChatCommonInfo chatCommonInfo = commonLanguageTable[current];
-			component.SetItemValue(chatCommonInfo.dialogue);
+			GameObject wordObj = UnityEngine.Object.Instantiate(ResManager.LoadExist(Config.ComponentItemPath + Config.WordLabelItem)) as GameObject;
+			wordObj.transform.parent = this.commonWord.transform;
+			wordObj.transform.localScale = Vector3.one;
+			WordLabelItem wordLabelItem = wordObj.GetComponent<WordLabelItem>();
+			ChatCommonInfo chatCommonInfo = commonLanguageTable[wordId];
+			wordLabelItem.SetItemValue(chatCommonInfo.dialogue);
 		}
 		this.commonWord.GetComponent<UIGrid>().Reposition();
 		this.WordLabel.SetActive(false);
-		UIPanel component2 = this.dragPanel.GetComponent<UIPanel>();
+		UIPanel scrollPanel = this.dragPanel.GetComponent<UIPanel>();
 		// Keeps the scroll panel's starting position and clip offset; Refresh scrolls relative to
 		// these.
-		this.BasePos = new Vector3(component2.transform.localPosition.x, component2.transform.localPosition.y, component2.transform.localPosition.z);
-		this.BaseOffset = new Vector2(component2.clipOffset.x, component2.clipOffset.y);
+		this.BasePos = new Vector3(scrollPanel.transform.localPosition.x, scrollPanel.transform.localPosition.y, scrollPanel.transform.localPosition.z);
+		this.BaseOffset = new Vector2(scrollPanel.clipOffset.x, scrollPanel.clipOffset.y);
 		FunctionShieldState openFunctionState = GameManager.GetInstance().GetPlayer().GetOpenFunctionState(FunctionShieldType.ViewAndPK);
 		if (openFunctionState == FunctionShieldState.Open)
 		{
@@ -164,21 +164,21 @@ public class ChatPanel : BasePanel
 		this.chatItemPool.Refresh(panelMsg, "SetItem", string.Empty);
 		this.tableGO.GetComponent<UITable>().Reposition();
 		Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(this.tableGO.transform);
-		UIPanel component = this.dragPanel.GetComponent<UIPanel>();
+		UIPanel scrollPanel = this.dragPanel.GetComponent<UIPanel>();
 		// Scroll amount that puts the latest line in view: content 500 high in a 400 clip gives
 		// 123, the extra 23 being padding.
-		float num = bounds.size.y - component.baseClipRegion.w + 23f;
-		if (bounds.size.y > component.baseClipRegion.w)
+		float scrollOffset = bounds.size.y - scrollPanel.baseClipRegion.w + 23f;
+		if (bounds.size.y > scrollPanel.baseClipRegion.w)
 		{
-			component.transform.localPosition = new Vector3(component.transform.localPosition.x, this.BasePos.y + num, component.transform.localPosition.z);
+			scrollPanel.transform.localPosition = new Vector3(scrollPanel.transform.localPosition.x, this.BasePos.y + scrollOffset, scrollPanel.transform.localPosition.z);
 			// Panel position and clip offset move by opposite amounts, so the view scrolls without
 			// the panel appearing to move.
-			component.clipOffset = new Vector4(component.clipOffset.x, this.BaseOffset.y - num);
+			scrollPanel.clipOffset = new Vector4(scrollPanel.clipOffset.x, this.BaseOffset.y - scrollOffset);
 		}
 		else
 		{
-			component.transform.localPosition = new Vector3(component.transform.localPosition.x, this.BasePos.y, component.transform.localPosition.z);
-			component.clipOffset = new Vector4(component.clipOffset.x, this.BaseOffset.y);
+			scrollPanel.transform.localPosition = new Vector3(scrollPanel.transform.localPosition.x, this.BasePos.y, scrollPanel.transform.localPosition.z);
+			scrollPanel.clipOffset = new Vector4(scrollPanel.clipOffset.x, this.BaseOffset.y);
 		}
 	}
 
@@ -239,18 +239,18 @@ public class ChatPanel : BasePanel
 				// cleared when the message can go.
 				if (this.guildController.MyGuild.id != 0u)
 				{
-					Player player2 = GameManager.GetInstance().GetPlayer();
-					ChatMsgInfo chatMsgInfo2 = new ChatMsgInfo();
-					chatMsgInfo2.style = this.chatcontroller.m_eChannelStyle;
-					chatMsgInfo2.chatstr = ShieldedWordPool.CheckStr(this.input.value.Trim());
-					chatMsgInfo2.playTeam = (byte)player2.school;
-					chatMsgInfo2.playid = (int)player2.id;
-					chatMsgInfo2.playername = player2.name;
-					chatMsgInfo2.iconId = player2.iconId;
-					chatMsgInfo2.VipLevel = player2.vipLevel;
-					this.chatcontroller.Send(chatMsgInfo2);
+					Player player = GameManager.GetInstance().GetPlayer();
+					ChatMsgInfo chatMsgInfo = new ChatMsgInfo();
+					chatMsgInfo.style = this.chatcontroller.m_eChannelStyle;
+					chatMsgInfo.chatstr = ShieldedWordPool.CheckStr(this.input.value.Trim());
+					chatMsgInfo.playTeam = (byte)player.school;
+					chatMsgInfo.playid = (int)player.id;
+					chatMsgInfo.playername = player.name;
+					chatMsgInfo.iconId = player.iconId;
+					chatMsgInfo.VipLevel = player.vipLevel;
+					this.chatcontroller.Send(chatMsgInfo);
 					this.input.value = string.Empty;
-					ChatPool.AddMessage(this.chatcontroller.m_eChannelStyle, chatMsgInfo2);
+					ChatPool.AddMessage(this.chatcontroller.m_eChannelStyle, chatMsgInfo);
 				}
 				else
 				{
@@ -259,18 +259,18 @@ public class ChatPanel : BasePanel
 			}
 			else
 			{
-				Player player3 = GameManager.GetInstance().GetPlayer();
-				ChatMsgInfo chatMsgInfo3 = new ChatMsgInfo();
-				chatMsgInfo3.style = this.chatcontroller.m_eChannelStyle;
-				chatMsgInfo3.chatstr = ShieldedWordPool.CheckStr(this.input.value.Trim());
-				chatMsgInfo3.playTeam = (byte)player3.school;
-				chatMsgInfo3.playid = (int)player3.id;
-				chatMsgInfo3.playername = player3.name;
-				chatMsgInfo3.iconId = player3.iconId;
-				chatMsgInfo3.VipLevel = player3.vipLevel;
-				this.chatcontroller.Send(chatMsgInfo3);
+				Player player = GameManager.GetInstance().GetPlayer();
+				ChatMsgInfo chatMsgInfo = new ChatMsgInfo();
+				chatMsgInfo.style = this.chatcontroller.m_eChannelStyle;
+				chatMsgInfo.chatstr = ShieldedWordPool.CheckStr(this.input.value.Trim());
+				chatMsgInfo.playTeam = (byte)player.school;
+				chatMsgInfo.playid = (int)player.id;
+				chatMsgInfo.playername = player.name;
+				chatMsgInfo.iconId = player.iconId;
+				chatMsgInfo.VipLevel = player.vipLevel;
+				this.chatcontroller.Send(chatMsgInfo);
 				this.input.value = string.Empty;
-				ChatPool.AddMessage(this.chatcontroller.m_eChannelStyle, chatMsgInfo3);
+				ChatPool.AddMessage(this.chatcontroller.m_eChannelStyle, chatMsgInfo);
 			}
 			return;
 		}

@@ -35,7 +35,7 @@ public class ChongZhiItem : MonoBehaviour
     /// tag控件的父物体
     /// </summary>
     public GameObject tagObj;
-    private Vector3 otherChanel;
+    private Vector3 dimLabelPos;
 
     /// <summary>
     /// 购买该商品的方法
@@ -49,7 +49,7 @@ public class ChongZhiItem : MonoBehaviour
     {
         // Remembers the label's designed position; the branches below move dimLabel to fixed
         // coordinates and never put it back.
-        this.otherChanel = this.dimLabel.transform.localPosition;
+        this.dimLabelPos = this.dimLabel.transform.localPosition;
     }
 
     /// <summary>

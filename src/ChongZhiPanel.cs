@@ -295,12 +295,11 @@ public class ChongZhiPanel : BasePanel
         this.VipTitleLabel.text = "VIP" + this.curVipLevel.ToString();
         labCurVip.text = "VIP" + this.curVipLevel.ToString();
 
-        var info = Config.ConfigString[1534];
-        this.sumDimLabel.text = info.Replace("{a}", VipPool.GetSumDimToVip(this.curVipLevel).ToString());
-        var vipInfo1 = VipPool.GetVipInfoBytLevel(this.curVipLevel);
-        if (vipInfo1 != null)
+        this.sumDimLabel.text = Config.ConfigString[1534].Replace("{a}", VipPool.GetSumDimToVip(this.curVipLevel).ToString());
+        var vipInfo = VipPool.GetVipInfoBytLevel(this.curVipLevel);
+        if (vipInfo != null)
         {
-            this.teQuanLabel.text = this.GetTeQuanInfo(vipInfo1);
+            this.teQuanLabel.text = this.GetTeQuanInfo(vipInfo);
         }
         else
         {
@@ -494,13 +493,13 @@ public class ChongZhiPanel : BasePanel
     /// <returns></returns>
     public string GetTeQuanInfo(VipInfo info)
     {
-        var info1 = info.description;
+        var description = info.description;
         // {A} and {B} become NGUI colour tags: green on, then back to the previous colour.
-        info1 = info1.Replace("{A}", "[00FF00]");
-        info1 = info1.Replace("{B}", "[-]");
+        description = description.Replace("{A}", "[00FF00]");
+        description = description.Replace("{B}", "[-]");
         // Turns the two literal characters backslash and n from the data into a real line break.
-        info1 = info1.Replace(@"\n", "\n");
-        return info1;
+        description = description.Replace(@"\n", "\n");
+        return description;
     }
 
     /// <summary>

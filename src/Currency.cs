@@ -310,8 +310,7 @@ public class Currency
             int dotIndex = padded.IndexOf('.');
             // The cut is taken from the unpadded text; a value with a single decimal here would
             // throw, which the hundreds check above prevents.
-            string result = value.ToString().Substring(0, dotIndex + 1 + decimals) + Config.ConfigString[40];
-            return result;
+            return value.ToString().Substring(0, dotIndex + 1 + decimals) + Config.ConfigString[40];
         }
 
         value = param / 1000f;
@@ -337,8 +336,7 @@ public class Currency
         int pointIndex = paddedText.IndexOf('.');
         // Between 1000 and a million with a remainder below a hundred: 12345 gives 12.34K,
         // truncated rather than rounded.
-        string text = value.ToString().Substring(0, pointIndex + 1 + decimalCount) + "K";
-        return text;
+        return value.ToString().Substring(0, pointIndex + 1 + decimalCount) + "K";
     }
 
     /// <summary>

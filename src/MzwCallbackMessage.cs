@@ -12,14 +12,14 @@ public class MzwCallbackMessage : MonoBehaviour
 
   private void Start()
   {
-    if ((Object) MzwCallbackMessage.instance != (Object) null)
+    if (MzwCallbackMessage.instance != null)
     {
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.gameObject);
     }
     else
     {
       MzwCallbackMessage.instance = this;
-      Object.DontDestroyOnLoad((Object) this.gameObject);
+      Object.DontDestroyOnLoad(this.gameObject);
     }
   }
 
@@ -29,11 +29,11 @@ public class MzwCallbackMessage : MonoBehaviour
   public void OnMzwGameSdkCallback(string jsonstr)
   {
     this.log("MzwCallbackMessage - OnMzwGameSdkCallback message: jsonstr=" + jsonstr);
-    JsonData jsonData1 = JsonMapper.ToObject(jsonstr);
-    string str = (string) jsonData1["callbackType"];
-    int code = (int) jsonData1["code"];
-    JsonData msg = jsonData1["data"];
-    switch (str)
+    JsonData json = JsonMapper.ToObject(jsonstr);
+    string callbackType = (string) json["callbackType"];
+    int code = (int) json["code"];
+    JsonData msg = json["data"];
+    switch (callbackType)
     {
       case "InitSDK":
         this.OnInitResult(code, msg);
@@ -55,25 +55,25 @@ public class MzwCallbackMessage : MonoBehaviour
 
   private void OnInitResult(int code, JsonData msg)
   {
-    this.log(string.Format("MzwCallbackMessage - OnInitResult: code={0}, msg={1}", (object) code, (object) msg));
+    this.log(string.Format("MzwCallbackMessage - OnInitResult: code={0}, msg={1}", code, msg));
     // Init succeeds only on code 1. Any other code falls back to the start panel.
-    if (code == 1)
+    if (code == MzwStatusCode.INIT_SUCCESS)
     {
       this.log("init succeeded");
       MzwConfig.inited = true;
     }
     else
     {
-      this.log(string.Format("Failed initing Mzw game sdk, code={0}, msg={1}", (object) code, (object) msg));
+      this.log(string.Format("Failed initing Mzw game sdk, code={0}, msg={1}", code, msg));
       PanelManager.GetInstance().ShowPanel(Config.StartPanel, false, false);
     }
   }
 
   private void OnLoginResult(int code, JsonData data)
   {
-    this.log(string.Format("MzwCallbackMessage - OnLoginResult: code={0}, msg={1}", (object) code, (object) data));
+    this.log(string.Format("MzwCallbackMessage - OnLoginResult: code={0}, msg={1}", code, data));
     // On success "data" itself is the token string. A failure clears both the token and logined.
-    if (code == 1)
+    if (code == MzwStatusCode.LOGIN_SUCESS)
     {
       MzwConfig.token = (string) data;
       MzwConfig.logined = true;
@@ -81,8 +81,8 @@ public class MzwCallbackMessage : MonoBehaviour
     }
     else
     {
-      this.log(string.Format("Failed login, code={0}, msg={1}", (object) code, (object) data));
-      MzwConfig.token = (string) null;
+      this.log(string.Format("Failed login, code={0}, msg={1}", code, data));
+      MzwConfig.token = null;
       MzwConfig.logined = false;
       PanelManager.GetInstance().RefrushCurrentPanel();
     }
@@ -90,7 +90,7 @@ public class MzwCallbackMessage : MonoBehaviour
 
   private void OnLogout(int code, JsonData msg)
   {
-    this.log(string.Format("UCCallbackMessage - OnLogout: code={0}, msg={1}", (object) code, (object) msg));
+    this.log(string.Format("UCCallbackMessage - OnLogout: code={0}, msg={1}", code, msg));
   }
 
   private void OnPayCallback(int code, JsonData state)
@@ -106,7 +106,7 @@ public class MzwCallbackMessage : MonoBehaviour
 
   private void OnExitSDK(int code, string msg)
   {
-    this.log(string.Format("UCCallbackMessage - OnExitSDK: code={0}, msg={1}", (object) code, (object) msg));
+    this.log(string.Format("UCCallbackMessage - OnExitSDK: code={0}, msg={1}", code, msg));
     // Only code -702 exits. Other exit results are only logged.
     if (code == -702)
     {
@@ -119,6 +119,6 @@ public class MzwCallbackMessage : MonoBehaviour
     // Output appears only while MzwConfig.isDebug is true.
     if (!MzwConfig.isDebug)
       return;
-    MonoBehaviour.print((object) msg);
+    MonoBehaviour.print(msg);
   }
 }

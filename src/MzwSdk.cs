@@ -22,12 +22,12 @@ public class MzwSdk : MonoBehaviour
   public static void getPersonInfo()
   {
     MzwSdk.log("Unity3D getPersonInfo calling...");
-    MzwSdk.callSdkApi("getPersonInfo", (object) TencentConfig.platform);
+    MzwSdk.callSdkApi("getPersonInfo", TencentConfig.platform);
   }
 
   public static void notifyZone(string zoneName, string roleId, string roleName)
   {
-    MzwSdk.callSdkApi("notifyZone", (object) zoneName, (object) roleId, (object) roleName);
+    MzwSdk.callSdkApi("notifyZone", zoneName, roleId, roleName);
   }
 
   /// <summary>
@@ -45,7 +45,7 @@ public class MzwSdk : MonoBehaviour
 
   public static void submitExtendData(string dataType, string dataStr)
   {
-    MzwSdk.callSdkApi("submitExtendData", (object) dataType, (object) dataStr);
+    MzwSdk.callSdkApi("submitExtendData", dataType, dataStr);
   }
 
   public static void exitSDK()
@@ -57,8 +57,7 @@ public class MzwSdk : MonoBehaviour
   {
     JsonData jsonData = new JsonData();
     jsonData["code"] = (JsonData) code;
-    string json = jsonData.ToJson();
-    MzwSdk.callSdkApi("giftCode", (object) json);
+    MzwSdk.callSdkApi("giftCode", jsonData.ToJson());
   }
 
   /// <summary>
@@ -68,13 +67,13 @@ public class MzwSdk : MonoBehaviour
   private static void callSdkApi(string apiName, params object[] args)
   {
     MzwSdk.log("Unity3D " + apiName + " calling...");
-    using (AndroidJavaClass androidClasss = new AndroidJavaClass("com.aly.ltjd.mzw.MzwGameSdk"))
-      androidClasss.CallStatic(apiName, args);
+    using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
+      jc.CallStatic(apiName, args);
   }
 
   private static void log(string msg)
   {
-    print((object) msg);
+    print(msg);
   }
 
   /// <summary>
@@ -87,7 +86,7 @@ public class MzwSdk : MonoBehaviour
     using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
     {
       using (AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
-        androidJavaObject.Call("showToast", (object) code);
+        androidJavaObject.Call("showToast", code);
     }
   }
 }

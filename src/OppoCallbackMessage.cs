@@ -8,14 +8,14 @@ public class OppoCallbackMessage : MonoBehaviour
 
   private void Start()
   {
-    if ((Object) OppoCallbackMessage.instance != (Object) null)
+    if (OppoCallbackMessage.instance != null)
     {
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.gameObject);
     }
     else
     {
       OppoCallbackMessage.instance = this;
-      Object.DontDestroyOnLoad((Object) this.gameObject);
+      Object.DontDestroyOnLoad(this.gameObject);
     }
   }
 
@@ -25,16 +25,16 @@ public class OppoCallbackMessage : MonoBehaviour
   public void OnOppoGameSdkCallback(string jsonstr)
   {
     JsonData jsonData = JsonMapper.ToObject(jsonstr);
-    string str = (string) jsonData["callbackType"];
-    int num = (int) jsonData["code"];
-    this.log("OnOppoGameSdkCallback message: callbackType=" + str + ", code=" + num);
-    switch (str)
+    string callbackType = (string) jsonData["callbackType"];
+    int code = (int) jsonData["code"];
+    this.log("OnOppoGameSdkCallback message: callbackType=" + callbackType + ", code=" + code);
+    switch (callbackType)
     {
       case "Login":
-        this.OnLoginResult(num, jsonData);
+        this.OnLoginResult(code, jsonData);
         break;
       case "GetUserInfo":
-        this.OnGetUserInfo(num, jsonData);
+        this.OnGetUserInfo(code, jsonData);
         break;
       case "UserLoginOut":
         this.OnUserLoginOut();
@@ -43,27 +43,27 @@ public class OppoCallbackMessage : MonoBehaviour
         this.OnForceUpgradeCancel();
         break;
       case "Pay":
-        this.OnPayCallback(num, jsonData);
+        this.OnPayCallback(code, jsonData);
         break;
     }
   }
 
   private void log(string msg)
   {
-    print((object) msg);
+    print(msg);
   }
 
   private void OnLoginResult(int code, JsonData json)
   {
     // Code 1 only requests user info; login counts once that reply carries a token. Code 0 shows a
     // tip, and other codes do nothing.
-    if (code == 1)
+    if (code == OppoApiParams.SUCESS)
     {
       OppoGameSdk.getUserInfo();
     }
     else
     {
-      if (code != 0)
+      if (code != OppoApiParams.FAILED)
         return;
       TipManager.GetInstance().ShowTip(65023);
     }
@@ -87,18 +87,18 @@ public class OppoCallbackMessage : MonoBehaviour
 
   private void OnGetUserInfo(int code, JsonData json)
   {
-    this.log(string.Format("OppoCallbackMessage - OnGetUserInfo: code={0}", (object) code));
-    if (code == 1)
+    this.log(string.Format("OppoCallbackMessage - OnGetUserInfo: code={0}", code));
+    if (code == OppoApiParams.SUCESS)
     {
       string ssoid = (string) json["ssoid"];
       // The "token" field becomes OppoGameSdk.token through the second argument.
-      string username = (string) json["token"];
-      OppoGameSdk.OnGetUserInfo(ssoid, username);
+      string token = (string) json["token"];
+      OppoGameSdk.OnGetUserInfo(ssoid, token);
     }
     else
     {
-      this.log(string.Format("Failed GetUserInfo, code={0}", (object) code));
-      string str = (string) json["content"];
+      this.log(string.Format("Failed GetUserInfo, code={0}", code));
+      string content = (string) json["content"];
     }
   }
 

@@ -54,8 +54,7 @@ using UnityEngine;
             log("Unity3D getAccessToken calling...");
             using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
             {
-                string accessToken = jc.CallStatic<string>("getLoginAccessToken");
-                return accessToken;
+                return jc.CallStatic<string>("getLoginAccessToken");
             }
         }
         public static string getFBUserid()
@@ -63,8 +62,7 @@ using UnityEngine;
             log("Unity3D getuseid calling...");
             using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
             {
-                string accessToken = jc.CallStatic<string>("getfbUserid");
-                return accessToken;
+                return jc.CallStatic<string>("getfbUserid");
             }
         }
         /// <summary>
@@ -83,8 +81,7 @@ using UnityEngine;
         {
             using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
             {
-                string str = jc.CallStatic<string>("getUserId");
-                return str;
+                return jc.CallStatic<string>("getUserId");
             }
         }
 
@@ -95,8 +92,7 @@ using UnityEngine;
         {
             using (AndroidJavaClass jc = new AndroidJavaClass(SDK_JAVA_CLASS))
             {
-                string str = jc.CallStatic<string>("GetUUID");
-                return str;
+                return jc.CallStatic<string>("GetUUID");
             }
         }
 

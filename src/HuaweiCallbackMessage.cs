@@ -6,7 +6,7 @@ public class HuaweiCallbackMessage : MonoBehaviour
 
 	private static HuaweiCallbackMessage instance;
 
-    private static Dictionary<string,int> afs ;
+    private static Dictionary<string,int> s_methodNameMap ;
 
     void Start()
     {
@@ -28,10 +28,10 @@ public class HuaweiCallbackMessage : MonoBehaviour
     public void OnHuaweiGameSdkCallback(string jsonstr)
     {
 		log("OnHuaweiGameSdkCallback - OnHuaweiGameSdkCallback message: jsonstr=" + jsonstr);
-        JsonData obj = JsonMapper.ToObject(jsonstr);
-        string type = (string)obj["callbackType"];
-		int code = (int)obj["code"];
-        JsonData data = obj["data"];
+        JsonData json = JsonMapper.ToObject(jsonstr);
+        string type = (string)json["callbackType"];
+		int code = (int)json["code"];
+        JsonData data = json["data"];
         switch (type)
         {
             case "InitSDK":

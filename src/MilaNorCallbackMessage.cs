@@ -28,12 +28,12 @@ public class MilaNorCallbackMessage : MonoBehaviour
     public static void OnGameSdkCallback(string jsonstr)
     {
         log("FBCallbackMessage - OnGameSdkCallback message: jsonstr=" + jsonstr);
-        JsonData jsonJsonData = JsonMapper.ToObject(jsonstr);
+        JsonData json = JsonMapper.ToObject(jsonstr);
 
-        string callbackType = (string)jsonJsonData["callbackType"];
+        string callbackType = (string)json["callbackType"];
 
-        int code = (int)jsonJsonData["code"];
-        JsonData data = jsonJsonData["data"];
+        int code = (int)json["code"];
+        JsonData data = json["data"];
 
         // Unknown callback types fall through and nothing happens.
         switch (callbackType)

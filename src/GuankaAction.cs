@@ -95,8 +95,8 @@ public class GuankaAction : IAction
 		GuankaController handler = (GuankaController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA);
 
 		// Read only to advance the buffer; the value is not used.
-		short sweekTime;
-		readBytes.ReadInt16(out sweekTime);
+		short sweepTime;
+		readBytes.ReadInt16(out sweepTime);
 
 		short curSweepCount;
 		readBytes.ReadInt16(out curSweepCount);
@@ -353,11 +353,11 @@ public class GuankaAction : IAction
 		// level and exp are updated.
 		PanelManager.GetInstance().ShowPanel(Config.BattleReportPanel , false ,true);
 		
-		GuideController gc = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUIDE) as GuideController;
+		GuideController guideController = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUIDE) as GuideController;
 		
-		if(gc.CurGuide !=null)
+		if(guideController.CurGuide !=null)
 		{
-			gc.FinishCurGuideOnServer();
+			guideController.FinishCurGuideOnServer();
 		}
 		
 		int totalExp;
@@ -438,9 +438,9 @@ public class GuankaAction : IAction
 			//奖励经验
 			readBytes.ReadInt32(out totalExp);
 			mopUpFight.exp = totalExp;
-			byte currency;
-			readBytes.ReadByte(out currency);
-			for (int j = 0; j < currency; j++)
+			byte currencyNum;
+			readBytes.ReadByte(out currencyNum);
+			for (int j = 0; j < currencyNum; j++)
 			{
 				byte type;
 				readBytes.ReadByte(out type);
@@ -521,13 +521,13 @@ public class GuankaAction : IAction
 		short reSetNeedDim;
 		readBytes.ReadInt16(out reSetNeedDim);
 		
-		GuankaMapInfo guamkaInfo = guankaController.GetMapInfo(guankaId);
-		if(guamkaInfo != null)
+		GuankaMapInfo guankaInfo = guankaController.GetMapInfo(guankaId);
+		if(guankaInfo != null)
 		{
 			// A reset refills challenges to the stage maximum.
-			guamkaInfo.challengeNum = guamkaInfo.challengeMaxNum;
-			guamkaInfo.reSetCount = resetCount;
-			guamkaInfo.reSetNeedDim = reSetNeedDim;
+			guankaInfo.challengeNum = guankaInfo.challengeMaxNum;
+			guankaInfo.reSetCount = resetCount;
+			guankaInfo.reSetNeedDim = reSetNeedDim;
 		}
 		PanelManager.GetInstance().RefrushCurrentPanel();
 	}
@@ -552,8 +552,8 @@ public class GuankaAction : IAction
 		byte state = 0;
 		readBytes.ReadByte(out state);
 		
-		byte startNum = 0;
-		readBytes.ReadByte(out startNum);
+		byte starNum = 0;
+		readBytes.ReadByte(out starNum);
 		
 		byte resetCount = 0;
 		readBytes.ReadByte(out resetCount);
@@ -566,7 +566,7 @@ public class GuankaAction : IAction
 		{
 			mapInfo.challengeNum = challengeNum;
 			mapInfo.State = (GuankaState)state;
-			mapInfo.StarNums = startNum;
+			mapInfo.StarNums = starNum;
 			mapInfo.reSetCount = resetCount;
 			mapInfo.reSetNeedDim = reSetNeedDim;
 		} 
@@ -648,7 +648,7 @@ public class GuankaAction : IAction
 		if (type == 5)
 		{
 			SchoolHandler handler = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.School) as SchoolHandler;
-			Officer newCap = captainController.NewOfficer(id, (ushort)infoId);
+			Officer newCap = captainController.NewOfficer(id, infoId);
 			rewardData.SetOfficer(newCap);
 			handler.IsNeedShowCapTips = false;
 

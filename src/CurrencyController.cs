@@ -352,10 +352,10 @@ public class CurrencyController : IHandler
     {
         int sumDiamond = 0;
 
-        foreach (Currency temp in list) {
+        foreach (Currency currency in list) {
             // Each entry is rounded up on its own, so the sum can exceed converting the combined
             // amount.
-            sumDiamond += GetCoveredDiamond((byte)temp.type, temp.restAmount);
+            sumDiamond += GetCoveredDiamond((byte)currency.type, currency.restAmount);
         }
         return sumDiamond;
     }
@@ -372,12 +372,12 @@ public class CurrencyController : IHandler
         // with only the missing parts.
         bool canUse = true;
         List<Currency> lackList = new List<Currency>();
-        foreach ( Currency temp in list ) {
-            if ( GetCurrencyAmount( temp.type ) < temp.restAmount ) {
+        foreach ( Currency currency in list ) {
+            if ( GetCurrencyAmount( currency.type ) < currency.restAmount ) {
                 canUse = false;
                 Currency lackcurrency = new Currency();
-                lackcurrency.type = temp.type;
-                lackcurrency.restAmount = temp.restAmount - GetCurrencyAmount( temp.type );
+                lackcurrency.type = currency.type;
+                lackcurrency.restAmount = currency.restAmount - GetCurrencyAmount( currency.type );
                 lackList.Add(lackcurrency);
             }
         }
@@ -397,9 +397,9 @@ public class CurrencyController : IHandler
     {
         bool isHave = true;
         // No prompt is shown; this only checks that every entry is affordable.
-        foreach (Currency temp in list)
+        foreach (Currency currency in list)
         {
-            if (GetCurrencyAmount(temp.type) < temp.restAmount)
+            if (GetCurrencyAmount(currency.type) < currency.restAmount)
             {
                 isHave = false;
             }

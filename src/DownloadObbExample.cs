@@ -106,7 +106,7 @@ public class DownloadObbExample : MonoBehaviour
         WWWForm loginForm = new WWWForm();
 		loginForm.AddField("version", GooglePlayDownloader.version);
         loginForm.AddField("channel", (int)channel);
-        loginForm.AddField("storeType", (int)((byte)storeType));
+        loginForm.AddField("storeType", (int)storeType);
         WWW loginWWW = new WWW(loginServerURL, loginForm);
         Debug.Log(loginWWW.url);
 		yield return loginWWW;

@@ -50,9 +50,9 @@ public class LoginPanel : BasePanel {
 	//返回服务器状态
 	public string GetStatusStringName(int status){
 		switch ( status ) {
-			case 1: return "LoginSerHot";
-			case 2: return "LoginSerNew";
-			case 3: return "LoginSerrecommend";
+			case (int)ServerState.Hot: return "LoginSerHot";
+			case (int)ServerState.New: return "LoginSerNew";
+			case (int)ServerState.Recommend: return "LoginSerrecommend";
 			default: break;
 		}
 		return null;
@@ -86,9 +86,9 @@ public class LoginPanel : BasePanel {
     public override void Refresh() {
         base.Refresh();
         for (int i = 0; i < AccountControl.GetInstance().serList.Count; i++) {
-            ServerInfo Server = AccountControl.GetInstance().serList[i];
-            if (AccountControl.GetInstance().currentServerId == Server.Logicid) {
-                label_Server.text = Server.Logicname;
+            ServerInfo server = AccountControl.GetInstance().serList[i];
+            if (AccountControl.GetInstance().currentServerId == server.Logicid) {
+                label_Server.text = server.Logicname;
             }
         }
         titleObj0.SetActive(true);

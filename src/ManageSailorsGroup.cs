@@ -51,7 +51,7 @@ public class ManageSailorsGroup : BasePanel
         }
     }
 
-    private bool isFristRefresh = true;
+    private bool isFirstRefresh = true;
 
 
     public override IEnumerator Init()
@@ -100,9 +100,9 @@ public class ManageSailorsGroup : BasePanel
         }
         tmpSailorList.Sort();
 
-        int num = pageCellNum;
+        int itemCount = pageCellNum;
 
-		if (viewIndex * pageCellNum + num < tmpSailorList.Count)
+		if (viewIndex * pageCellNum + itemCount < tmpSailorList.Count)
         {
             // nothing to do
         }
@@ -110,13 +110,13 @@ public class ManageSailorsGroup : BasePanel
         {
 			// The last page holds only the remainder: 30 sailors on page index 2 give 30 - 24 = 6
 			// items.
-			num = tmpSailorList.Count - viewIndex * pageCellNum;
+			itemCount = tmpSailorList.Count - viewIndex * pageCellNum;
         }
-		var recordSailorList = tmpSailorList.GetRange(viewIndex * pageCellNum, num);
+		var recordSailorList = tmpSailorList.GetRange(viewIndex * pageCellNum, itemCount);
 
-		if (isFristRefresh)
+		if (isFirstRefresh)
 		{
-			isFristRefresh = false;
+			isFirstRefresh = false;
 			GameManager.GetInstance().StartCoroutine(sailorItemListPool.RefreshAsyn(recordSailorList, "SetItemValue", string.Empty));
 		}
 		else
@@ -143,25 +143,25 @@ public class ManageSailorsGroup : BasePanel
 
     public void CheckList()
     {
-        List<SailorData> SailorList = sailorController.GetAllSailorsList();
+        List<SailorData> sailorList = sailorController.GetAllSailorsList();
         tmpSailorList.Clear();
 
-        if (SailorList.Count <= 0)
+        if (sailorList.Count <= 0)
         {
         }
         else
         {
-            foreach (SailorData data in SailorList)
+            foreach (SailorData data in sailorList)
             {
                 // 职业ID1就是神炮手
-                if (data.sailorInfo.hugeTypeId == 1)
+                if (data.sailorInfo.hugeTypeId == (byte)SailorType.GUNNER)
                 {
                     if (toggleGunner.value)
                     {
 						tmpSailorList.Add(data);
                     }
                 }
-                else if (data.sailorInfo.hugeTypeId == 2)
+                else if (data.sailorInfo.hugeTypeId == (byte)SailorType.SEAMAN)
                 {
                     if (toggleSeaman.value)
                     {
@@ -344,30 +344,30 @@ public class ManageSailorsGroup : BasePanel
     public void AddSelectSailorByLv(SailorQualityType quality)
     {
 
-        var Sailors = sailorController.GetAllSailorsList();
+        var sailors = sailorController.GetAllSailorsList();
 
-        for (int i = 0; i < Sailors.Count; i++)
+        for (int i = 0; i < sailors.Count; i++)
         {
             // Only sailors with shipId 0 are added, and each sailor at most once.
-            if (Sailors[i].sailorInfo.quality == (byte)quality && 
-                !sailorController.GetCheckedSailorDataList().Contains(Sailors[i]) && Sailors[i].shipId == 0)
+            if (sailors[i].sailorInfo.quality == (byte)quality && 
+                !sailorController.GetCheckedSailorDataList().Contains(sailors[i]) && sailors[i].shipId == 0)
             {
-                sailorController.AddCheckedSailorData(Sailors[i]);
+                sailorController.AddCheckedSailorData(sailors[i]);
             }
         }
     }
 
     public void RemoveSelectSailorByLv(SailorQualityType quality)
     {
-        var Sailors = sailorController.GetAllSailorsList();
-        for (int i = 0; i < Sailors.Count; i++)
+        var sailors = sailorController.GetAllSailorsList();
+        for (int i = 0; i < sailors.Count; i++)
         {
             // Removal ignores shipId, so any checked sailor of that quality is unchecked,
             // including ones checked by hand.
-            if (Sailors[i].sailorInfo.quality == (byte)quality &&
-                sailorController.GetCheckedSailorDataList().Contains(Sailors[i]))
+            if (sailors[i].sailorInfo.quality == (byte)quality &&
+                sailorController.GetCheckedSailorDataList().Contains(sailors[i]))
             {
-                sailorController.GetCheckedSailorDataList().Remove(Sailors[i]);
+                sailorController.GetCheckedSailorDataList().Remove(sailors[i]);
             }
         }
     }

@@ -16,8 +16,8 @@ public class OppoGameSdk
     private static void callSdkApi(string apiName, params object[] args)
     {
         log("Unity3D " + apiName + " calling...");
-        using (AndroidJavaClass androidClasss = new AndroidJavaClass("com.game.u3d.nearme.OppoGameSdk"))
-            androidClasss.CallStatic(apiName, args);
+        using (AndroidJavaClass androidClass = new AndroidJavaClass("com.game.u3d.nearme.OppoGameSdk"))
+            androidClass.CallStatic(apiName, args);
     }
 
     private static void log(string msg)
@@ -29,7 +29,7 @@ public class OppoGameSdk
     {
         log("call initSDK....");
         // Key and secret are passed positionally, in that order.
-        OppoGameSdk.callSdkApi("initSDK", (object)appKey, (object)appSecret);
+        OppoGameSdk.callSdkApi("initSDK", appKey, appSecret);
     }
 
     public static void login()
@@ -75,7 +75,7 @@ public class OppoGameSdk
     public static void submitExtendData(string serverName, string name, string level)
     {
         // appId is put first, so the Java side receives four arguments.
-        OppoGameSdk.callSdkApi("submitExtendData", (object)appId, (object)serverName, (object)name, (object)level);
+        OppoGameSdk.callSdkApi("submitExtendData", appId, serverName, name, level);
     }
 
     public static void exit()

@@ -8,14 +8,14 @@ public class P360CallbackMessage : MonoBehaviour
 
   private void Start()
   {
-    if ((Object) P360CallbackMessage.instance != (Object) null)
+    if (P360CallbackMessage.instance != null)
     {
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.gameObject);
     }
     else
     {
       P360CallbackMessage.instance = this;
-      Object.DontDestroyOnLoad((Object) this.gameObject);
+      Object.DontDestroyOnLoad(this.gameObject);
     }
   }
 
@@ -23,29 +23,29 @@ public class P360CallbackMessage : MonoBehaviour
   {
     this.log("OnP360GameSdkCallback - OnP360GameSdkCallback message: jsonstr=" + jsonstr);
     JsonData jsonData = JsonMapper.ToObject(jsonstr);
-    string str = (string) jsonData["callbackType"];
-    int num = (int) jsonData["code"];
+    string callbackType = (string) jsonData["callbackType"];
+    int code = (int) jsonData["code"];
     // A callbackType other than these four is ignored.
-    switch (str)
+    switch (callbackType)
     {
       case "Login":
-        this.OnLoginResult(num);
+        this.OnLoginResult(code);
         break;
       case "Pay":
-        this.OnPayCallback(num, jsonData);
+        this.OnPayCallback(code, jsonData);
         break;
       case "SwitchAccount":
-        this.OnSwitchAccount(num, jsonData);
+        this.OnSwitchAccount(code, jsonData);
         break;
       case "ExitSDK":
-        this.OnExitSDK(num);
+        this.OnExitSDK(code);
         break;
     }
   }
 
   private void log(string msg)
   {
-    print((object) msg);
+    print(msg);
   }
 
   private void OnLoginResult(int code)
@@ -63,7 +63,7 @@ public class P360CallbackMessage : MonoBehaviour
       PanelManager.GetInstance().RefrushCurrentPanel();
     }
     else
-      this.log(string.Format("Failed login, code={0}", (object) code));
+      this.log(string.Format("Failed login, code={0}", code));
   }
 
   private void OnPayCallback(int code, JsonData jsonOrder)
@@ -116,7 +116,7 @@ public class P360CallbackMessage : MonoBehaviour
 
   private void OnSwitchAccount(int code, JsonData jsonOrder)
   {
-    this.log(string.Format("360CallbackMessage - OnSwitchAccount: code={0}", (object) code));
+    this.log(string.Format("360CallbackMessage - OnSwitchAccount: code={0}", code));
     // Ignored unless a switch was requested through P360StatusCode.IsSwichAccount. The flag is
     // reset at the end, so each request handles one callback.
     if (!P360StatusCode.IsSwichAccount)
@@ -138,13 +138,13 @@ public class P360CallbackMessage : MonoBehaviour
       PanelManager.GetInstance().RefrushCurrentPanel();
     }
     else
-      this.log(string.Format("Failed login, code={0}", (object) code));
+      this.log(string.Format("Failed login, code={0}", code));
     P360StatusCode.IsSwichAccount = false;
   }
 
   private void OnExitSDK(int code)
   {
-    this.log(string.Format("360CallbackMessage - OnExitSDK: code={0}", (object) code));
+    this.log(string.Format("360CallbackMessage - OnExitSDK: code={0}", code));
     // Any nonzero code exits. Code 0 returns to the game.
     if (code != 0)
       AccountControl.GetInstance().OnExit();

@@ -88,7 +88,7 @@ public class RussCallbackMessage : MonoBehaviour
         loginForm.AddField("v2", ResManager.GetInstance().GetClientVersion().version2);
         loginForm.AddField("v3", ResManager.GetInstance().GetClientVersion().version3);
         loginForm.AddField("logicid", logicid);
-        loginForm.AddField("customChannel", 1002.ToString());
+        loginForm.AddField("customChannel", ((int)ChannelType.Android_FaceBook).ToString());
         Debug.Log("customChannel : " + AccountControl.Channel);
         WWW loginWWW = new WWW(Config.LoginServerURL + Config.LoginInterfaceFB, loginForm);
         Debug.Log(loginWWW.url);
@@ -120,8 +120,7 @@ public class RussCallbackMessage : MonoBehaviour
                     logic = "http://" + strList[2];
                     if (strList.Length > 6)
                     {
-                        string Token = strList[6];
-                        AccountControl.GetInstance().BangdingToken = Token;
+                        AccountControl.GetInstance().BangdingToken = strList[6];
                     }
                     if(strList.Length > 7)
                     {
@@ -143,8 +142,7 @@ public class RussCallbackMessage : MonoBehaviour
                     udid = uint.Parse(strList[1]);
                     if (strList.Length > 6)
                     {
-                        string Token = strList[6];
-                        AccountControl.GetInstance().BangdingToken = Token;
+                        AccountControl.GetInstance().BangdingToken = strList[6];
                     }
                     if (strList.Length > 7)
                     {
@@ -210,7 +208,7 @@ public class RussCallbackMessage : MonoBehaviour
         loginForm.AddField("v2", ResManager.GetInstance().GetClientVersion().version2);
         loginForm.AddField("v3", ResManager.GetInstance().GetClientVersion().version3);
         loginForm.AddField("logicid", logicid);
-        loginForm.AddField("customChannel", 1003.ToString());
+        loginForm.AddField("customChannel", ((int)ChannelType.Android_VK).ToString());
         Debug.Log("customChannel : " + AccountControl.Channel);
         WWW loginWWW = new WWW(Config.LoginServerURL + Config.LoginInterfaceVK, loginForm);
         Debug.Log(loginWWW.url);
@@ -236,8 +234,7 @@ public class RussCallbackMessage : MonoBehaviour
                     logic = "http://" + strList[2];
                     if (strList.Length > 6)
                     {
-                        string Token = strList[6];
-                        AccountControl.GetInstance().BangdingToken = Token;
+                        AccountControl.GetInstance().BangdingToken = strList[6];
                     }
                     if (strList.Length > 7)
                     {
@@ -256,8 +253,7 @@ public class RussCallbackMessage : MonoBehaviour
                     udid = uint.Parse(strList[1]);
                     if (strList.Length > 6)
                     {
-                        string Token = strList[6];
-                        AccountControl.GetInstance().BangdingToken = Token;
+                        AccountControl.GetInstance().BangdingToken = strList[6];
                     }
                     if (strList.Length > 7)
                     {
@@ -325,7 +321,7 @@ public class RussCallbackMessage : MonoBehaviour
         loginForm.AddField("v2", ResManager.GetInstance().GetClientVersion().version2);
         loginForm.AddField("v3", ResManager.GetInstance().GetClientVersion().version3);
         loginForm.AddField("logicid", logicid);
-        loginForm.AddField("customChannel", 1004.ToString());
+        loginForm.AddField("customChannel", ((int)ChannelType.Android_Ucube).ToString());
         Debug.Log("customChannel : " + AccountControl.Channel);
         WWW loginWWW = new WWW(Config.LoginServerURL + Config.LoginInterfaceUcube, loginForm);
         Debug.Log(loginWWW.url);
@@ -352,8 +348,7 @@ public class RussCallbackMessage : MonoBehaviour
                     logic = "http://" + strList[2];
                     if (strList.Length > 6)
                     {
-                        string Token = strList[6];
-                        AccountControl.GetInstance().BangdingToken = Token;
+                        AccountControl.GetInstance().BangdingToken = strList[6];
                     }
                     if (strList.Length > 7)
                     {
@@ -364,27 +359,27 @@ public class RussCallbackMessage : MonoBehaviour
                         Debug.Log(Config.LoginServerURL + Config.GetLogicPlayer + "?account_id=" + udid);
                         // Asks whether this account already has players. The reply is ints
                         // separated by ';', and an empty reply means none.
-                        WWW loginwww = new WWW(Config.LoginServerURL + Config.GetLogicPlayer + "?account_id=" + udid);
-                        yield return loginwww;
-                        Debug.Log("text: " + loginwww.text);
-                        List<int> curListid = new List<int>();
-                        if (!string.IsNullOrEmpty(loginwww.text))
+                        WWW playersWWW = new WWW(Config.LoginServerURL + Config.GetLogicPlayer + "?account_id=" + udid);
+                        yield return playersWWW;
+                        Debug.Log("text: " + playersWWW.text);
+                        List<int> playerIds = new List<int>();
+                        if (!string.IsNullOrEmpty(playersWWW.text))
                         {
                             // Every piece must parse as an int. An empty piece, such as one left
                             // by a trailing ';', makes int.Parse throw.
-                            string[] str = loginwww.text.Split(';');
-                            for (int i = 0; i < str.Length; i++)
+                            string[] pieces = playersWWW.text.Split(';');
+                            for (int i = 0; i < pieces.Length; i++)
                             {
-                                curListid.Add(int.Parse(str[i]));
+                                playerIds.Add(int.Parse(pieces[i]));
                             }
                         }
                         // Binding is offered only when the account has no players; otherwise tip
                         // 2006 is shown. A failed lookup shows its tip and offers nothing.
-                        if (loginwww.error != null && !loginwww.error.Equals(string.Empty))
+                        if (playersWWW.error != null && !playersWWW.error.Equals(string.Empty))
                         {
                             TipManager.GetInstance().ShowTip(22);
                         }
-                        else if (curListid.Count <= 0)
+                        else if (playerIds.Count <= 0)
                         {
                             TipManager.GetInstance().ShowRussBdingTips();
                         }
@@ -403,8 +398,7 @@ public class RussCallbackMessage : MonoBehaviour
                     udid = uint.Parse(strList[1]);
                     if (strList.Length > 6)
                     {
-                        string Token = strList[6];
-                        AccountControl.GetInstance().BangdingToken = Token;
+                        AccountControl.GetInstance().BangdingToken = strList[6];
                     }
                     if (strList.Length > 7)
                     {
@@ -413,23 +407,23 @@ public class RussCallbackMessage : MonoBehaviour
                     if (IsBangding == 0)
                     {
                         Debug.Log(Config.LoginServerURL + Config.GetLogicPlayer + "?account_id=" + udid);
-                        WWW loginwww = new WWW(Config.LoginServerURL + Config.GetLogicPlayer + "?account_id=" + udid);
-                        yield return loginwww;
-                        Debug.Log("text: " + loginwww.text);
-                        List<int> curListid = new List<int>();
-                        if (!string.IsNullOrEmpty(loginwww.text))
+                        WWW playersWWW = new WWW(Config.LoginServerURL + Config.GetLogicPlayer + "?account_id=" + udid);
+                        yield return playersWWW;
+                        Debug.Log("text: " + playersWWW.text);
+                        List<int> playerIds = new List<int>();
+                        if (!string.IsNullOrEmpty(playersWWW.text))
                         {
-                            string[] str = loginwww.text.Split(';');
-                            for (int i = 0; i < str.Length; i++)
+                            string[] pieces = playersWWW.text.Split(';');
+                            for (int i = 0; i < pieces.Length; i++)
                             {
-                                curListid.Add(int.Parse(str[i]));
+                                playerIds.Add(int.Parse(pieces[i]));
                             }
                         }
-                        if (loginwww.error != null && !loginwww.error.Equals(string.Empty))
+                        if (playersWWW.error != null && !playersWWW.error.Equals(string.Empty))
                         {
                             TipManager.GetInstance().ShowTip(22);
                         }
-                        else if (curListid.Count <= 0)
+                        else if (playerIds.Count <= 0)
                         {
                             TipManager.GetInstance().ShowRussBdingTips();
                         }
@@ -497,9 +491,9 @@ public class RussCallbackMessage : MonoBehaviour
     {
         LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
         WWWForm form = new WWWForm();
-        string sttr = Config.LoginServerURL + "binding/account";
+        string bindingUrl = Config.LoginServerURL + "binding/account";
         // Sent as a GET query string. The bool concatenates as "False".
-        WWW checkWWW = new WWW(sttr + "?binding_account="+ udid + "&target_account="+AccountControl.udid+"&token="+
+        WWW checkWWW = new WWW(bindingUrl + "?binding_account="+ udid + "&target_account="+AccountControl.udid+"&token="+
             AccountControl.GetInstance().BangdingToken+ "&is_delete=" + false);
         yield return checkWWW;
         // A network error shows its tip; loading still ends and the panel refreshes below.

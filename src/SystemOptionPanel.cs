@@ -82,7 +82,7 @@ public class SystemOptionPanel : BasePanel
 	public GameObject languageObj;
 	public GameObject LanguageTips;
 	private LanguageData curLanguageData;
-	private string strTip;
+	private string deletePhrase;
 
 	private static GmOnLineContoller gmonlineController
 	{
@@ -441,12 +441,11 @@ public class SystemOptionPanel : BasePanel
         if(SecondPromptTipObj != null)
         {
 			SecondPromptTipObj.SetActive(true);
-			strTip = Config.ConfigString[6683];
-			if(!string.IsNullOrEmpty(strTip))
+			deletePhrase = Config.ConfigString[6683];
+			if(!string.IsNullOrEmpty(deletePhrase))
             {
 				string tipStr = Config.ConfigString[6682];
-				string desc = tipStr.Replace("{1}", strTip);
-				tipDesc.text = desc;
+				tipDesc.text = tipStr.Replace("{1}", deletePhrase);
 			}		
 		}
 	}
@@ -467,7 +466,7 @@ public class SystemOptionPanel : BasePanel
 	/// </summary>
 	public void ShowSecondPromptTip()
 	{
-		if (!InputDellet.value.Equals(string.Empty) && InputDellet.value.Equals(strTip))
+		if (!InputDellet.value.Equals(string.Empty) && InputDellet.value.Equals(deletePhrase))
 		{
 			AccountControl.GetInstance().StartCoroutine(AccountControl.GetInstance().DelAccount());
 		}
@@ -688,24 +687,24 @@ public class SystemOptionPanel : BasePanel
 			url = Config.LoginServerURL + Config.ChangeUserPasswordSJ;
 		}
 
-        WWW loginWWW = new WWW(url, form);
-        yield return loginWWW;
+        WWW passwordWWW = new WWW(url, form);
+        yield return passwordWWW;
 
         // A network error shows tip 500; reply texts 1, 2 and 3 map to their own tips and any
         // other text shows nothing.
-        if (loginWWW.error != null && !loginWWW.error.Equals(string.Empty))
+        if (passwordWWW.error != null && !passwordWWW.error.Equals(string.Empty))
         {
             TipManager.GetInstance().ShowTip(500);
         }
-        else if (loginWWW.text.Equals("1"))
+        else if (passwordWWW.text.Equals("1"))
         {
             TipManager.GetInstance().ShowTip(36);
         }
-        else if (loginWWW.text.Equals("2"))
+        else if (passwordWWW.text.Equals("2"))
         {
             TipManager.GetInstance().ShowTip(35);
         }
-        else if (loginWWW.text.Equals("3"))
+        else if (passwordWWW.text.Equals("3"))
         {
             TipManager.GetInstance().ShowTip(38);
         }
@@ -781,9 +780,9 @@ public class SystemOptionPanel : BasePanel
     {
         if(AccountControl.Channel == ChannelType.Android_RusChengYou)
         {
-            if(AccountControl.GetInstance().BdingChannel.Contains(1004))
+            if(AccountControl.GetInstance().BdingChannel.Contains((int)ChannelType.Android_Ucube))
             {
-                if (AccountControl.GetInstance().BdingChannel.Contains(1002) || AccountControl.GetInstance().BdingChannel.Contains(1003))
+                if (AccountControl.GetInstance().BdingChannel.Contains((int)ChannelType.Android_FaceBook) || AccountControl.GetInstance().BdingChannel.Contains((int)ChannelType.Android_VK))
                 {
                     return true;
                 }                    
@@ -795,7 +794,7 @@ public class SystemOptionPanel : BasePanel
         }
         else if(AccountControl.Channel == ChannelType.Android_FaceBook || AccountControl.Channel == ChannelType.Android_VK)
         {
-            if (AccountControl.GetInstance().BdingChannel.Contains(1004))
+            if (AccountControl.GetInstance().BdingChannel.Contains((int)ChannelType.Android_Ucube))
             {
                 return true;  
             }

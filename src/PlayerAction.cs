@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using UnityEngine;
 using GameClientNet;
 using Util;
@@ -451,8 +450,8 @@ public class PlayerAction:IAction{
     {
         byte school = 0;
         buffer.ReadByte(out school);
-        Player tPlayer = GameManager.GetInstance().GetPlayer();
-        tPlayer.school = (SchoolType)school;
+        Player player = GameManager.GetInstance().GetPlayer();
+        player.school = (SchoolType)school;
     }
 
 	#region //preprocess
@@ -488,8 +487,8 @@ public class PlayerAction:IAction{
 
     public void OnApplyLvMax(ByteBuffer readBytes)
     {
-        Player Playerinfo = GameManager.GetInstance().GetPlayer();
-        readBytes.ReadByte(out Playerinfo.MaxLv);
+        Player player = GameManager.GetInstance().GetPlayer();
+        readBytes.ReadByte(out player.MaxLv);
     }
 
     public void ApplyFunctionShieldState()
@@ -549,10 +548,10 @@ public class PlayerAction:IAction{
         buffer.ReadByte(out loginCount);
         for (byte i = 0; i < loginCount; i++)
         {
-            ushort MsgId = 0;
-            buffer.ReadUInt16(out MsgId);
-            Debug.Log("LoginMsg: " + MsgId);
-            MainAction.GetInstance().ProcessMessage(MsgId, buffer);
+            ushort msgId = 0;
+            buffer.ReadUInt16(out msgId);
+            Debug.Log("LoginMsg: " + msgId);
+            MainAction.GetInstance().ProcessMessage(msgId, buffer);
         }
     }
 }

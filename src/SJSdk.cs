@@ -120,11 +120,11 @@ public class SJSdk : MonoBehaviour
     /// <summary>
     /// login回调
     /// </summary>
-    public void LoginFB(string str)
+    public void LoginFB(string accountName)
     {
         // The account name is whatever string the login callback delivered.
         milaNorAccount = new MilaNorAccount();
-        milaNorAccount.accountName = str;
+        milaNorAccount.accountName = accountName;
         milaNorAccount.platformID = MilaNorPlatformID.FB;
         AccountControl.GetInstance().IsLoginSdk = true;
         PanelManager.GetInstance().RefrushCurrentPanel();

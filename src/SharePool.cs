@@ -16,14 +16,14 @@ public class SharePool : IDatabase
         infoTable.Clear();
         // This instance only tells the XML reader which type to fill; the loop reuses the variable
         // for each row.
-        ShareInfo newObj = new ShareInfo();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(newObj, "Data/share"));
+        ShareInfo info = new ShareInfo();
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(info, "Data/share"));
 
-        List<object> datas = XmlHelper.GetInstance().alList;
-        foreach (object obj in datas)
+        List<object> rows = XmlHelper.GetInstance().alList;
+        foreach (object row in rows)
         {
-            newObj = (ShareInfo)obj;
-            infoTable.Add(newObj.type, newObj);
+            info = (ShareInfo)row;
+            infoTable.Add(info.type, info);
         }
     }
 

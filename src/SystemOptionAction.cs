@@ -90,12 +90,12 @@ public class SystemOptionAction : IAction
 		NetMsg.SendMsg(3405, buffer);
 	}
 
-	public void ApplyDuiHuan(string str)
+	public void ApplyDuiHuan(string code)
 	{
 		// Kept so a success reply can pass the same code on to the Mzw channel SDK.
-		giftCode = str;
+		giftCode = code;
 		Util.ByteBuffer buffer = new Util.ByteBuffer();
-		buffer.WriteStringByInt16(str);
+		buffer.WriteStringByInt16(code);
 		// LanGang requests carry the SDK user name after the code; the server must expect that
 		// extra field for this channel only.
 		if (AccountControl.Channel == ChannelType.Android_LanGang)
@@ -165,12 +165,12 @@ public class SystemOptionAction : IAction
 		PanelManager.GetInstance().RefrushCurrentPanel();
 	}
 
-	public void SendGM(string strtitle, string strdesc, byte byt)
+	public void SendGM(string title, string desc, byte type)
 	{
 		Util.ByteBuffer buffer = new Util.ByteBuffer();
-		buffer.WriteByte(byt);
-		buffer.WriteStringByInt16(strtitle);
-		buffer.WriteStringByInt16(strdesc);
+		buffer.WriteByte(type);
+		buffer.WriteStringByInt16(title);
+		buffer.WriteStringByInt16(desc);
 		NetMsg.SendMsg(3483, buffer);
 		// Loading is ended right after sending, not when a reply comes back.
 		LoadingControl.GetInstance().EndLoading(0);
@@ -178,9 +178,9 @@ public class SystemOptionAction : IAction
 
 	public void getSendNums(Util.ByteBuffer buffer)
 	{
-		byte num;
-		buffer.ReadByte(out num);
-		gmonlineController.asknums = num;
+		byte askNum;
+		buffer.ReadByte(out askNum);
+		gmonlineController.asknums = askNum;
 
 		PanelManager.GetInstance().RefrushCurrentPanel();
 	}
@@ -240,13 +240,13 @@ public class SystemOptionAction : IAction
 	public void OnGetReward(Util.ByteBuffer buffer)
 	{
 		List<RewardData> rewardList = new List<RewardData>();
-		byte resultCode;
+		byte rewardNum;
 
-		buffer.ReadByte(out resultCode);
+		buffer.ReadByte(out rewardNum);
 
 		// The first byte is the number of rewards, each being type byte, id ushort and count
 		// int32, e.g. 2 rewards use 1 + 2 × 7 = 15 bytes.
-		for (int i = 0; i < resultCode; i++)
+		for (int i = 0; i < rewardNum; i++)
 		{
 			byte rewardType;
 			buffer.ReadByte(out rewardType);

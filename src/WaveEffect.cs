@@ -60,13 +60,13 @@ public class WaveEffect : MonoBehaviour {
 	/// <summary>
 	/// Depth-first walk, so parents come before their children in the collected list.
 	/// </summary>
-	void GetParticles(List<ParticleSystem> t,Transform child){
-		if (child.GetComponent<ParticleSystem> ()) {
-			t.Add (child.GetComponent<ParticleSystem> ());
+	void GetParticles(List<ParticleSystem> found,Transform node){
+		if (node.GetComponent<ParticleSystem> ()) {
+			found.Add (node.GetComponent<ParticleSystem> ());
 		}
 
-		for (int i = 0; i < child.childCount; i++) {
-			GetParticles (t, child.GetChild (i));
+		for (int i = 0; i < node.childCount; i++) {
+			GetParticles (found, node.GetChild (i));
 		}
 
 	}

@@ -51,13 +51,13 @@ public class P360CallbackMessage : MonoBehaviour
   private void OnLoginResult(int code)
   {
     // Only code 1 sets logined. -1 refreshes without logging in, and other codes are only logged.
-    if (code == 1)
+    if (code == P360StatusCode.LoginSuccess)
     {
       P360Config.logined = true;
       PanelManager.GetInstance().RefrushCurrentPanel();
       this.log("login success");
     }
-    else if (code == -1)
+    else if (code == P360StatusCode.LoginFail)
     {
       this.log("login UI exit, back to game UI");
       PanelManager.GetInstance().RefrushCurrentPanel();
@@ -122,14 +122,14 @@ public class P360CallbackMessage : MonoBehaviour
     if (!P360StatusCode.IsSwichAccount)
       return;
     // Both success and -1 start a relogin, but only success leaves logined true.
-    if (code == 1)
+    if (code == P360StatusCode.LoginSuccess)
     {
       GameManager.IsChongZhi = false;
       P360Config.logined = true;
       GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ReLogin());
       PanelManager.GetInstance().RefrushCurrentPanel();
     }
-    else if (code == -1)
+    else if (code == P360StatusCode.LoginFail)
     {
       this.log("login UI exit, back to game UI");
       GameManager.IsChongZhi = false;
@@ -146,7 +146,7 @@ public class P360CallbackMessage : MonoBehaviour
   {
     this.log(string.Format("360CallbackMessage - OnExitSDK: code={0}", code));
     // Any nonzero code exits. Code 0 returns to the game.
-    if (code != 0)
+    if (code != P360StatusCode.QuitGameCanel)
       AccountControl.GetInstance().OnExit();
   }
 }

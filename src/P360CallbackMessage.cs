@@ -8,14 +8,14 @@ public class P360CallbackMessage : MonoBehaviour
 
   private void Start()
   {
-    if ((Object) P360CallbackMessage.instance != (Object) null)
+    if (P360CallbackMessage.instance != null)
     {
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.gameObject);
     }
     else
     {
       P360CallbackMessage.instance = this;
-      Object.DontDestroyOnLoad((Object) this.gameObject);
+      Object.DontDestroyOnLoad(this.gameObject);
     }
   }
 
@@ -23,47 +23,47 @@ public class P360CallbackMessage : MonoBehaviour
   {
     this.log("OnP360GameSdkCallback - OnP360GameSdkCallback message: jsonstr=" + jsonstr);
     JsonData jsonData = JsonMapper.ToObject(jsonstr);
-    string str = (string) jsonData["callbackType"];
-    int num = (int) jsonData["code"];
+    string callbackType = (string) jsonData["callbackType"];
+    int code = (int) jsonData["code"];
     // A callbackType other than these four is ignored.
-    switch (str)
+    switch (callbackType)
     {
       case "Login":
-        this.OnLoginResult(num);
+        this.OnLoginResult(code);
         break;
       case "Pay":
-        this.OnPayCallback(num, jsonData);
+        this.OnPayCallback(code, jsonData);
         break;
       case "SwitchAccount":
-        this.OnSwitchAccount(num, jsonData);
+        this.OnSwitchAccount(code, jsonData);
         break;
       case "ExitSDK":
-        this.OnExitSDK(num);
+        this.OnExitSDK(code);
         break;
     }
   }
 
   private void log(string msg)
   {
-    print((object) msg);
+    print(msg);
   }
 
   private void OnLoginResult(int code)
   {
     // Only code 1 sets logined. -1 refreshes without logging in, and other codes are only logged.
-    if (code == 1)
+    if (code == P360StatusCode.LoginSuccess)
     {
       P360Config.logined = true;
       PanelManager.GetInstance().RefrushCurrentPanel();
       this.log("login success");
     }
-    else if (code == -1)
+    else if (code == P360StatusCode.LoginFail)
     {
       this.log("login UI exit, back to game UI");
       PanelManager.GetInstance().RefrushCurrentPanel();
     }
     else
-      this.log(string.Format("Failed login, code={0}", (object) code));
+      this.log(string.Format("Failed login, code={0}", code));
   }
 
   private void OnPayCallback(int code, JsonData jsonOrder)
@@ -116,20 +116,20 @@ public class P360CallbackMessage : MonoBehaviour
 
   private void OnSwitchAccount(int code, JsonData jsonOrder)
   {
-    this.log(string.Format("360CallbackMessage - OnSwitchAccount: code={0}", (object) code));
+    this.log(string.Format("360CallbackMessage - OnSwitchAccount: code={0}", code));
     // Ignored unless a switch was requested through P360StatusCode.IsSwichAccount. The flag is
     // reset at the end, so each request handles one callback.
     if (!P360StatusCode.IsSwichAccount)
       return;
     // Both success and -1 start a relogin, but only success leaves logined true.
-    if (code == 1)
+    if (code == P360StatusCode.LoginSuccess)
     {
       GameManager.IsChongZhi = false;
       P360Config.logined = true;
       GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().ReLogin());
       PanelManager.GetInstance().RefrushCurrentPanel();
     }
-    else if (code == -1)
+    else if (code == P360StatusCode.LoginFail)
     {
       this.log("login UI exit, back to game UI");
       GameManager.IsChongZhi = false;
@@ -138,15 +138,15 @@ public class P360CallbackMessage : MonoBehaviour
       PanelManager.GetInstance().RefrushCurrentPanel();
     }
     else
-      this.log(string.Format("Failed login, code={0}", (object) code));
+      this.log(string.Format("Failed login, code={0}", code));
     P360StatusCode.IsSwichAccount = false;
   }
 
   private void OnExitSDK(int code)
   {
-    this.log(string.Format("360CallbackMessage - OnExitSDK: code={0}", (object) code));
+    this.log(string.Format("360CallbackMessage - OnExitSDK: code={0}", code));
     // Any nonzero code exits. Code 0 returns to the game.
-    if (code != 0)
+    if (code != P360StatusCode.QuitGameCanel)
       AccountControl.GetInstance().OnExit();
   }
 }

@@ -9,10 +9,10 @@ public class UcubeCallbackMessage
     public static void OnGameSdkCallback(string jsonstr)
     {
         log("UcubeCallbackMessage - OnGameSdkCallback message: jsonstr=" + jsonstr);
-        JsonData jsonJsonData = JsonMapper.ToObject(jsonstr);
-        string callbackType = (string)jsonJsonData["callbackType"];
-        int code = (int)jsonJsonData["code"];
-        JsonData data = jsonJsonData["data"];
+        JsonData json = JsonMapper.ToObject(jsonstr);
+        string callbackType = (string)json["callbackType"];
+        int code = (int)json["code"];
+        JsonData data = json["data"];
         switch (callbackType)
         {
             case RussConfig.Login:

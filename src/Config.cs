@@ -105,9 +105,9 @@ public class Config
     /// <summary>
     /// The text in the colour, for example "[FF0000]text[-]".
     /// </summary>
-    public static string GetStringWhithColor(string str, e_color color)
+    public static string GetStringWhithColor(string content, e_color color)
     {
-        return "[" + colorCodes[(int)color] + "]" + str + "[-]";
+        return "[" + colorCodes[(int)color] + "]" + content + "[-]";
     }
 
     /// <summary>

@@ -70,10 +70,10 @@ public class GuankaPool : IDatabase
         return new List<int>(rewardTable.Keys);
     }
 
-    private static List<RewardData> GetRewardList(string str)
+    private static List<RewardData> GetRewardList(string rewards)
     {
         List<RewardData> list = new List<RewardData>();
-        foreach (string part in str.Split('$'))
+        foreach (string part in rewards.Split('$'))
         {
             string[] values = part.Split(':');
             RewardData reward = new RewardData();

@@ -5,9 +5,9 @@ public class ServerTips
 {
     private string tip = string.Empty;
 
-    public void SetTip(string str)
+    public void SetTip(string tip)
     {
-        tip = str;
+        this.tip = tip;
     }
 
     public string GetTip()

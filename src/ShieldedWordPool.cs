@@ -27,12 +27,12 @@ public class ShieldedWordPool : IDatabase
     /// <summary>
     /// Returns the text with each shielded word, in any case, replaced by as many stars.
     /// </summary>
-    public static string CheckStr(string str)
+    public static string CheckStr(string message)
     {
         foreach (string word in words)
         {
-            str = Regex.Replace(str, Regex.Escape(word), new string('*', word.Length), RegexOptions.IgnoreCase);
+            message = Regex.Replace(message, Regex.Escape(word), new string('*', word.Length), RegexOptions.IgnoreCase);
         }
-        return str;
+        return message;
     }
 }

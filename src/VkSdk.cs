@@ -37,14 +37,14 @@ public class VkSdk
         callSdkApi("Logout");
     }
 
-    public static void ShareApp(string title, string dec)
+    public static void ShareApp(string title, string description)
     {
-        callSdkApi("ShareApp", title, dec);
+        callSdkApi("ShareApp", title, description);
     }
 
-    public static void SharePicture(byte[] b, string des, int id = 0)
+    public static void SharePicture(byte[] picture, string description, int id = 0)
     {
-        callSdkApi("SharePicture", b, des, id);
+        callSdkApi("SharePicture", picture, description, id);
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ public class XmlHelper
         return instance;
     }
 
-    public IEnumerator getContentsByFiledName(object obj, string path)
+    public IEnumerator getContentsByFiledName(object template, string path)
     {
         alList = new List<object>();
         TextAsset asset = Resources.Load(path) as TextAsset;
@@ -34,7 +34,7 @@ public class XmlHelper
             Debug.LogError("Table not found: " + path);
             yield break;
         }
-        Type type = obj.GetType();
+        Type type = template.GetType();
         foreach (XElement row in XDocument.Parse(asset.text).Root.Elements())
         {
             object item = Activator.CreateInstance(type);

@@ -25,6 +25,6 @@ public class WordLabelItem : MonoBehaviour
     public void OnClick()
     {
         ChatPanel chatPanel = (ChatPanel)PanelManager.GetInstance().GetPanel(Config.ChatPanel);
-        chatPanel.WordChose(base.gameObject);
+        chatPanel.WordChose(gameObject);
     }
 }

@@ -9,7 +9,7 @@ public partial class GameServer
     // The channel id each sign-in path binds as
     static readonly Dictionary<string, int> BindingChannels = new Dictionary<string, int>
     {
-        { "facebook/login", 1002 }, { "vk/login", 1003 }, { "ucube/login", UcubeChannel },
+        { "facebook/login", (int)ChannelType.Android_FaceBook }, { "vk/login", (int)ChannelType.Android_VK }, { "ucube/login", UcubeChannel },
     };
 
     // 0 bound: the sign-in now enters the target account; 1 no binding account; 2 the binding

@@ -57,7 +57,7 @@ public partial class GameServer
                     w.Write((int)target.Id); Str(w, target.Name); w.Write(target.Level); w.Write(target.Icon);
                     w.Write(PlayerFleet.Length * target.Level * 100);   // a ship counts 100 a level
                     Str(w, guilds.TryGetValue(target.Id, out string name) ? name : string.Empty);
-                    w.Write((byte)VipOf(target).Level);
+                    w.Write(VipOf(target).Level);
                 }));
                 break;
             case 2517:
@@ -92,8 +92,8 @@ public partial class GameServer
     {
         lock (gate)
         {
-            Role w1 = roles.Values.FirstOrDefault(r => r.Name == winner), l1 = roles.Values.FirstOrDefault(r => r.Name == loser);
-            byte[] body = W(w => { w.Write(template); w.Write((int)(w1?.Id ?? 0)); Str(w, winner); w.Write((int)(l1?.Id ?? 0)); Str(w, loser); });
+            Role winnerRole = roles.Values.FirstOrDefault(r => r.Name == winner), loserRole = roles.Values.FirstOrDefault(r => r.Name == loser);
+            byte[] body = W(w => { w.Write(template); w.Write((int)(winnerRole?.Id ?? 0)); Str(w, winner); w.Write((int)(loserRole?.Id ?? 0)); Str(w, loser); });
             foreach (Conn k in conns.Where(k => RoleOf(k) != null)) SendTo(k, 2510, body);
         }
     }
@@ -134,7 +134,7 @@ public partial class GameServer
     // 2504, 2506: who said it, the text, icon and VIP level
     byte[] Said(Role p, string text)
     {
-        return W(w => { w.Write((int)p.Id); Str(w, p.Name); Str(w, text); w.Write(p.Icon); w.Write((byte)VipOf(p).Level); });
+        return W(w => { w.Write((int)p.Id); Str(w, p.Name); Str(w, text); w.Write(p.Icon); w.Write(VipOf(p).Level); });
     }
 
     // A player who has gone is skipped

@@ -42,7 +42,7 @@ public partial class GameServer
         public List<Captain> Captains = new List<Captain>();
     }
 
-    const byte Open = 1, Pass = 2;
+    const byte Open = (byte)GuankaState.OPEN, Pass = (byte)GuankaState.PASS;
     readonly Dictionary<uint, Campaign> campaigns = new Dictionary<uint, Campaign>();
     List<Stage> stages;
     Dictionary<short, XElement> scenes;

@@ -61,7 +61,7 @@ public partial class GameServer
                 int inviter;
                 b.ReadInt32(out inviter);
                 bool rewarded = inviter != p.Id && RoleById(inviter.ToString()) != null && invited.Add(p.Id);
-                Send(c, 3406, rewarded ? W(w => { w.Write((byte)1); w.Write((byte)1); w.Write((ushort)1); w.Write(100); }) : new byte[] { 0 });
+                Send(c, 3406, rewarded ? W(w => { w.Write((byte)1); w.Write((byte)1); w.Write((ushort)Currency.CURRENCY_TYPE.DIAMOND); w.Write(100); }) : new byte[] { 0 });
                 return true;
             case 3403: Send(c, 3404, new[] { GiftExchangeOpen ? (byte)1 : (byte)0 }); return true;
             case 3481:

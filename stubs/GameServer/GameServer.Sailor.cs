@@ -22,7 +22,7 @@ public partial class GameServer
     public readonly List<(ushort info, int ship)> NewPlayerSailors = new List<(ushort info, int ship)>
         { (1, 0), (2, 0), (5, 0), (6, 0), (3, 1), (3, 1), (7, 1), (3, 0), (3, 0), (4, 0) };
     public int SoulsPerQuality = 10;
-    const int SailorSoulType = 18;
+    const int SailorSoulType = (int)Currency.CURRENCY_TYPE.SailorSoul;
     readonly Dictionary<uint, List<Sailor>> sailors = new Dictionary<uint, List<Sailor>>();
     int nextSailor = 1;
     Dictionary<int, int> sailorQuality;

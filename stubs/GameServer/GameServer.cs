@@ -30,13 +30,13 @@ public partial class GameServer
         "uc/login", "cyrevo/login", "facebook/login", "moyouyou/login", "vk/login", "ucube/login", "sj/facebook" };
     static readonly string[] UserFields = { "userId", "uid", "openId", "ssoid", "un", "username", "accessToken", "access_token", "token", "sid" };
     static readonly string[] SecretFields = { "token", "session", "authtoken", "accessToken", "access_token", "sid", "signature", "state" };
-    const int UcubeChannel = 1004;
+    const int UcubeChannel = (int)ChannelType.Android_Ucube;
     // The only channel that is given Huawei's float key
     static readonly string HuaweiChannel = ((int)ChannelType.Android_Huawei).ToString();
     // The Russian channels, whose 1105 carries the analytics device id after the GM flag
-    static readonly int[] RussianChannels = { 1001, 1002, 1003, 1004 };
+    static readonly int[] RussianChannels = { (int)ChannelType.Android_RusChengYou, (int)ChannelType.Android_FaceBook, (int)ChannelType.Android_VK, (int)ChannelType.Android_Ucube };
     // The America channels, whose Facebook login reads the bound flag and the bound token
-    static readonly string[] AmericaChannels = { "19", "20" };
+    static readonly string[] AmericaChannels = { ((int)ChannelType.Android_DraviTra).ToString(), ((int)ChannelType.Android_DraviTraFB).ToString() };
 
     readonly object gate = new object();
     readonly Dictionary<uint, Account> accounts = new Dictionary<uint, Account>();

@@ -138,8 +138,7 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(target.GetType(), name, value);
             if (m == null) return false;
-            var ps = m.GetParameters();
-            object[] args = ps.Length == 0 ? null : new[] { value };
+            object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
             object result;
             try { result = m.Invoke(target, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }

@@ -27,7 +27,7 @@ namespace UnityEngine
         public string error { get; private set; }
         public bool isDone { get { return done; } }
 
-        public WWW(string url) : this(url, (WWWForm)null) { }
+        public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
             this.url = url;

@@ -12,7 +12,7 @@ public class AccountTests : LoginTest
         PlayerDetail detail = (Object.Instantiate(Resources.Load("Prefabs/UI/PlayerDetail")) as GameObject).GetComponent<PlayerDetail>();
         ChangeNamePanel prompt = detail.ChangeNamePanel.GetComponent<ChangeNamePanel>();   // the detail's rename prompt
         server.LevelCap = 70;
-        server.FunctionShields[2] = 1;
+        server.FunctionShields[(byte)FunctionShieldType.LocalRecharge] = (byte)FunctionShieldState.Open;
         player.functionShieldDic[FunctionShieldType.ViewAndPK] = new FunctionShieldInfo();
         player.playerMilitaryRank = 9;
 

@@ -246,7 +246,7 @@ public class ChannelTests : GameTest
         Assert.True(RussCallbackMessage.IsBangDing);
         Object.FindObjectOfType<RussBdingTip>().SureTo();
         Until(() => TipText == "Account bound.");
-        Assert.Equal(new[] { 1002 }, Accounts.BdingChannel);
+        Assert.Equal(new[] { (int)ChannelType.Android_FaceBook }, Accounts.BdingChannel);
         Assert.False(RussCallbackMessage.IsBangDing);
 
         // The same sign-in again enters the bound account: no question
@@ -262,7 +262,7 @@ public class ChannelTests : GameTest
         Engine.Frame();
         Assert.False(RussCallbackMessage.IsBangDing);
         Assert.Null(Object.FindObjectOfType<RussBdingTip>());
-        Assert.Equal(new[] { 1002 }, Accounts.BdingChannel);
+        Assert.Equal(new[] { (int)ChannelType.Android_FaceBook }, Accounts.BdingChannel);
     }
 
     [Fact]

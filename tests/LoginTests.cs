@@ -159,7 +159,7 @@ public class LoginTests : LoginTest
     {
         Player first = EnterGame("gus");
         server.LevelCap = 80;
-        server.FunctionShields[3] = 1;
+        server.FunctionShields[(byte)FunctionShieldType.ShowChatVIP] = (byte)FunctionShieldState.Open;
         server.SetExamineMode("gus", true);
 
         Accounts.AutoReLogin();

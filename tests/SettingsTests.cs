@@ -53,7 +53,7 @@ public class SettingsTests : GameTest
         Refresh(ChannelType.Android_VK);
         Assert.Equal(new[] { true, true, false, true, true, true, true, false },
             Shown(p.Win_GMOnLine, p.Obj_Ucube, p.Obj_HaveUcube, p.Obj_NoUcube, p.VKBtn, p.Btn_share, p.Btn_invite, p.bangdingItem.ucubeBound));
-        Accounts.BdingChannel.Add(1004);
+        Accounts.BdingChannel.Add((int)ChannelType.Android_Ucube);
         PanelManager.GetInstance().RefrushCurrentPanel();
         Assert.Equal(new[] { true, false, true, false }, Shown(p.Obj_HaveUcube, p.Obj_NoUcube, p.bangdingItem.ucubeBound, p.bangdingItem.fbBound));
 

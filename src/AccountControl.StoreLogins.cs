@@ -11,7 +11,6 @@ public partial class AccountControl : MonoBehaviour {
 	/// </summary>
 	public IEnumerator LoginYouLong(string token, int logicid)
 	{
-	    var customChannel = 0;
 		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();
@@ -182,7 +181,6 @@ public partial class AccountControl : MonoBehaviour {
 	/// </summary>
 	public IEnumerator LoginKuaiYong(string token, int logicid)
 	{
-	    var customChannel = 0;
 		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();
@@ -324,7 +322,6 @@ public partial class AccountControl : MonoBehaviour {
 	/// </summary>
 	public IEnumerator LoginM4399(string uid, string state, int logicid)
 	{
-	    var customChannel = 0;
 		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();
@@ -466,7 +463,6 @@ public partial class AccountControl : MonoBehaviour {
     /// </summary>
     public IEnumerator LoginKugou(string token, string username, int logicid)
     {
-        var customChannel = 0;
         LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 
         WWWForm loginForm = new WWWForm();
@@ -606,7 +602,6 @@ public partial class AccountControl : MonoBehaviour {
     /// </summary>
     public IEnumerator LoginTencent(string openId, int logicid)
     {
-        var customChannel = 0;
         LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 
         WWWForm loginForm = new WWWForm();
@@ -745,7 +740,6 @@ public partial class AccountControl : MonoBehaviour {
 	/// </summary>
 	public IEnumerator LoginUCTest(string sid, int logicid)
     {
-        var customChannel = 0;
 		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING);
 		
 		WWWForm loginForm = new WWWForm();

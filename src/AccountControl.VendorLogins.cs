@@ -13,7 +13,6 @@ public partial class AccountControl : MonoBehaviour
     /// </summary>
     public IEnumerator LoginOppo( string ssoid, string token ,int logicid)
 	{
-        int customChannel = 0;
 
         // The loading screen opened here is closed by EndLoading(1) on each failure branch. On a
         // successful connect it is left open while InitPlayer runs.
@@ -171,7 +170,6 @@ public partial class AccountControl : MonoBehaviour
     /// </summary>
     public IEnumerator LoginMi(string userId, string session, int logicid)
     {
-        int customChannel = 0;
 
         LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
@@ -304,7 +302,6 @@ public partial class AccountControl : MonoBehaviour
     /// </summary>
     public IEnumerator LoginBD( string userId ,int logicid )
     {
-        int customChannel = 0;
 
         LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
@@ -438,7 +435,6 @@ public partial class AccountControl : MonoBehaviour
     /// </summary>
     public IEnumerator Login360( string token, int logicid)
 	{
-        int customChannel = 0;
 
         LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
@@ -618,7 +614,6 @@ public partial class AccountControl : MonoBehaviour
 		// The start event is sent first, so it is recorded even when the request later fails.
 		GameManager.GetInstance().StartCoroutine(GetInstance().ApplySendSystemPoint(16, "CHYO_LOGIN_START"));
 
-		int customChannel = 0;
 
 		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 
@@ -778,7 +773,6 @@ public partial class AccountControl : MonoBehaviour
 	/// </summary>
 	public IEnumerator LoginVivo(string openid, string token, int logicid)
 	{
-		int customChannel = 0;
 
 		LoadingControl.GetInstance().StartLoading(LOADING_STEP.LOGINING, false);
 

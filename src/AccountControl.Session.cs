@@ -132,7 +132,7 @@ public partial class AccountControl : MonoBehaviour {
             yield return GameManager.GetInstance().StartCoroutine(PanelManager.GetInstance().ShowPanelCoroutine(Config.StartPanel));
             if (PauseFightTips.GetInstance() != null)
             {
-                PauseFightTips.GetInstance().DestorySelf();
+                PauseFightTips.GetInstance().DestroySelf();
             }
 
             ToScene.GetInstance().ShowToScene(true);

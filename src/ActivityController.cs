@@ -3,7 +3,7 @@
 /// </summary>
 public class ActivityController : IHandler
 {
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.ACTIVITY;
     }

@@ -7,7 +7,7 @@ public class BackpackController : IHandler
 {
     private Dictionary<int, BackpackData> dataDic = new Dictionary<int, BackpackData>();
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.Backpack;
     }

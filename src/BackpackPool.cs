@@ -11,7 +11,7 @@ public class BackpackPool : IDatabase
     public override IEnumerator Read()
     {
         infoTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new BackpackInfo(), "Data/backpack"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new BackpackInfo(), "Data/backpack"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             BackpackInfo info = (BackpackInfo)obj;

@@ -28,7 +28,7 @@ public class BattleController : IHandler
 
     private Player player;
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.BATTLE;
     }

@@ -93,7 +93,7 @@ public class ChatController : IHandler
 		}
 	}
 
-	public ChatController GetInStance()
+	public ChatController GetInstance()
 	{
 		if (this.m_ChatController == null)
 		{
@@ -102,7 +102,7 @@ public class ChatController : IHandler
 		return this.m_ChatController;
 	}
 
-	public HandlerType GetHanderType()
+	public HandlerType GetHandlerType()
 	{
 		return HandlerType.CHAT;
 	}

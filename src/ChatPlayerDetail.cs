@@ -23,8 +23,8 @@ public class ChatPlayerDetail : MonoBehaviour
 	{
 		if (playerInfo != null)
 		{
-			// The shown id passes through FriendController.SetID, not the raw player id.
-			this.label_id.text = FriendController.SetID(playerInfo.playid).ToString();
+			// The shown id passes through FriendController.GetShownId, not the raw player id.
+			this.label_id.text = FriendController.GetShownId(playerInfo.playid).ToString();
 			this.label_name.text = playerInfo.playername;
 			this.label_lv.text = "Lv." + playerInfo.playerLevel.ToString();
 			// Loads the icon from Resources by path; a missing file sets the texture to null.

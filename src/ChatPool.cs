@@ -24,7 +24,7 @@ public class ChatPool : IDatabase
     public override IEnumerator Read()
     {
         commonLanguageTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new ChatCommonInfo(), "Data/chatCommon"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new ChatCommonInfo(), "Data/chatCommon"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             ChatCommonInfo info = (ChatCommonInfo)obj;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using LitJson;
 
 /// <summary>
-/// Maps Android permission names to a result. ChecPermissionList accepts only 0 as granted.
+/// Maps Android permission names to a result. CheckPermissionList accepts only 0 as granted.
 /// </summary>
 public class CheckPermission : MonoBehaviour 
 {
@@ -60,7 +60,7 @@ public class CheckPermission : MonoBehaviour
     /// <summary>
     /// Returns true only if every name has an entry equal to 0. An empty array gives true.
     /// </summary>
-    public static bool ChecPermissionList(string[] checkPermissionList)
+    public static bool CheckPermissionList(string[] checkPermissionList)
     {
         bool allGranted = true;
         for (int i = 0; i < checkPermissionList.Length; i++)

@@ -28,7 +28,7 @@ public class ChongZhiController : IHandler
 
     private Player player;
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.ChongZhi;
     }

@@ -236,7 +236,7 @@ public class ChongZhiPanel : BasePanel
         this.chongZhiGrid.Reposition();
 
         //下级vip等级
-        var nextVipInfo = VipPool.GetVipInfoBytLevel(
+        var nextVipInfo = VipPool.GetVipInfoByLevel(
             GameManager.GetInstance().GetPlayer().vipLevel + 1);
         if (nextVipInfo != null)
         {
@@ -296,7 +296,7 @@ public class ChongZhiPanel : BasePanel
         labCurVip.text = "VIP" + this.curVipLevel.ToString();
 
         this.sumDimLabel.text = Config.ConfigString[1534].Replace("{a}", VipPool.GetSumDimToVip(this.curVipLevel).ToString());
-        var vipInfo = VipPool.GetVipInfoBytLevel(this.curVipLevel);
+        var vipInfo = VipPool.GetVipInfoByLevel(this.curVipLevel);
         if (vipInfo != null)
         {
             this.teQuanLabel.text = this.GetTeQuanInfo(vipInfo);

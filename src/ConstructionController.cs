@@ -3,7 +3,7 @@
 /// </summary>
 public class ConstructionController : IHandler
 {
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.BUILDING;
     }

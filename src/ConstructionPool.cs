@@ -11,7 +11,7 @@ public class ConstructionPool : IDatabase
     public override IEnumerator Read()
     {
         buildingTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new AbsMineConstruction(), "Data/building"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new AbsMineConstruction(), "Data/building"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             Construction construction = (Construction)obj;

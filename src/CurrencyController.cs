@@ -46,7 +46,7 @@ public class CurrencyController : IHandler
             case Currency.CURRENCY_TYPE.COLORMETAL:
                 return player.ColorMetal;
             case Currency.CURRENCY_TYPE.FRIENDPOINT:
-                return player.FriendPiont;
+                return player.FriendPoint;
             case Currency.CURRENCY_TYPE.DIAMOND:
                 return player.Diamond;
             case Currency.CURRENCY_TYPE.OIL:
@@ -107,7 +107,7 @@ public class CurrencyController : IHandler
                 player.ColorMetal = amount;
                 break;
             case Currency.CURRENCY_TYPE.FRIENDPOINT:
-                player.FriendPiont = amount;
+                player.FriendPoint = amount;
                 break;
             case Currency.CURRENCY_TYPE.DIAMOND:
                 player.Diamond = amount;
@@ -242,7 +242,7 @@ public class CurrencyController : IHandler
 	/// </summary>
 	/// <returns></returns>
 	// IHandler
-	public HandlerType GetHanderType()
+	public HandlerType GetHandlerType()
     {
 		return HandlerType.CURRENCY;
 	}
@@ -492,7 +492,7 @@ public class CurrencyController : IHandler
     {
         int freeTime;
 
-        VipInfo vipInfo = VipPool.GetVipInfoBytLevel(GameManager.GetInstance().GetPlayer().vipLevel);
+        VipInfo vipInfo = VipPool.GetVipInfoByLevel(GameManager.GetInstance().GetPlayer().vipLevel);
 
         if (vipInfo != null)
         {
@@ -529,7 +529,7 @@ public class CurrencyController : IHandler
     public int CostNeedDiamond(float time)
     {
         int needDiamond = CostNeedOrgDiamond(time);
-        VipInfo vipInfo = VipPool.GetVipInfoBytLevel(GameManager.GetInstance().GetPlayer().vipLevel);
+        VipInfo vipInfo = VipPool.GetVipInfoByLevel(GameManager.GetInstance().GetPlayer().vipLevel);
         if (vipInfo != null)
         {
             // miaoCd is a percentage of the base cost, truncated: 5 diamonds at 50 gives 2.

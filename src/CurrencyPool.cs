@@ -11,7 +11,7 @@ public class CurrencyPool : IDatabase
     public override IEnumerator Read()
     {
         rateTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new CurrencyRateInfo(), "Data/currencyRate"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new CurrencyRateInfo(), "Data/currencyRate"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             CurrencyRateInfo info = (CurrencyRateInfo)obj;

@@ -53,7 +53,7 @@ public class DownloadObbExample : MonoBehaviour
     {
         yield return StartCoroutine(CheckPermission.RequestPermissionList(needPermission));
 
-        if (CheckPermission.ChecPermissionList(needPermission))
+        if (CheckPermission.CheckPermissionList(needPermission))
         {
             expPath = GooglePlayDownloader.GetExpansionFilePath();
 			if (expPath == null) {

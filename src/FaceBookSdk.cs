@@ -96,16 +96,16 @@ using UnityEngine;
             }
         }
 
-        public static void SharePicture(byte[] b,string des,int id=0)
+        public static void SharePicture(byte[] picture,string description,int id=0)
         {
             // Passed to Java as byte[], string and int in that order. id is 0 when the caller
             // omits it.
-            callSdkApi("SharePicture", b, des,id);
+            callSdkApi("SharePicture", picture, description,id);
         }
 
-        public static void ShareApp(string title , string dec)
+        public static void ShareApp(string title , string description)
         {
-            callSdkApi("ShareApp", title, dec);
+            callSdkApi("ShareApp", title, description);
         }
 
         public static void Invite()

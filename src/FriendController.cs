@@ -7,7 +7,7 @@ public class FriendController : IHandler
 {
     private List<ChatPlayerInfo> friendList = new List<ChatPlayerInfo>();
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.Friend;
     }
@@ -33,7 +33,7 @@ public class FriendController : IHandler
     /// The id a player is shown by: the server's id before the player's own, which is only
     /// unique on its server.
     /// </summary>
-    public static long SetID(int id)
+    public static long GetShownId(int id)
     {
         return AccountControl.GetInstance().currentServerId * 1000000L + id;
     }

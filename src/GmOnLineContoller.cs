@@ -15,12 +15,12 @@ public class GmOnLineContoller : IHandler
     /// <summary>
     /// A GM reply waits to be read: the settings mark it with a dot.
     /// </summary>
-    public bool pubCurState
+    public bool HasNewReply
     {
         get { return gmReplyState == 1; }
     }
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.GmOnline;
     }

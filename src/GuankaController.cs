@@ -44,7 +44,7 @@ public class GuankaController : IHandler
 
     public List<MopUpFight> MopUpFightList = new List<MopUpFight>();
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.GUANKA;
     }

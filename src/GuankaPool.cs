@@ -25,14 +25,14 @@ public class GuankaPool : IDatabase
     public override IEnumerator Read()
     {
         guankaTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new GuankaMapInfo(), "Data/guanka"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new GuankaMapInfo(), "Data/guanka"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             GuankaMapInfo info = (GuankaMapInfo)obj;
             guankaTable.Add(info.id, info);
         }
         rewardTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new SceneRewardInfo(), "Data/guankaScene"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new SceneRewardInfo(), "Data/guankaScene"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             SceneRewardInfo info = (SceneRewardInfo)obj;

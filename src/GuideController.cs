@@ -11,7 +11,7 @@ public class GuideController : IHandler
         get { return GuidePanel.GetInstance(); }
     }
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.GUIDE;
     }

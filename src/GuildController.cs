@@ -5,7 +5,7 @@ public class GuildController : IHandler
 {
     public GuildInfo MyGuild = new GuildInfo();
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.Guild;
     }

@@ -3,7 +3,7 @@
 /// </summary>
 public interface IHandler
 {
-    HandlerType GetHanderType();
+    HandlerType GetHandlerType();
 
     void Init(Player player);
 

@@ -11,7 +11,7 @@ public class IconPool : IDatabase
     public override IEnumerator Read()
     {
         iconList.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new IconData(), "Data/playerIcon"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new IconData(), "Data/playerIcon"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             iconList.Add((IconData)obj);

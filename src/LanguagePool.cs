@@ -11,7 +11,7 @@ public class LanguagePool : IDatabase
     public override IEnumerator Read()
     {
         languageList.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new LanguageData(), "Data/language"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new LanguageData(), "Data/language"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             languageList.Add((LanguageData)obj);

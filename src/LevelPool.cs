@@ -11,7 +11,7 @@ public class LevelPool : IDatabase
     public override IEnumerator Read()
     {
         levelTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new LevelInfo(), "Data/level"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new LevelInfo(), "Data/level"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             LevelInfo info = (LevelInfo)obj;

@@ -73,23 +73,23 @@ public class MilaNorFaceBookSdk
     /// <summary>
     /// 分享图片
     /// </summary>
-    /// <param name="b"></param>
-    /// <param name="des"></param>
-    public static void SharePicture(byte[] b, string des)
+    /// <param name="picture"></param>
+    /// <param name="description"></param>
+    public static void SharePicture(byte[] picture, string description)
     {
         // The PNG bytes go across as a Java byte array, so the Java method must accept byte[] and
         // String.
-        callSdkApi("SharePicture", b, des);
+        callSdkApi("SharePicture", picture, description);
     }
 
     /// <summary>
     /// 分享网页
     /// </summary>
     /// <param name="title"></param>
-    /// <param name="dec"></param>
-    public static void ShareApp(string title, string dec)
+    /// <param name="description"></param>
+    public static void ShareApp(string title, string description)
     {
-        callSdkApi("ShareApp", title, dec);
+        callSdkApi("ShareApp", title, description);
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ public class MilitaryRankController : IHandler
 {
     public MilitaryRankData militaryRankData;
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.MILITARY_RANK;
     }

@@ -7,7 +7,7 @@ public class OfficerHandler : IHandler
 {
     private List<Officer> officerList = new List<Officer>();
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.Officer;
     }

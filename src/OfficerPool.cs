@@ -11,7 +11,7 @@ public class OfficerPool : IDatabase
     public override IEnumerator Read()
     {
         infoTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new OfficerInfo(), "Data/officer"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new OfficerInfo(), "Data/officer"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             OfficerInfo info = (OfficerInfo)obj;

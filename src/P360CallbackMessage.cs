@@ -117,9 +117,9 @@ public class P360CallbackMessage : MonoBehaviour
   private void OnSwitchAccount(int code, JsonData jsonOrder)
   {
     this.log(string.Format("360CallbackMessage - OnSwitchAccount: code={0}", code));
-    // Ignored unless a switch was requested through P360StatusCode.IsSwichAccount. The flag is
+    // Ignored unless a switch was requested through P360StatusCode.IsSwitchAccount. The flag is
     // reset at the end, so each request handles one callback.
-    if (!P360StatusCode.IsSwichAccount)
+    if (!P360StatusCode.IsSwitchAccount)
       return;
     // Both success and -1 start a relogin, but only success leaves logined true.
     if (code == P360StatusCode.LoginSuccess)
@@ -139,7 +139,7 @@ public class P360CallbackMessage : MonoBehaviour
     }
     else
       this.log(string.Format("Failed login, code={0}", code));
-    P360StatusCode.IsSwichAccount = false;
+    P360StatusCode.IsSwitchAccount = false;
   }
 
   private void OnExitSDK(int code)

@@ -47,6 +47,6 @@ public class P360StatusCode
     /// <summary>
     /// 发送是否是切换账号，只有切换账号才走BGo
     /// </summary>
-    public static bool IsSwichAccount = true;
+    public static bool IsSwitchAccount = true;
 
 }

@@ -17,7 +17,7 @@ public class PauseFightTips : MonoBehaviour
         instance = this;
     }
 
-    public void DestorySelf()
+    public void DestroySelf()
     {
         Destroy(gameObject);
     }

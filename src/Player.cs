@@ -28,7 +28,7 @@ public class Player
     public int pvpPoint;
     public int guildPoint;
     public int captainPoint;
-    public int FriendPiont;
+    public int FriendPoint;
     public int SailorSoul;
     public byte MaxLv;
     public byte playerMilitaryRank;
@@ -74,7 +74,7 @@ public class Player
 
     private void AddHandler(IHandler handler)
     {
-        handlers[handler.GetHanderType()] = handler;
+        handlers[handler.GetHandlerType()] = handler;
         handler.Init(this);
     }
 

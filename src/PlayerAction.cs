@@ -240,7 +240,7 @@ public class PlayerAction:IAction{
 
         buffer.ReadInt32(out player.guildPoint);
         buffer.ReadInt32(out player.captainPoint);
-		buffer.ReadInt32(out player.FriendPiont);
+		buffer.ReadInt32(out player.FriendPoint);
 		buffer.ReadInt32(out player.SailorSoul);
 
         // Seeds the last level and exp before Init runs.

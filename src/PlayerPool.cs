@@ -11,7 +11,7 @@ public class PlayerPool : IDatabase
     public override IEnumerator Read()
     {
         channelList.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new ChannelInfo(), "Data/channel"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new ChannelInfo(), "Data/channel"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             channelList.Add((ChannelInfo)obj);

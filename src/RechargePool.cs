@@ -12,7 +12,7 @@ public class RechargePool : IDatabase
     public override IEnumerator Read()
     {
         infoTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new ChongZhiInfo(), "Data/recharge"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new ChongZhiInfo(), "Data/recharge"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             ChongZhiInfo info = (ChongZhiInfo)obj;

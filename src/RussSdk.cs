@@ -49,9 +49,9 @@ public class RussSdk
         callSdkApi("Logout");
     }
 
-    public static void ShareApp(string title, string dec)
+    public static void ShareApp(string title, string description)
     {
-        callSdkApi("ShareApp", title, dec);
+        callSdkApi("ShareApp", title, description);
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ public class RussSdk
     /// iOS and the editor get an AssetBundle subfolder; Android returns the bare persistent path
     /// with no trailing slash.
     /// </summary>
-    private static string GetPatch
+    private static string GetPath
     {
         get
         {
@@ -90,15 +90,15 @@ public class RussSdk
     /// <summary>
     /// Channels other than Facebook and VK start no capture, so nothing is shared for them.
     /// </summary>
-    public static void SharePicture(ChannelType channel, string dec,int ID = 0)
+    public static void SharePicture(ChannelType channel, string description,int ID = 0)
     {
         switch (channel)
         {
             case ChannelType.Android_FaceBook:
-                GameManager.GetInstance().StartCoroutine(GetCaptureFB(dec, ID));
+                GameManager.GetInstance().StartCoroutine(GetCaptureFB(description, ID));
                 break;
             case ChannelType.Android_VK:
-                GameManager.GetInstance().StartCoroutine(GetCaptreVk(dec, ID));
+                GameManager.GetInstance().StartCoroutine(GetCaptureVk(description, ID));
                 break;
         }
     }
@@ -110,7 +110,7 @@ public class RussSdk
     /// <summary>
     /// Waits for the end of the frame because ReadPixels must run after rendering has finished.
     /// </summary>
-    public static IEnumerator GetCaptureFB(string dec, int ID = 0)
+    public static IEnumerator GetCaptureFB(string description, int ID = 0)
     {
         yield return new WaitForEndOfFrame();
         int width = Screen.width;
@@ -121,10 +121,10 @@ public class RussSdk
         byte[] imagebytes = tex.EncodeToPNG();
         tex.Compress(false);
         Object.Destroy(tex);
-        FaceBookSdk.SharePicture(imagebytes, dec, ID);
+        FaceBookSdk.SharePicture(imagebytes, description, ID);
     }
 
-    public static IEnumerator GetCaptreVk(string dec, int id = 0)
+    public static IEnumerator GetCaptureVk(string description, int id = 0)
     {
         yield return new WaitForEndOfFrame();
         int width = Screen.width;
@@ -134,7 +134,7 @@ public class RussSdk
         byte[] imagebytes = tex.EncodeToPNG();
         tex.Compress(false);
         Object.Destroy(tex);
-       VkSdk.SharePicture(imagebytes, dec, id);
+       VkSdk.SharePicture(imagebytes, description, id);
     }
 
     public static void ShareUrl()

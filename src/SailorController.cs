@@ -21,7 +21,7 @@ public class SailorController : IHandler
 
     private bool isInitFinish;
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.Sailor;
     }

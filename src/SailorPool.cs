@@ -11,7 +11,7 @@ public class SailorPool : IDatabase
     public override IEnumerator Read()
     {
         infoTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new SailorInfo(), "Data/sailor"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new SailorInfo(), "Data/sailor"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             SailorInfo info = (SailorInfo)obj;

@@ -5,7 +5,7 @@ public class SchoolHandler : IHandler
 {
     public bool IsNeedShowCapTips = true;
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.School;
     }

@@ -130,7 +130,7 @@ public class ShareManager
     /// 分享转盘彩蛋
     /// </summary>
     /// <param name="type"></param>
-    public void Share_TurenTable(ChannelType type)
+    public void Share_Turntable(ChannelType type)
     {
         LoadingControl.GetInstance().StartLoading();
         ShareInfo info = SharePool.GetInfo(ShareType.Turntable);

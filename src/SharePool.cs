@@ -17,7 +17,7 @@ public class SharePool : IDatabase
         // This instance only tells the XML reader which type to fill; the loop reuses the variable
         // for each row.
         ShareInfo info = new ShareInfo();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(info, "Data/share"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(info, "Data/share"));
 
         List<object> rows = XmlHelper.GetInstance().alList;
         foreach (object row in rows)

@@ -12,7 +12,7 @@ public class ShieldedWordPool : IDatabase
     public override IEnumerator Read()
     {
         words.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new TipInfo(), "Data/shieldedWord"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new TipInfo(), "Data/shieldedWord"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             words.Add(((TipInfo)obj).description);

@@ -27,7 +27,7 @@ public class ShipHouseController : IHandler
         }
     }
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.ShipHouse;
     }

@@ -239,7 +239,7 @@ public class SystemOptionPanel : BasePanel
 		{
 			DuiHuanObj.SetActive(true);
 		}
-        if (gmonlineController.pubCurState)
+        if (gmonlineController.HasNewReply)
         {
             UISpriteDian.SetActive(true);
         }
@@ -574,7 +574,7 @@ public class SystemOptionPanel : BasePanel
 		{
 			// Set before the SDK call so the 360 callback can tell an account switch from a normal
 			// logout.
-			P360StatusCode.IsSwichAccount = true;
+			P360StatusCode.IsSwitchAccount = true;
 			P360GameSdk.SwitchAccount();
 		}
 		else if (AccountControl.Channel == ChannelType.Android_Vivo)

@@ -11,7 +11,7 @@ public class TipPool : IDatabase
     public override IEnumerator Read()
     {
         infoTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new TipInfo(), "Data/tip"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new TipInfo(), "Data/tip"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             TipInfo info = (TipInfo)obj;
@@ -19,7 +19,7 @@ public class TipPool : IDatabase
         }
 
         Config.ConfigString.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new TipInfo(), "Data/configString"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new TipInfo(), "Data/configString"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             TipInfo info = (TipInfo)obj;

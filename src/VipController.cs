@@ -9,7 +9,7 @@ public class VipController : IHandler
 {
     private Dictionary<byte, VipData> vipDataTable = new Dictionary<byte, VipData>();
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.VIP;
     }

@@ -11,7 +11,7 @@ public class VipPool : IDatabase
     public override IEnumerator Read()
     {
         vipTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new VipInfo(), "Data/vip"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new VipInfo(), "Data/vip"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             VipInfo info = (VipInfo)obj;
@@ -24,7 +24,7 @@ public class VipPool : IDatabase
         yield break;
     }
 
-    public static VipInfo GetVipInfoBytLevel(int level)
+    public static VipInfo GetVipInfoByLevel(int level)
     {
         VipInfo info;
         vipTable.TryGetValue(level, out info);

@@ -9,7 +9,7 @@ public class WarshipController : IHandler
 
     private List<AbsWarship> warshipList = new List<AbsWarship>();
 
-    public HandlerType GetHanderType()
+    public HandlerType GetHandlerType()
     {
         return HandlerType.WARSHIP;
     }

@@ -11,7 +11,7 @@ public class WarshipPool : IDatabase
     public override IEnumerator Read()
     {
         infoTable.Clear();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(new WarshipInfo(), "Data/warship"));
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFieldName(new WarshipInfo(), "Data/warship"));
         foreach (object obj in XmlHelper.GetInstance().alList)
         {
             WarshipInfo info = (WarshipInfo)obj;

@@ -25,7 +25,7 @@ public class XmlHelper
         return instance;
     }
 
-    public IEnumerator getContentsByFiledName(object template, string path)
+    public IEnumerator getContentsByFieldName(object template, string path)
     {
         alList = new List<object>();
         TextAsset asset = Resources.Load(path) as TextAsset;

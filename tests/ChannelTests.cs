@@ -101,9 +101,9 @@ public class ChannelTests : GameTest
         IntoGame();
         Assert.Equal("360-" + Device, Args(java, "setQihooUserInfo")[0]);
 
-        P360StatusCode.IsSwichAccount = true;
+        P360StatusCode.IsSwitchAccount = true;
         P360GameSdk.SwitchAccount();
-        Until(() => !P360StatusCode.IsSwichAccount);
+        Until(() => !P360StatusCode.IsSwitchAccount);
         BackAtStart();
         Assert.True(P360Config.logined);
         Leaves(P360GameSdk.exitSDK);
@@ -271,7 +271,7 @@ public class ChannelTests : GameTest
         HuaweiConfig.logined = false;
         MzwConfig.logined = true;
         P360Config.logined = false;
-        P360StatusCode.IsSwichAccount = false;
+        P360StatusCode.IsSwitchAccount = false;
         StartAtLogin();
 
         Answer<HuaweiCallbackMessage>("OnHuaweiGameSdkCallback", "{\"callbackType\":\"Login\",\"code\":0,\"data\":\"\"}");
@@ -311,13 +311,13 @@ public class ChannelTests : GameTest
         string[] first = { storage, "android.permission.CAMERA" };
         GameManager.GetInstance().StartCoroutine(CheckPermission.RequestPermissionList(first));
         Until(() => CheckPermission.NeedPermissionList.Count == 2);
-        Assert.True(CheckPermission.ChecPermissionList(first));
+        Assert.True(CheckPermission.CheckPermissionList(first));
 
         AndroidDevice.refused.Add(audio);
         string[] second = { storage, audio };
         GameManager.GetInstance().StartCoroutine(CheckPermission.RequestPermissionList(second));
         Until(() => CheckPermission.NeedPermissionList.ContainsKey(audio));
-        Assert.False(CheckPermission.ChecPermissionList(second));
+        Assert.False(CheckPermission.CheckPermissionList(second));
         Assert.Equal(0, CheckPermission.NeedPermissionList[storage]);
     }
 

@@ -26,7 +26,7 @@ public class CurrencyTests : GameTest
 
         Assert.Equal(kinds.Select(k => 100 + (int)k), kinds.Select(cc.GetCurrencyAmount));
         Assert.Equal(kinds.Select(k => 100 + (int)k), new[] { p.Diamond, p.gold, p.Iron, p.Oil, p.ColorMetal, p.PartsSpare,
-            p.exp, p.FriendPiont, p.Score, p.Energy, p.prestige, p.pvpPoint, p.guildPoint, p.captainPoint, p.SailorSoul });
+            p.exp, p.FriendPoint, p.Score, p.Energy, p.prestige, p.pvpPoint, p.guildPoint, p.captainPoint, p.SailorSoul });
         Assert.Equal(-1, cc.GetCurrencyAmount(T.UNION_OIL));
         p.exp_max = 500;
         Assert.Equal(500, cc.GetCurrencyMaxLimit(T.EXP));

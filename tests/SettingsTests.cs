@@ -127,10 +127,10 @@ public class SettingsTests : GameTest
         Action.SendGM("Payment", "Where are my diamonds?", 1);
         Until(() => gm.asknums == 2);
 
-        Assert.False(gm.pubCurState);
+        Assert.False(gm.HasNewReply);
         server.ReplyGm(player.id, "Lost ship", "Found it in port.");
         Action.sendStartGameGMInfo();
-        Until(() => gm.pubCurState);
+        Until(() => gm.HasNewReply);
         SystemOptionPanel p = Open();
         Assert.True(p.UISpriteDian.activeSelf);
 
@@ -143,7 +143,7 @@ public class SettingsTests : GameTest
 
         // read: no reply waits, and the list comes again without duplicates and without the mark
         Action.sendStartGameGMInfo();
-        Until(() => !gm.pubCurState);
+        Until(() => !gm.HasNewReply);
         Action.getGmInfo();
         Until(() => gm.myaskinfo[0] != first);
         Assert.Equal(2, gm.myaskinfo.Count);
@@ -311,7 +311,7 @@ public class SettingsTests : GameTest
             (() => share.Share_HardGuanka(vk, "5-1"), "cn.gamesdk.unity3d.VKGameSdk", "I cleared the hard stage 5-1!", 0),
             (() => share.Share_GuildWar3(vk, "Storm"), "cn.gamesdk.unity3d.VKGameSdk", "Our alliance won the war against Storm!", 0),
             (() => share.Share_GuildWar4(vk), "cn.gamesdk.unity3d.VKGameSdk", "I found my alliance. Join us at sea!", 0),
-            (() => share.Share_TurenTable(fb), "cn.gamesdk.unity3d.FBGameSdk", "I found the turntable's egg!", 0),
+            (() => share.Share_Turntable(fb), "cn.gamesdk.unity3d.FBGameSdk", "I found the turntable's egg!", 0),
             (() => share.Share_MilitaryRank(fb), "cn.gamesdk.unity3d.FBGameSdk", "I was promoted at sea!", 0),
         };
         foreach (var s in shares)
